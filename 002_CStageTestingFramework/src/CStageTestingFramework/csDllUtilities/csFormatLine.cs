@@ -1,0 +1,110 @@
+namespace CStageTestingFramework.csDllUtilities
+{
+    using System;
+    using System.Runtime.InteropServices;
+
+    /// <summary>
+    /// Wraps a native record-layout object and defines the single-character field type codes used
+    /// in layout lists.
+    /// </summary>
+    public class csFormatLine
+    {
+        /// <summary>
+        ///     Currency type text value.  It can be in a comma delimited list.
+        /// </summary>
+        public const string ZD_CURRENCY_FLD = "$";
+
+        /// <summary>
+        ///     Alpha type text value.  It can be in a comma delimited list.
+        /// </summary>
+        public const string ZD_ALPHA_FLD = "A";
+
+        /// <summary>
+        ///     Binary type text value.  It can be in a comma delimited list.
+        /// </summary>
+        public const string ZD_BLOB_FLD = "B";
+
+        /// <summary>
+        ///     Date type text value.  It can be in a comma delimited list.
+        /// </summary>
+        public const string ZD_DATE_FLD = "D";
+
+        /// <summary>
+        ///     Long type text value.  It can be in a comma delimited list.
+        /// </summary>
+        public const string ZD_LONG_FLD = "I";
+
+        /// <summary>
+        ///     Unsigned long type text value.  It can be in a comma delimited list.
+        /// </summary>
+        public const string ZD_ULONG_FLD = "W";
+
+        /// <summary>
+        ///     Boolean type text value.  It can be in a comma delimited list.
+        /// </summary>
+        public const string ZD_BOOLEAN_FLD = "L";
+
+        /// <summary>
+        ///     Number type text value.  It can be in a comma delimited list.
+        /// </summary>
+        public const string ZD_NUMBER_FLD = "N";
+
+        /// <summary>
+        ///     Short type text value.  It can be in a comma delimited list.
+        /// </summary>
+        public const string ZD_SHORT_FLD = "S";
+
+        /// <summary>
+        ///     Stamp type text value.  It can be in a comma delimited list.
+        /// </summary>
+        public const string ZD_STAMP_FLD = "@";
+
+        /// <summary>
+        ///     Time type text value.  It can be in a comma delimited list.
+        /// </summary>
+        public const string ZD_TIME_FLD = "T";
+
+        /// <summary>
+        ///     Unsigned short type text value.  It can be in a comma delimited list.
+        /// </summary>
+        public const string ZD_USHORT_FLD = "U";
+
+        /// <summary>
+        ///     Binary type text value. It can be in a comma delimited list.
+        /// </summary>
+        public const string ZD_BINARY_FLD = "Y";
+
+        /// <summary>
+        ///     Record layout info.
+        /// </summary>
+        private unsafe ZdFormatLine* gZdFormatLine;
+
+        /// <summary>
+        ///     Gets whether the passed value is in the record layout.
+        /// </summary>
+        /// <param name="sValue">The value to evaluate.</param>
+        /// <returns>
+        ///     Returns True if the record layout object contains the passed information.
+        /// </returns>
+        [return: MarshalAs(UnmanagedType.U1)]
+        public unsafe bool GetIsInFormatLine([MarshalAs(UnmanagedType.LPStr)] string sValue)
+        {
+            // gZdFormatLine is dereferenced without a null check, so the native object must be
+            // attached before this is called. The value is passed as an unmanaged ANSI copy.
+            return this.gZdFormatLine->IsInFormatLine(this.StringToChars(sValue), true, true, true);
+        }
+
+        /// <summary>
+        /// Convert string to chars.
+        /// </summary>
+        /// <param name="sString">String;.</param>
+        /// <returns>Pointer char string.</returns>
+        private unsafe sbyte* StringToChars([MarshalAs(UnmanagedType.LPStr)] string sString)
+        {
+            // Allocates unmanaged memory from the global heap through Marshal.StringToHGlobalAnsi;
+            // a null string yields a null pointer. This method never frees the allocation.
+            sbyte* c = (sbyte*)(void*)(IntPtr)Marshal.StringToHGlobalAnsi(sString);
+            return c;
+        }
+    }
+}

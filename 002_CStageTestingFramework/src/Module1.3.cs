@@ -1,0 +1,1387 @@
+using System;
+
+internal partial class Module1
+{
+    internal unsafe static ZdFormatLine* GetLine(ZdFormat* self, int lLineIndex)
+    {
+        // Lines live in the container at offset 36 of the format. The index is passed as unsigned,
+        // so a negative index becomes a very large position.
+        ZdFormatLine*   zdFormatLinePtr1 = GetLineAt((std.LineContainer*)((nint)self + 36), (uint)lLineIndex);
+        return zdFormatLinePtr1;
+    }
+
+    internal unsafe static int GetLineCount(ZdFormat* self)
+    {
+        int num1 = (int)GetLineListCount((std.LineContainer*)((nint)self + 36));
+        return num1;
+    }
+
+    internal unsafe static std.VectorProxy* GetLineRangeCursor(ZdFormat* self, int lLineIndex)
+    {
+        std.VectorProxy*    afPtr1 = GetLineChildRange(GetLineAt((std.LineContainer*)((nint)self + 36), (uint)lLineIndex));
+        return afPtr1;
+    }
+
+    /// <summary>
+    /// Record numbers start at 1 and pack eight to a byte: records 1 to 8 are in byte 0, record 9
+    /// in byte 1, record 17 in byte 2.
+    /// </summary>
+    internal unsafe static int GetRecordByteIndex(ZdSet* self, int lRecordNumber)
+    {
+        int num1 = (lRecordNumber - 1) / 8;
+        return num1;
+    }
+
+    /// <summary>
+    /// Bits are used most significant first: record 1 gives mask 128, record 8 gives 1, record 9
+    /// gives 128 again in byte 1.
+    /// </summary>
+    internal unsafe static byte GetRecordBitMask(ZdSet* self, int lRecordNumber)
+    {
+        byte num1 = (byte)(128 >> (lRecordNumber - 1) % 8);
+        return num1;
+    }
+
+    internal unsafe static void FlushIfDirty(ZdSet* self)
+    {
+        if (*(byte*)((nint)self + 16) != 0)
+        {
+            FlushSet(self);
+        }
+    }
+
+    /// <summary>
+    /// The record number goes through CheckRecordNumber before any byte is indexed, and the bit is
+    /// read from the byte vector at offset 20 of the set.
+    /// </summary>
+    internal unsafe static bool IsRecordSet(ZdSet* self, int lRecNum)
+    {
+        CheckRecordNumber(self, lRecNum);
+        // The dirty byte at offset 16 is tested and FlushSet run before the byte vector is read,
+        // so the read sees the set after any flush. Keep the read after this call.
+        FlushIfDirty(self);
+        int num1;
+        if ((*GetByteAt((std.ByteContainer*)((nint)self + 20), (uint)GetRecordByteIndex(self, lRecNum)) & GetRecordBitMask(self, lRecNum)) != 0)
+        {
+            num1 = 1;
+        }
+        else
+        {
+            num1 = 0;
+        }
+        bool ok = num1 != 0;
+        return ok;
+    }
+
+    internal unsafe static void ResetMalformedState(ZdMalformedDataException* self)
+    {
+        ResetMalformedDetails((ZdMalformedDataException*)((nint)self + 40));
+        ResetException((ZdException*)((nint)self + 40));
+    }
+
+    internal unsafe static ZdFormatRange* AssignRange(ZdFormatRange* self, ZdFormatRange* rhs)
+    {
+        // A self-copy is skipped, and self is returned either way so assignments can chain.
+        if (self != rhs)
+        {
+            CopyRangeFields(self, rhs);
+        }
+        ZdFormatRange*  zdFormatRangePtr1 = self;
+        return zdFormatRangePtr1;
+    }
+
+    internal unsafe static bool RangeEquals(ZdFormatRange* self, ZdFormatRange* rhs)
+    {
+        int num1;
+        // Equal means the same range type at offset 88 and identical bytes in both 40-byte value
+        // blocks. Every byte counts, including any the stored value does not use, and doubles
+        // compare by bit pattern, so 0.0 and -0.0 differ. The byte at offset 92 takes no part.
+        if ((*(int*)((nint)self + 88) == *(int*)((nint)rhs + 88)) && (memcmp((void*)((nint)self + 8), (void*)((nint)rhs + 8), 40u) == 0) && (memcmp((void*)((nint)self + 48), (void*)((nint)rhs + 48), 40u) == 0))
+        {
+            num1 = 1;
+        }
+        else
+        {
+            num1 = 0;
+        }
+        bool ok = num1 != 0;
+        return ok;
+    }
+
+    internal unsafe static bool RangeLessThan(ZdFormatRange* self, ZdFormatRange* rhs)
+    {
+        int num1;
+        int num2;
+        // Ordering is lexicographic: range type first, then the low block, then the high block. A
+        // later key is consulted only when all earlier ones tie.
+        if (*(int*)((nint)self + 88) < *(int*)((nint)rhs + 88))
+        {
+            num1 = 1;
+        }
+        else
+        {
+            num1 = 0;
+        }
+        bool flag1 = num1 != 0;
+        if (!flag1 && (*(int*)((nint)self + 88) == *(int*)((nint)rhs + 88)))
+        {
+            // memcmp orders raw bytes from the lowest address up, not numeric values. The order is
+            // consistent for sorting but does not follow the size of the bounds.
+            num2 = memcmp((void*)((nint)self + 8), (void*)((nint)rhs + 8), 40u);
+            if (num2 < 0)
+            {
+                num1 = 1;
+            }
+            else
+            {
+                num1 = 0;
+            }
+            flag1 = num1 != 0;
+            if (!flag1 && (num2 == 0))
+            {
+                int num3;
+                if (memcmp((void*)((nint)self + 48), (void*)((nint)rhs + 48), 40u) < 0)
+                {
+                    num3 = 1;
+                }
+                else
+                {
+                    num3 = 0;
+                }
+                flag1 = num3 != 0;
+            }
+        }
+        bool ok = flag1;
+        return ok;
+    }
+
+    internal unsafe static bool RangeNotEquals(ZdFormatRange* self, ZdFormatRange* rhs)
+    {
+        int num1;
+        if (!RangeEquals(self, rhs))
+        {
+            num1 = 1;
+        }
+        else
+        {
+            num1 = 0;
+        }
+        bool ok = num1 != 0;
+        return ok;
+    }
+
+    /// <summary>
+    /// Copies the range type, the byte at offset 92 and both value blocks. Any other bytes of self
+    /// keep their old contents.
+    /// </summary>
+    internal unsafe static void CopyRangeFields(ZdFormatRange* self, ZdFormatRange* rhs)
+    {
+        *(int*)((nint)self + 88) = *(int*)((nint)rhs + 88);
+        *((sbyte*)self + 92) = *((sbyte*)rhs + 92);
+        memcpy((void*)((nint)self + 8), (void*)((nint)rhs + 8), 40u);
+        memcpy((void*)((nint)self + 48), (void*)((nint)rhs + 48), 40u);
+    }
+
+    /// <summary>
+    /// Range types: 0 matches the low value only, 1 is [low, high], 2 is [low, high), 3 is (low,
+    /// high], and 4 is (low, high). Any other type gives false. The low bound is at offset 8 and
+    /// the high bound at 48. Example with low 10 and high 20: 20 passes types 1 and 3, and 10
+    /// passes types 0, 1 and 2.
+    /// </summary>
+    internal unsafe static bool IsInRange(ZdFormatRange* self, double dValue)
+    {
+        bool flag2 = false;
+        // Every comparison with NaN is false, so a NaN value is never in range under any type.
+        switch (*(int*)((nint)self + 88))
+        {
+
+            case 0:
+                {
+                    int num1;
+                    if (dValue == *(double*)((nint)self + 8))
+                    {
+                        num1 = 1;
+                    }
+                    else
+                    {
+                        num1 = 0;
+                    }
+                    flag2 = num1 != 0;
+                    break;
+                }
+
+
+            case 1:
+                {
+                    int num5;
+                    if ((dValue >= *(double*)((nint)self + 8)) && (dValue <= *(double*)((nint)self + 48)))
+                    {
+                        num5 = 1;
+                    }
+                    else
+                    {
+                        num5 = 0;
+                    }
+                    flag2 = num5 != 0;
+                    break;
+                }
+
+
+            case 2:
+                {
+                    int num4;
+                    if ((dValue >= *(double*)((nint)self + 8)) && (dValue < *(double*)((nint)self + 48)))
+                    {
+                        num4 = 1;
+                    }
+                    else
+                    {
+                        num4 = 0;
+                    }
+                    flag2 = num4 != 0;
+                    break;
+                }
+
+
+            case 3:
+                {
+                    int num3;
+                    if ((dValue > *(double*)((nint)self + 8)) && (dValue <= *(double*)((nint)self + 48)))
+                    {
+                        num3 = 1;
+                    }
+                    else
+                    {
+                        num3 = 0;
+                    }
+                    flag2 = num3 != 0;
+                    break;
+                }
+
+
+            case 4:
+                {
+                    int num2;
+                    if ((dValue > *(double*)((nint)self + 8)) && (dValue < *(double*)((nint)self + 48)))
+                    {
+                        num2 = 1;
+                    }
+                    else
+                    {
+                        num2 = 0;
+                    }
+                    flag2 = num2 != 0;
+                    break;
+                }
+        }
+        bool ok = flag2;
+        return ok;
+    }
+
+    /// <summary>
+    /// Same rules as the double overload, reading 32-bit signed bounds at offsets 8 and 48.
+    /// </summary>
+    internal unsafe static bool IsInRange(ZdFormatRange* self, int lValue)
+    {
+        bool flag2 = false;
+        switch (*(int*)((nint)self + 88))
+        {
+
+            case 0:
+                {
+                    int num1;
+                    if (lValue == *(int*)((nint)self + 8))
+                    {
+                        num1 = 1;
+                    }
+                    else
+                    {
+                        num1 = 0;
+                    }
+                    flag2 = num1 != 0;
+                    break;
+                }
+
+
+            case 1:
+                {
+                    int num5;
+                    if ((lValue >= *(int*)((nint)self + 8)) && (lValue <= *(int*)((nint)self + 48)))
+                    {
+                        num5 = 1;
+                    }
+                    else
+                    {
+                        num5 = 0;
+                    }
+                    flag2 = num5 != 0;
+                    break;
+                }
+
+
+            case 2:
+                {
+                    int num4;
+                    if ((lValue >= *(int*)((nint)self + 8)) && (lValue < *(int*)((nint)self + 48)))
+                    {
+                        num4 = 1;
+                    }
+                    else
+                    {
+                        num4 = 0;
+                    }
+                    flag2 = num4 != 0;
+                    break;
+                }
+
+
+            case 3:
+                {
+                    int num3;
+                    if ((lValue > *(int*)((nint)self + 8)) && (lValue <= *(int*)((nint)self + 48)))
+                    {
+                        num3 = 1;
+                    }
+                    else
+                    {
+                        num3 = 0;
+                    }
+                    flag2 = num3 != 0;
+                    break;
+                }
+
+
+            case 4:
+                {
+                    int num2;
+                    if ((lValue > *(int*)((nint)self + 8)) && (lValue < *(int*)((nint)self + 48)))
+                    {
+                        num2 = 1;
+                    }
+                    else
+                    {
+                        num2 = 0;
+                    }
+                    flag2 = num2 != 0;
+                    break;
+                }
+        }
+        bool ok = flag2;
+        return ok;
+    }
+
+    /// <summary>
+    /// Reads only the first two bytes of each block as signed 16-bit bounds.
+    /// </summary>
+    internal unsafe static bool IsInRange(ZdFormatRange* self, short wValue)
+    {
+        bool flag2 = false;
+        switch (*(int*)((nint)self + 88))
+        {
+
+            case 0:
+                {
+                    int num1;
+                    if (wValue == *(short*)((nint)self + 8))
+                    {
+                        num1 = 1;
+                    }
+                    else
+                    {
+                        num1 = 0;
+                    }
+                    flag2 = num1 != 0;
+                    break;
+                }
+
+
+            case 1:
+                {
+                    int num5;
+                    if ((wValue >= *(short*)((nint)self + 8)) && (wValue <= *(short*)((nint)self + 48)))
+                    {
+                        num5 = 1;
+                    }
+                    else
+                    {
+                        num5 = 0;
+                    }
+                    flag2 = num5 != 0;
+                    break;
+                }
+
+
+            case 2:
+                {
+                    int num4;
+                    if ((wValue >= *(short*)((nint)self + 8)) && (wValue < *(short*)((nint)self + 48)))
+                    {
+                        num4 = 1;
+                    }
+                    else
+                    {
+                        num4 = 0;
+                    }
+                    flag2 = num4 != 0;
+                    break;
+                }
+
+
+            case 3:
+                {
+                    int num3;
+                    if ((wValue > *(short*)((nint)self + 8)) && (wValue <= *(short*)((nint)self + 48)))
+                    {
+                        num3 = 1;
+                    }
+                    else
+                    {
+                        num3 = 0;
+                    }
+                    flag2 = num3 != 0;
+                    break;
+                }
+
+
+            case 4:
+                {
+                    int num2;
+                    if ((wValue > *(short*)((nint)self + 8)) && (wValue < *(short*)((nint)self + 48)))
+                    {
+                        num2 = 1;
+                    }
+                    else
+                    {
+                        num2 = 0;
+                    }
+                    flag2 = num2 != 0;
+                    break;
+                }
+        }
+        bool ok = flag2;
+        return ok;
+    }
+
+    internal unsafe static bool IsInRange(ZdFormatRange* self, uint ulValue)
+    {
+        bool flag2 = false;
+        switch (*(int*)((nint)self + 88))
+        {
+
+            case 0:
+                {
+                    int num1;
+                    // Equality on the reinterpreted bits gives the same result as an unsigned
+                    // comparison.
+                    if (((int)ulValue == *(int*)((nint)self + 8)))
+                    {
+                        num1 = 1;
+                    }
+                    else
+                    {
+                        num1 = 0;
+                    }
+                    flag2 = num1 != 0;
+                    break;
+                }
+
+
+            case 1:
+                {
+                    int num5;
+                    // The stored bounds are reinterpreted as unsigned, so a stored -1 acts as
+                    // 4294967295 and a negative low bound excludes most values.
+                    if ((ulValue >= (uint)(*(int*)((nint)self + 8))) && (ulValue <= (uint)(*(int*)((nint)self + 48))))
+                    {
+                        num5 = 1;
+                    }
+                    else
+                    {
+                        num5 = 0;
+                    }
+                    flag2 = num5 != 0;
+                    break;
+                }
+
+
+            case 2:
+                {
+                    int num4;
+                    if ((ulValue >= (uint)(*(int*)((nint)self + 8))) && (ulValue < (uint)(*(int*)((nint)self + 48))))
+                    {
+                        num4 = 1;
+                    }
+                    else
+                    {
+                        num4 = 0;
+                    }
+                    flag2 = num4 != 0;
+                    break;
+                }
+
+
+            case 3:
+                {
+                    int num3;
+                    if ((ulValue > (uint)(*(int*)((nint)self + 8))) && (ulValue <= (uint)(*(int*)((nint)self + 48))))
+                    {
+                        num3 = 1;
+                    }
+                    else
+                    {
+                        num3 = 0;
+                    }
+                    flag2 = num3 != 0;
+                    break;
+                }
+
+
+            case 4:
+                {
+                    int num2;
+                    if ((ulValue > (uint)(*(int*)((nint)self + 8))) && (ulValue < (uint)(*(int*)((nint)self + 48))))
+                    {
+                        num2 = 1;
+                    }
+                    else
+                    {
+                        num2 = 0;
+                    }
+                    flag2 = num2 != 0;
+                    break;
+                }
+        }
+        bool ok = flag2;
+        return ok;
+    }
+
+    /// <summary>
+    /// Reads the first two bytes of each block as unsigned 16-bit bounds.
+    /// </summary>
+    internal unsafe static bool IsInRange(ZdFormatRange* self, ushort uwValue)
+    {
+        bool flag2 = false;
+        switch (*(int*)((nint)self + 88))
+        {
+
+            case 0:
+                {
+                    int num1;
+                    if (uwValue == *(ushort*)((nint)self + 8))
+                    {
+                        num1 = 1;
+                    }
+                    else
+                    {
+                        num1 = 0;
+                    }
+                    flag2 = num1 != 0;
+                    break;
+                }
+
+
+            case 1:
+                {
+                    int num5;
+                    if ((uwValue >= *(ushort*)((nint)self + 8)) && (uwValue <= *(ushort*)((nint)self + 48)))
+                    {
+                        num5 = 1;
+                    }
+                    else
+                    {
+                        num5 = 0;
+                    }
+                    flag2 = num5 != 0;
+                    break;
+                }
+
+
+            case 2:
+                {
+                    int num4;
+                    if ((uwValue >= *(ushort*)((nint)self + 8)) && (uwValue < *(ushort*)((nint)self + 48)))
+                    {
+                        num4 = 1;
+                    }
+                    else
+                    {
+                        num4 = 0;
+                    }
+                    flag2 = num4 != 0;
+                    break;
+                }
+
+
+            case 3:
+                {
+                    int num3;
+                    if ((uwValue > *(ushort*)((nint)self + 8)) && (uwValue <= *(ushort*)((nint)self + 48)))
+                    {
+                        num3 = 1;
+                    }
+                    else
+                    {
+                        num3 = 0;
+                    }
+                    flag2 = num3 != 0;
+                    break;
+                }
+
+
+            case 4:
+                {
+                    int num2;
+                    if ((uwValue > *(ushort*)((nint)self + 8)) && (uwValue < *(ushort*)((nint)self + 48)))
+                    {
+                        num2 = 1;
+                    }
+                    else
+                    {
+                        num2 = 0;
+                    }
+                    flag2 = num2 != 0;
+                    break;
+                }
+        }
+        bool ok = flag2;
+        return ok;
+    }
+
+    internal unsafe static ZdFormatRange.RangeType GetRangeType(ZdFormatRange* self)
+    {
+        ZdFormatRange.RangeType type1 = (ZdFormatRange.RangeType)(*(int*)((nint)self + 88));
+        return type1;
+    }
+
+    /// <summary>
+    /// Returns the range to type 0 with both blocks fully zeroed; the byte at offset 92 is kept.
+    /// Zeroing the whole blocks matters because equality and ordering compare all 40 bytes.
+    /// </summary>
+    internal unsafe static void ResetRange(ZdFormatRange* self)
+    {
+        *(int*)((nint)self + 88) = 0;
+        memset((void*)((nint)self + 8), 0, 40u);
+        memset((void*)((nint)self + 48), 0, 40u);
+    }
+
+    internal unsafe static int CompareOrdinal(sbyte* left, sbyte* right)
+    {
+        // strcmp compares bytes up to the first NUL; only the sign of the result carries meaning.
+        int num1 = strcmp(left, right);
+        return num1;
+    }
+
+    internal unsafe static int CompareIgnoreCase(sbyte* left, sbyte* right)
+    {
+        // stricmp compares without regard to letter case; only the sign of the result carries
+        // meaning.
+        int num1 = stricmp(left, right);
+        return num1;
+    }
+
+    internal unsafe static std.VectorProxy* GetLineSecondaryRange(ZdFormatLine* self)
+    {
+        std.VectorProxy*    afPtr1 = (std.VectorProxy*)((nint)self + 32);
+        return afPtr1;
+    }
+
+    internal unsafe static std.VectorProxy* GetLineChildRange(ZdFormatLine* self)
+    {
+        std.VectorProxy*    afPtr1 = (std.VectorProxy*)((nint)self + 4);
+        return afPtr1;
+    }
+
+    internal unsafe static sbyte GetDataType(ZdFormat* self)
+    {
+        // The data type is the single byte at offset 60.
+        sbyte num1 = *(sbyte*)((nint)self + 60);
+        return num1;
+    }
+
+    internal unsafe static void SetDataType(ZdFormat* self, sbyte cDataType)
+    {
+        *(sbyte*)((nint)self + 60) = cDataType;
+    }
+
+    internal unsafe static int CompareStringsOrdinal(sbyte* left, sbyte* right)
+    {
+        int num1 = strcmp(left, right);
+        return num1;
+    }
+
+    internal unsafe static int CompareStringsIgnoreCase(sbyte* left, sbyte* right)
+    {
+        int num1 = stricmp(left, right);
+        return num1;
+    }
+
+    internal unsafe static void ResizeCharBuffer(std.CharBuffer* self, uint _Newsize)
+    {
+        // Growth pads new characters with 0.
+        ResizeCharBuffer(self, _Newsize, (sbyte)0);
+    }
+
+    internal unsafe static bool IsBufferEmpty(std.CharBuffer* self)
+    {
+        int num1;
+        if (GetBufferLength(self) == 0)
+        {
+            num1 = 1;
+        }
+        else
+        {
+            num1 = 0;
+        }
+        bool ok = num1 != 0;
+        return ok;
+    }
+
+    internal unsafe static std.RangeContainer* AssignRanges(std.RangeContainer* self, std.RangeContainer* _Right)
+    {
+        ZdFormatRange* zdFormatRangePtr1;
+        std.RangeContainer* njPtr1;
+        // Self-assignment returns at once. Without this guard the last branch would free the
+        // storage it then copies from.
+        if (self != _Right)
+        {
+            // An empty source goes through ClearRanges instead of any copy.
+            if (GetRangeCount(_Right) == 0)
+            {
+                ClearRanges(self);
+            }
+            else if (GetRangeCount(_Right) <= GetRangeCount(self))
+            {
+                // The source is no larger than self, so it is assigned over the leading elements
+                // and the surplus tail is destroyed. End then becomes begin plus count times 96.
+                // Example: self holds 5 and the source 3, so 2 are destroyed and end = begin +
+                // 288.
+                ZdFormatRange*  zdFormatRangePtr2 = CopyRanges((ZdFormatRange*)(*(int*)((nint)_Right + 12)), (ZdFormatRange*)(*(int*)((nint)_Right + 16)), (ZdFormatRange*)(*(int*)((nint)self + 12)));
+                DestroyRangeElements(self, zdFormatRangePtr2, (ZdFormatRange*)(*(int*)((nint)self + 16)));
+                *(int*)((nint)self + 16) = *(int*)((nint)self + 12) + (int)(GetRangeCount(_Right) * 96);
+            }
+            else if (GetRangeCount(_Right) <= GetRangeCapacity(self))
+            {
+                // Splits the source at self's current count. The first GetRangeCount(self) source
+                // elements are assigned over live ones, and the rest are copy-constructed into the
+                // raw slots after self's end. Example: self holds 3, source holds 5, capacity is
+                // 8, so 3 are assigned, 2 are constructed and end moves forward 192 bytes.
+                zdFormatRangePtr1 = (ZdFormatRange*)(*(int*)((nint)_Right + 12) + (int)(GetRangeCount(self) * 96));
+                CopyRanges((ZdFormatRange*)(*(int*)((nint)_Right + 12)), zdFormatRangePtr1, (ZdFormatRange*)(*(int*)((nint)self + 12)));
+                *(int*)((nint)self + 16) = (int)CopyConstructRanges(self, zdFormatRangePtr1, (ZdFormatRange*)(*(int*)((nint)_Right + 16)), (ZdFormatRange*)(*(int*)((nint)self + 16)));
+            }
+            else
+            {
+                // The old block must be destroyed and freed here, before ReserveRanges.
+                // ReserveRanges zeroes begin, end and capacity end without freeing anything, so
+                // calling it first would lose the block.
+                if (*(int*)((nint)self + 12) != 0)
+                {
+                    DestroyRangeElements(self, (ZdFormatRange*)(*(int*)((nint)self + 12)), (ZdFormatRange*)(*(int*)((nint)self + 16)));
+                    DeallocateRanges((std.StdNumericOperators*)((nint)self + 8), (ZdFormatRange*)(*(int*)((nint)self + 12)), (uint)((*(int*)((nint)self + 20) - *(int*)((nint)self + 12)) / 96));
+                }
+                // ReserveRanges returns false only for a zero count, and an empty source was
+                // already handled above, so the copy runs whenever it returns. If it throws, the
+                // container stays empty with all three pointers zeroed.
+                if (ReserveRanges(self, GetRangeCount(_Right)))
+                {
+                    *(int*)((nint)self + 16) = (int)CopyConstructRanges(self, (ZdFormatRange*)(*(int*)((nint)_Right + 12)), (ZdFormatRange*)(*(int*)((nint)_Right + 16)), (ZdFormatRange*)(*(int*)((nint)self + 12)));
+                }
+            }
+        }
+        njPtr1 = self;
+        return njPtr1;
+    }
+
+    internal unsafe static std.MutableRangeIterator* GetRangeBeginIterator(std.RangeContainer* self, std.MutableRangeIterator* result)
+    {
+        InitRangeIterator(result, (ZdFormatRange*)(*(int*)((nint)self + 12)), (std._Container_base_aux*)self);
+        std.MutableRangeIterator*     nkPtr1 = result;
+        return nkPtr1;
+    }
+
+    internal unsafe static std.MutableRangeIterator* GetRangeEndIterator(std.RangeContainer* self, std.MutableRangeIterator* result)
+    {
+        InitRangeIterator(result, (ZdFormatRange*)(*(int*)((nint)self + 16)), (std._Container_base_aux*)self);
+        std.MutableRangeIterator*     nkPtr1 = result;
+        return nkPtr1;
+    }
+
+    internal unsafe static uint GetRangeCount(std.RangeContainer* self)
+    {
+        // Ranges are 96 bytes each, and the count is the byte span from begin at offset 12 to end
+        // at offset 16. Example: a span of 288 bytes gives 3.
+        uint num1 = (uint)((*(int*)((nint)self + 16) - *(int*)((nint)self + 12)) / 96);
+        return num1;
+    }
+
+    internal unsafe static ZdFormatRange* GetRangeAt(std.RangeContainer* self, uint _Pos)
+    {
+        ZdFormatRange* zdFormatRangePtr1;
+        // An index at or past the count is reported through the C runtime invalid-parameter
+        // handler.
+        if (_Pos >= GetRangeCount(self))
+        {
+            _invalid_parameter_noinfo();
+        }
+        zdFormatRangePtr1 = (ZdFormatRange*)(*(int*)((nint)self + 12) + (int)(_Pos * 96));
+        return zdFormatRangePtr1;
+    }
+
+    internal unsafe static std.LineContainer* AssignLines(std.LineContainer* self, std.LineContainer* _Right)
+    {
+        ZdFormatLine* zdFormatLinePtr1;
+        std.LineContainer* duPtr1;
+        // Guards self-assignment, which would otherwise free the source block before copying from
+        // it.
+        if (self != _Right)
+        {
+            if (GetLineListCount(_Right) == 0)
+            {
+                ClearLines(self);
+            }
+            else if (GetLineListCount(_Right) <= GetLineListCount(self))
+            {
+                // Surplus lines past the source count are destroyed and end is reset to begin +
+                // count * 88.
+                ZdFormatLine*   zdFormatLinePtr2 = CopyLines((ZdFormatLine*)(*(int*)((nint)_Right + 12)), (ZdFormatLine*)(*(int*)((nint)_Right + 16)), (ZdFormatLine*)(*(int*)((nint)self + 12)));
+                DestroyLineElements(self, zdFormatLinePtr2, (ZdFormatLine*)(*(int*)((nint)self + 16)));
+                *(int*)((nint)self + 16) = *(int*)((nint)self + 12) + (int)(GetLineListCount(_Right) * 88);
+            }
+            else if (GetLineListCount(_Right) <= GetLineAllocatedCount(self))
+            {
+                // Same split as for ranges, with 88-byte lines: the elements up to self's count
+                // are assigned, the rest copy-constructed past self's end. Example: self 2, source
+                // 4, capacity 6, so end moves 176 bytes.
+                zdFormatLinePtr1 = (ZdFormatLine*)(*(int*)((nint)_Right + 12) + (int)(GetLineListCount(self) * 88));
+                CopyLines((ZdFormatLine*)(*(int*)((nint)_Right + 12)), zdFormatLinePtr1, (ZdFormatLine*)(*(int*)((nint)self + 12)));
+                *(int*)((nint)self + 16) = (int)CopyLinesWithAllocator(self, zdFormatLinePtr1, (ZdFormatLine*)(*(int*)((nint)_Right + 16)), (ZdFormatLine*)(*(int*)((nint)self + 16)));
+            }
+            else
+            {
+                // The old line block is freed before ReserveLines, which overwrites the three
+                // pointers without freeing them.
+                if (*(int*)((nint)self + 12) != 0)
+                {
+                    DestroyLineElements(self, (ZdFormatLine*)(*(int*)((nint)self + 12)), (ZdFormatLine*)(*(int*)((nint)self + 16)));
+                    DeallocateLines((std.StdFacetOperators*)((nint)self + 8), (ZdFormatLine*)(*(int*)((nint)self + 12)), (uint)((*(int*)((nint)self + 20) - *(int*)((nint)self + 12)) / 88));
+                }
+                if (ReserveLines(self, GetLineListCount(_Right)))
+                {
+                    *(int*)((nint)self + 16) = (int)CopyLinesWithAllocator(self, (ZdFormatLine*)(*(int*)((nint)_Right + 12)), (ZdFormatLine*)(*(int*)((nint)_Right + 16)), (ZdFormatLine*)(*(int*)((nint)self + 12)));
+                }
+            }
+        }
+        duPtr1 = self;
+        return duPtr1;
+    }
+
+    internal unsafe static std.MutableLineIterator* GetLineBeginIterator(std.LineContainer* self, std.MutableLineIterator* result)
+    {
+        InitLineIterator(result, (ZdFormatLine*)(*(int*)((nint)self + 12)), (std._Container_base_aux*)self);
+        std.MutableLineIterator*     dvPtr1 = result;
+        return dvPtr1;
+    }
+
+    internal unsafe static std.MutableLineIterator* GetLineEndIterator(std.LineContainer* self, std.MutableLineIterator* result)
+    {
+        InitLineIterator(result, (ZdFormatLine*)(*(int*)((nint)self + 16)), (std._Container_base_aux*)self);
+        std.MutableLineIterator*     dvPtr1 = result;
+        return dvPtr1;
+    }
+
+    internal unsafe static uint GetLineListCount(std.LineContainer* self)
+    {
+        // Lines are 88 bytes each, so a span of 264 bytes gives 3.
+        uint num1 = (uint)((*(int*)((nint)self + 16) - *(int*)((nint)self + 12)) / 88);
+        return num1;
+    }
+
+    internal unsafe static uint GetByteCount(std.ByteContainer* self)
+    {
+        // The elements are single bytes, so the span is the count with no division.
+        uint num1 = (uint)(*(int*)((nint)self + 16) - *(int*)((nint)self + 12));
+        return num1;
+    }
+
+    internal unsafe static byte* GetByteAt(std.ByteContainer* self, uint _Pos)
+    {
+        byte*   numPtr1;
+        // A position at or past the byte count is reported through the invalid-parameter handler.
+        if (_Pos >= GetByteCount(self))
+        {
+            _invalid_parameter_noinfo();
+        }
+        numPtr1 = (byte*)(*(int*)((nint)self + 12) + (int)_Pos);
+        return numPtr1;
+    }
+
+    internal unsafe static std.MutableRangeIterator* ResetRangeIterator(std.MutableRangeIterator* self)
+    {
+        ResetIteratorBase((std.RangeIterator*)self);
+        return self;
+    }
+
+    internal unsafe static ZdFormatRange* DereferenceRangeIterator(std.MutableRangeIterator* self)
+    {
+        ZdFormatRange*  zdFormatRangePtr1 = DereferenceIteratorBase((std.RangeIterator*)self);
+        return zdFormatRangePtr1;
+    }
+
+    internal unsafe static bool IteratorNotEquals(std.RangeIterator* self, std.RangeIterator* _Right)
+    {
+        int num1;
+        if (!IteratorEquals(self, _Right))
+        {
+            num1 = 1;
+        }
+        else
+        {
+            num1 = 0;
+        }
+        bool ok = num1 != 0;
+        return ok;
+    }
+
+    internal unsafe static void DisposeRangeAdapter(std.RangeAdapter* self)
+    {
+        DisposeRangeAdapterBase((std.RangeAdapterBase*)self);
+    }
+
+    internal unsafe static void DisposeRangeOwner(std.RangeOwner* self)
+    {
+        DisposeRangeOwnerBase((std.RangeOwnerBase*)self);
+    }
+
+    internal unsafe static uint GetRangeCapacity(std.RangeContainer* self)
+    {
+        // A null begin means no storage, and capacity is then 0. Otherwise it is the span from
+        // begin to capacity end at offset 20, divided by 96.
+        int num1;
+        if (*(int*)((nint)self + 12) == 0)
+        {
+            num1 = 0;
+        }
+        else
+        {
+            num1 = (*(int*)((nint)self + 20) - *(int*)((nint)self + 12)) / 96;
+        }
+        uint num2 = (uint)num1;
+        return num2;
+    }
+
+    internal unsafe static std.RangeIterator* GetRangeBeginIterator(std.RangeContainer* self, std.RangeIterator* result)
+    {
+        InitIteratorBase(result, (ZdFormatRange*)(*(int*)((nint)self + 12)), (std._Container_base_aux*)self);
+        std.RangeIterator*     ndPtr1 = result;
+        return ndPtr1;
+    }
+
+    /// <summary>
+    /// Overwrites begin, end and capacity end without freeing, so callers free any old block first.
+    /// A zero capacity leaves the container empty and returns false. A capacity above the allocator
+    /// maximum raises ThrowRangeLengthError with the pointers already zeroed.
+    /// </summary>
+    internal unsafe static bool ReserveRanges(std.RangeContainer* self, uint _Capacity)
+    {
+        *(int*)((nint)self + 12) = 0;
+        *(int*)((nint)self + 16) = 0;
+        *(int*)((nint)self + 20) = 0;
+        bool flag1;
+        if (_Capacity == 0)
+        {
+            flag1 = false;
+        }
+        else
+        {
+            if (GetRangeStorageCapacity(self) < _Capacity)
+            {
+                ThrowRangeLengthError();
+            }
+            else
+            {
+                ZdFormatRange*  zdFormatRangePtr1 = AllocateRanges((std.StdNumericOperators*)((nint)self + 8), _Capacity);
+                *(int*)((nint)self + 12) = (int)zdFormatRangePtr1;
+                *(int*)((nint)self + 16) = (int)zdFormatRangePtr1;
+                *(int*)((nint)self + 20) = (int)zdFormatRangePtr1 + (int)_Capacity * 96;
+            }
+            flag1 = true;
+        }
+        return flag1;
+    }
+
+    internal unsafe static void DestroyRangeElements(std.RangeContainer* self, ZdFormatRange* _First, ZdFormatRange* _Last)
+    {
+        DestroyRanges(_First, _Last, (std.StdNumericOperators*)((nint)self + 8));
+    }
+
+    /// <summary>
+    /// The pointers are zeroed after freeing, so a second call finds begin null and does nothing.
+    /// </summary>
+    internal unsafe static void FreeRangeStorage(std.RangeContainer* self)
+    {
+        if (*(int*)((nint)self + 12) != 0)
+        {
+            DestroyRangeElements(self, (ZdFormatRange*)(*(int*)((nint)self + 12)), (ZdFormatRange*)(*(int*)((nint)self + 16)));
+            DeallocateRanges((std.StdNumericOperators*)((nint)self + 8), (ZdFormatRange*)(*(int*)((nint)self + 12)), (uint)((*(int*)((nint)self + 20) - *(int*)((nint)self + 12)) / 96));
+        }
+        *(int*)((nint)self + 12) = 0;
+        *(int*)((nint)self + 16) = 0;
+        *(int*)((nint)self + 20) = 0;
+    }
+
+    internal unsafe static ZdFormatRange* UninitFillRanges(std.RangeContainer* self, ZdFormatRange* _Ptr, uint _Count, ZdFormatRange* _Val)
+    {
+        ZdFormatRange*  zdFormatRangePtr1;
+        FillRangesWithAllocator(_Ptr, _Count, _Val, (std.StdNumericOperators*)((nint)self + 8));
+        // Returns the slot just past the filled run: 3 ranges from p end at p + 288.
+        zdFormatRangePtr1 = (ZdFormatRange*)((nint)_Ptr + (int)(_Count * 96));
+        return zdFormatRangePtr1;
+    }
+
+    internal unsafe static std.StdNumericOperators* GetRangeAllocator(std.StdNumericOperators* self)
+    {
+        return self;
+    }
+
+    [System.Runtime.CompilerServices.SpecialName]
+    internal unsafe static std.StdNumericOperators* AssignRangeAllocator(std.StdNumericOperators* self, std.StdNumericOperators* other)
+    {
+        // Nothing is taken from other; self is returned as it is.
+        return self;
+    }
+
+    /// <summary>
+    /// The count is not used; the whole block is released by its start pointer.
+    /// </summary>
+    internal unsafe static void DeallocateRanges(std.StdNumericOperators* self, ZdFormatRange* _Ptr, uint _Count)
+    {
+        delete((void*)_Ptr);
+    }
+
+    internal unsafe static uint GetLineAllocatedCount(std.LineContainer* self)
+    {
+        // A null begin gives capacity 0; otherwise the span to capacity end is divided by 88.
+        int num1;
+        if (*(int*)((nint)self + 12) == 0)
+        {
+            num1 = 0;
+        }
+        else
+        {
+            num1 = (*(int*)((nint)self + 20) - *(int*)((nint)self + 12)) / 88;
+        }
+        uint num2 = (uint)num1;
+        return num2;
+    }
+
+    internal unsafe static std.LineIterator* GetLineBeginIterator(std.LineContainer* self, std.LineIterator* result)
+    {
+        InitLineCursor(result, (ZdFormatLine*)(*(int*)((nint)self + 12)), (std._Container_base_aux*)self);
+        std.LineIterator*     clPtr1 = result;
+        return clPtr1;
+    }
+
+    internal unsafe static std.LineIterator* GetLineEndIterator(std.LineContainer* self, std.LineIterator* result)
+    {
+        InitLineCursor(result, (ZdFormatLine*)(*(int*)((nint)self + 16)), (std._Container_base_aux*)self);
+        std.LineIterator*     clPtr1 = result;
+        return clPtr1;
+    }
+
+    /// <summary>
+    /// Same contract as ReserveRanges: the old pointers are overwritten unfreed, a zero capacity
+    /// returns false, and an oversize capacity raises ThrowLineLengthError.
+    /// </summary>
+    internal unsafe static bool ReserveLines(std.LineContainer* self, uint _Capacity)
+    {
+        *(int*)((nint)self + 12) = 0;
+        *(int*)((nint)self + 16) = 0;
+        *(int*)((nint)self + 20) = 0;
+        bool flag1;
+        if (_Capacity == 0)
+        {
+            flag1 = false;
+        }
+        else
+        {
+            if (GetLineStorageCapacity(self) < _Capacity)
+            {
+                ThrowLineLengthError();
+            }
+            else
+            {
+                ZdFormatLine*   zdFormatLinePtr1 = AllocateLines((std.StdFacetOperators*)((nint)self + 8), _Capacity);
+                *(int*)((nint)self + 12) = (int)zdFormatLinePtr1;
+                *(int*)((nint)self + 16) = (int)zdFormatLinePtr1;
+                *(int*)((nint)self + 20) = (int)zdFormatLinePtr1 + (int)_Capacity * 88;
+            }
+            flag1 = true;
+        }
+        return flag1;
+    }
+
+    internal unsafe static void DestroyLineElements(std.LineContainer* self, ZdFormatLine* _First, ZdFormatLine* _Last)
+    {
+        DestroyLines(_First, _Last, (std.StdFacetOperators*)((nint)self + 8));
+    }
+
+    /// <summary>
+    /// Zeroed pointers after the free make repeated calls harmless.
+    /// </summary>
+    internal unsafe static void FreeLineStorage(std.LineContainer* self)
+    {
+        if (*(int*)((nint)self + 12) != 0)
+        {
+            DestroyLineElements(self, (ZdFormatLine*)(*(int*)((nint)self + 12)), (ZdFormatLine*)(*(int*)((nint)self + 16)));
+            DeallocateLines((std.StdFacetOperators*)((nint)self + 8), (ZdFormatLine*)(*(int*)((nint)self + 12)), (uint)((*(int*)((nint)self + 20) - *(int*)((nint)self + 12)) / 88));
+        }
+        *(int*)((nint)self + 12) = 0;
+        *(int*)((nint)self + 16) = 0;
+        *(int*)((nint)self + 20) = 0;
+    }
+
+    internal unsafe static std.StdFacetOperators* GetLineAllocator(std.StdFacetOperators* self)
+    {
+        return self;
+    }
+
+    [System.Runtime.CompilerServices.SpecialName]
+    internal unsafe static std.StdFacetOperators* AssignLineAllocator(std.StdFacetOperators* self, std.StdFacetOperators* other)
+    {
+        return self;
+    }
+
+    /// <summary>
+    /// The count is not used; the block is released by its start pointer.
+    /// </summary>
+    internal unsafe static void DeallocateLines(std.StdFacetOperators* self, ZdFormatLine* _Ptr, uint _Count)
+    {
+        delete((void*)_Ptr);
+    }
+
+    internal unsafe static std.MutableLineIterator* InitLineIterator(std.MutableLineIterator* self, ZdFormatLine* _Ptr, std._Container_base_aux* _Pvector)
+    {
+        InitLineCursor((std.LineIterator*)self, _Ptr, _Pvector);
+        return self;
+    }
+
+    internal unsafe static std.MutableLineIterator* AdvanceLineIterator(std.MutableLineIterator* self, int _Off)
+    {
+        AdvanceLineCursor((std.LineIterator*)self, _Off);
+        std.MutableLineIterator*     dvPtr1 = self;
+        return dvPtr1;
+    }
+
+    internal unsafe static ZdFormatLine* DereferenceLineIterator(std.LineIterator* self)
+    {
+        ZdFormatLine*   zdFormatLinePtr1;
+        if (!HasContainer((std._Iterator_base_aux*)self))
+        {
+            _invalid_parameter_noinfo();
+        }
+        // The pointer must be below the container's end, so the end position cannot be
+        // dereferenced. A detached iterator is rejected first.
+        if ((uint)(*(int*)((nint)self + 4)) >= (uint)(*(int*)((nint)GetContainer((std._Iterator_base_aux*)self) + 16)))
+        {
+            _invalid_parameter_noinfo();
+        }
+        zdFormatLinePtr1 = (ZdFormatLine*)(*(int*)((nint)self + 4));
+        return zdFormatLinePtr1;
+    }
+
+    internal unsafe static int LineIteratorDistance(std.LineIterator* self, std.LineIterator* _Right)
+    {
+        if (!HasContainer((std._Iterator_base_aux*)self) || (!IsSameContainer((std._Iterator_base_aux*)self, (std._Iterator_base_aux*)_Right)))
+        {
+            _invalid_parameter_noinfo();
+        }
+        // The byte difference is divided by 88: 264 bytes give 3, and the result is negative when
+        // self is before _Right. Both iterators must belong to the same container.
+        int num1 = (*(int*)((nint)self + 4) - *(int*)((nint)_Right + 4)) / 88;
+        return num1;
+    }
+
+    internal unsafe static std.MutableRangeIterator* InitRangeIterator(std.MutableRangeIterator* self, ZdFormatRange* _Ptr, std._Container_base_aux* _Pvector)
+    {
+        InitIteratorBase((std.RangeIterator*)self, _Ptr, _Pvector);
+        return self;
+    }
+
+    internal unsafe static std.MutableRangeIterator* IncrementRangeIterator(std.MutableRangeIterator* self)
+    {
+        IncrementRangeIterator((std.RangeIterator*)self);
+        std.MutableRangeIterator*     nkPtr1 = self;
+        return nkPtr1;
+    }
+
+    internal unsafe static std.MutableRangeIterator* AdvanceRangeIterator(std.MutableRangeIterator* self, int _Off)
+    {
+        AdvanceRangeIterator((std.RangeIterator*)self, _Off);
+        std.MutableRangeIterator*     nkPtr1 = self;
+        return nkPtr1;
+    }
+
+    internal unsafe static std.RangeIterator* ResetIteratorBase(std.RangeIterator* self)
+    {
+        // Detaches from the container, then clears the element pointer at offset 4.
+        ResetIteratorCore((std.IteratorCore*)self);
+        *(int*)((nint)self + 4) = 0;
+        return self;
+    }
+
+    internal unsafe static ZdFormatRange* DereferenceIteratorBase(std.RangeIterator* self)
+    {
+        ZdFormatRange*  zdFormatRangePtr1;
+        if (!HasContainer((std._Iterator_base_aux*)self))
+        {
+            _invalid_parameter_noinfo();
+        }
+        // The element pointer must lie below the container's end, so the end iterator is rejected.
+        if ((uint)(*(int*)((nint)self + 4)) >= (uint)(*(int*)((nint)GetContainer((std._Iterator_base_aux*)self) + 16)))
+        {
+            _invalid_parameter_noinfo();
+        }
+        zdFormatRangePtr1 = (ZdFormatRange*)(*(int*)((nint)self + 4));
+        return zdFormatRangePtr1;
+    }
+
+    internal unsafe static bool IteratorEquals(std.RangeIterator* self, std.RangeIterator* _Right)
+    {
+        // Both iterators must be attached to the same container before their positions are
+        // compared.
+        if (!HasContainer((std._Iterator_base_aux*)self) || (!IsSameContainer((std._Iterator_base_aux*)self, (std._Iterator_base_aux*)_Right)))
+        {
+            _invalid_parameter_noinfo();
+        }
+        int num1 = *(int*)((nint)self + 4) == *(int*)((nint)_Right + 4) ? 1 : 0;
+        bool ok = num1 != 0;
+        return ok;
+    }
+
+    internal unsafe static std.NativeLocale* AdvanceRangeCursor(std.NativeLocale* self, int _Off)
+    {
+        AdvanceLocaleCursor((std.LocaleCursor*)self, _Off);
+        std.NativeLocale*     egPtr1 = self;
+        return egPtr1;
+    }
+
+    internal unsafe static sbyte* GetCharCursorPointer(std.BufferCursor* self)
+    {
+        sbyte*  numPtr1 = GetCurrentBytePointer((std.ByteIterator*)self);
+        return numPtr1;
+    }
+
+    internal unsafe static std.IteratorCore* ResetIteratorCore(std.IteratorCore* self)
+    {
+        ResetIteratorCoreBase((std.IteratorCoreBase*)self);
+        return self;
+    }
+
+    internal unsafe static std.IteratorCoreBase* ResetIteratorCoreBase(std.IteratorCoreBase* self)
+    {
+        ResetIteratorAux((std._Iterator_base_aux*)self);
+        return self;
+    }
+
+    internal unsafe static sbyte* FillCharBuffer(std.CharBuffer* self, sbyte* _Ptr, uint _Count, sbyte* _Val)
+    {
+        sbyte*  numPtr1;
+        FillCharsWithAllocator(_Ptr, _Count, _Val, (std.BlockHandle*)((nint)self + 8));
+        // Each char is one byte, so the filled run ends at _Ptr + _Count.
+        numPtr1 = (sbyte*)((nint)_Ptr + (int)_Count);
+        return numPtr1;
+    }
+
+    internal unsafe static uint GetRangeStorageCapacity(std.RangeContainer* self)
+    {
+        uint num1 = GetMaxRangeCount((std.StdNumericOperators*)((nint)self + 8));
+        return num1;
+    }
+
+    internal unsafe static ZdFormatRange* AllocateRanges(std.StdNumericOperators* self, uint _Count)
+    {
+        ZdFormatRange*  zdFormatRangePtr1 = AllocateRangeBlock(_Count, 0);
+        return zdFormatRangePtr1;
+    }
+
+    internal unsafe static uint GetLineStorageCapacity(std.LineContainer* self)
+    {
+        uint num1 = GetMaxLineCount((std.StdFacetOperators*)((nint)self + 8));
+        return num1;
+    }
+
+    internal unsafe static ZdFormatLine* FillLineBuffer(std.LineContainer* self, ZdFormatLine* _Ptr, uint _Count, ZdFormatLine* _Val)
+    {
+        ZdFormatLine*   zdFormatLinePtr1;
+        FillLinesWithAllocator(_Ptr, _Count, _Val, (std.StdFacetOperators*)((nint)self + 8));
+        // Returns the slot after the last filled line: 2 lines from p end at p + 176.
+        zdFormatLinePtr1 = (ZdFormatLine*)((nint)_Ptr + (int)(_Count * 88));
+        return zdFormatLinePtr1;
+    }
+
+    internal unsafe static ZdFormatLine* AllocateLines(std.StdFacetOperators* self, uint _Count)
+    {
+        ZdFormatLine*  zdFormatLinePtr1 = AllocateLineBlock(_Count, 0);
+        return zdFormatLinePtr1;
+    }
+
+    internal unsafe static std.LineIterator* InitLineCursor(std.LineIterator* self, ZdFormatLine* _Ptr, std._Container_base_aux* _Pvector)
+    {
+        ValidateIterator((std.IteratorHandle*)self);
+        // The pointer must lie in [begin, end] inclusive, so the end position is accepted, and a
+        // null container is rejected.
+        if ((_Pvector == null) || ((uint)(*(int*)((nint)_Pvector + 12))) > (ulong)_Ptr || ((ulong)_Ptr > (uint)(*(int*)((nint)_Pvector + 16))))
+        {
+            _invalid_parameter_noinfo();
+        }
+        AdoptContainer((std._Iterator_base_aux*)self, _Pvector);
+        *(int*)((nint)self + 4) = (int)_Ptr;
+        return self;
+    }
+
+    internal unsafe static std.LineIterator* AdvanceLineCursor(std.LineIterator* self, int _Off)
+    {
+        if (!HasContainer((std._Iterator_base_aux*)self))
+        {
+            _invalid_parameter_noinfo();
+        }
+        // The moved position must stay within [begin, end]. Example: _Off -2 moves back 176 bytes
+        // and is refused if that passes begin.
+        if ((uint)(*(int*)((nint)self + 4) + _Off * 88) > (uint)(*(int*)((nint)GetContainer((std._Iterator_base_aux*)self) + 16)) || (uint)(*(int*)((nint)self + 4) + _Off * 88) < (uint)(*(int*)((nint)GetContainer((std._Iterator_base_aux*)self) + 12)))
+        {
+            _invalid_parameter_noinfo();
+        }
+        *(int*)((nint)self + 4) = *(int*)((nint)self + 4) + _Off * 88;
+        std.LineIterator*     clPtr1 = self;
+        return clPtr1;
+    }
+
+    internal unsafe static std.RangeIterator* InitIteratorBase(std.RangeIterator* self, ZdFormatRange* _Ptr, std._Container_base_aux* _Pvector)
+    {
+        ResetIteratorCore((std.IteratorCore*)self);
+        // Same inclusive [begin, end] check as for line cursors, so end iterators can be formed.
+        if ((_Pvector == null) || ((uint)(*(int*)((nint)_Pvector + 12))) > (ulong)_Ptr || ((ulong)_Ptr > (uint)(*(int*)((nint)_Pvector + 16))))
+        {
+            _invalid_parameter_noinfo();
+        }
+        AdoptContainer((std._Iterator_base_aux*)self, _Pvector);
+        *(int*)((nint)self + 4) = (int)_Ptr;
+        return self;
+    }
+
+    internal unsafe static std.RangeIterator* IncrementRangeIterator(std.RangeIterator* self)
+    {
+        if (!HasContainer((std._Iterator_base_aux*)self))
+        {
+            _invalid_parameter_noinfo();
+        }
+        // Stepping from the end position is refused; each step moves 96 bytes.
+        if ((uint)(*(int*)((nint)self + 4)) >= (uint)(*(int*)((nint)GetContainer((std._Iterator_base_aux*)self) + 16)))
+        {
+            _invalid_parameter_noinfo();
+        }
+        *(int*)((nint)self + 4) = *(int*)((nint)self + 4) + 96;
+        std.RangeIterator*     ndPtr1 = self;
+        return ndPtr1;
+    }
+}
