@@ -80,6 +80,17 @@ namespace CStageTestingFramework.csDllUtilities
         private unsafe ZdFormatLine* gZdFormatLine;
 
         /// <summary>
+        ///     Builds the record layout from a comma delimited list of values and low-high ranges.
+        /// </summary>
+        /// <param name="sFormat">The list, for example "8000-8713, 8800-9136".</param>
+        /// <param name="sName">The name of the line.</param>
+        /// <param name="sType">The field type, one of the type text values above.</param>
+        public unsafe csFormatLine(string sFormat, string sName, string sType)
+        {
+            this.gZdFormatLine = ZdFormatLine.Create(this.StringToChars(sFormat), (sbyte)sType[0]);
+        }
+
+        /// <summary>
         ///     Gets whether the passed value is in the record layout.
         /// </summary>
         /// <param name="sValue">The value to evaluate.</param>
