@@ -116,7 +116,7 @@ internal partial class Module1
       if (*(int*)((nint)buffer + 12) != 0)
       {
          FillBuffer(buffer, (sbyte*)*(int*)((nint)buffer + 12), (sbyte*)*(int*)((nint)buffer + 16));
-         CopyToBuffer((std.BlockHandle*)((nint)buffer + 8), (sbyte*)*(int*)((nint)buffer + 12), 
+         DeallocateBlock((std.BlockHandle*)((nint)buffer + 8), (sbyte*)*(int*)((nint)buffer + 12), 
             (uint)(*(int*)((nint)buffer + 20) - *(int*)((nint)buffer + 12)));
       }
 
@@ -377,7 +377,7 @@ internal partial class Module1
    internal static unsafe std.KeyValuePair* AssignFrom(std.KeyValuePair* target, std.KeyValuePair* source)
    {
       *(int*)target = *(int*)source;
-      AssignString((ZdString*)((nint)target + 4), (ZdString*)((nint)source + 4));
+      CopyStringValue((ZdString*)((nint)target + 4), (ZdString*)((nint)source + 4));
       return target;
    }
 
@@ -562,7 +562,7 @@ internal partial class Module1
          // _Capacity * 4 still fits in 32 bits.
          if (GetVectorMaxSize(vector) < _Capacity)
          {
-            ThrowVectorTooLong();
+            ThrowLengthError();
          }
          else
          {
@@ -588,7 +588,7 @@ internal partial class Module1
    {
       *(int*)((nint)map + 24) = (int)CreateHeadNode(map);
       *SetNodeIsNilFlagOf((std.NodeEntry._Node*)*(int*)((nint)map + 24)) = 1;
-      *(int*)SetRootLink(map) = *(int*)((nint)map + 24);
+      *(int*)StringMapRootLink(map) = *(int*)((nint)map + 24);
       *(int*)SetLeftmostLink(map) = *(int*)((nint)map + 24);
       *(int*)SetRightmostLink(map) = *(int*)((nint)map + 24);
       *(int*)((nint)map + 28) = 0;
@@ -845,7 +845,7 @@ internal partial class Module1
    internal static unsafe int* MoveIntsForward(int* _First, int* _Last, int* _Dest, std.StdHandleOperators* _Al, 
       std._Undefined_move_tag moveTag, std._Range_checked_iterator_tag checkedTag)
    {
-      int* end = MoveIntsUnchecked(_First, _Last, _Dest, _Al);
+      int* end = CopyIntsUninitialized(_First, _Last, _Dest, _Al);
       return end;
    }
 
@@ -1088,8 +1088,8 @@ internal partial class Module1
    /// </summary>
    internal static unsafe void SetExceptionMessage(ZdException* exception, sbyte* sMessage)
    {
-      FreeMemory((void*)*(int*)((nint)exception + 4));
-      sbyte* copy = (sbyte*)AllocateMemory(strlen(sMessage) + 1u);
+      delete((void*)*(int*)((nint)exception + 4));
+      sbyte* copy = (sbyte*)@new(strlen(sMessage) + 1u);
       *(sbyte**)((nint)exception + 4) = copy;
       strcpy((sbyte*)*(int*)((nint)exception + 4), sMessage);
    }

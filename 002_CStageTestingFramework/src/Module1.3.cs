@@ -76,7 +76,7 @@ internal partial class Module1
     internal unsafe static void ResetMalformedState(ZdMalformedDataException* self)
     {
         ResetMalformedDetails((ZdMalformedDataException*)((nint)self + 40));
-        ResetException((ZdException*)((nint)self + 40));
+        ClearExceptionFields((ZdException*)((nint)self + 40));
     }
 
     internal unsafe static ZdFormatRange* AssignRange(ZdFormatRange* self, ZdFormatRange* rhs)
@@ -979,7 +979,7 @@ internal partial class Module1
     /// <summary>
     /// Overwrites begin, end and capacity end without freeing, so callers free any old block first.
     /// A zero capacity leaves the container empty and returns false. A capacity above the allocator
-    /// maximum raises ThrowRangeLengthError with the pointers already zeroed.
+    /// maximum raises ThrowLengthError with the pointers already zeroed.
     /// </summary>
     internal unsafe static bool ReserveRanges(std.RangeContainer* self, uint _Capacity)
     {
@@ -995,7 +995,7 @@ internal partial class Module1
         {
             if (GetRangeStorageCapacity(self) < _Capacity)
             {
-                ThrowRangeLengthError();
+                ThrowLengthError();
             }
             else
             {
@@ -1090,7 +1090,7 @@ internal partial class Module1
 
     /// <summary>
     /// Same contract as ReserveRanges: the old pointers are overwritten unfreed, a zero capacity
-    /// returns false, and an oversize capacity raises ThrowLineLengthError.
+    /// returns false, and an oversize capacity raises ThrowLengthError.
     /// </summary>
     internal unsafe static bool ReserveLines(std.LineContainer* self, uint _Capacity)
     {
@@ -1106,7 +1106,7 @@ internal partial class Module1
         {
             if (GetLineStorageCapacity(self) < _Capacity)
             {
-                ThrowLineLengthError();
+                ThrowLengthError();
             }
             else
             {
@@ -1175,13 +1175,13 @@ internal partial class Module1
     internal unsafe static ZdFormatLine* DereferenceLineIterator(std.LineIterator* self)
     {
         ZdFormatLine*   zdFormatLinePtr1;
-        if (!HasContainer((std._Iterator_base_aux*)self))
+        if (!IsIteratorAttached((std._Iterator_base_aux*)self))
         {
             _invalid_parameter_noinfo();
         }
         // The pointer must be below the container's end, so the end position cannot be
         // dereferenced. A detached iterator is rejected first.
-        if ((uint)(*(int*)((nint)self + 4)) >= (uint)(*(int*)((nint)GetContainer((std._Iterator_base_aux*)self) + 16)))
+        if ((uint)(*(int*)((nint)self + 4)) >= (uint)(*(int*)((nint)GetIteratorContainer((std._Iterator_base_aux*)self) + 16)))
         {
             _invalid_parameter_noinfo();
         }
@@ -1191,7 +1191,7 @@ internal partial class Module1
 
     internal unsafe static int LineIteratorDistance(std.LineIterator* self, std.LineIterator* _Right)
     {
-        if (!HasContainer((std._Iterator_base_aux*)self) || (!IsSameContainer((std._Iterator_base_aux*)self, (std._Iterator_base_aux*)_Right)))
+        if (!IsIteratorAttached((std._Iterator_base_aux*)self) || (!IsSameContainer((std._Iterator_base_aux*)self, (std._Iterator_base_aux*)_Right)))
         {
             _invalid_parameter_noinfo();
         }
@@ -1232,12 +1232,12 @@ internal partial class Module1
     internal unsafe static ZdFormatRange* DereferenceIteratorBase(std.RangeIterator* self)
     {
         ZdFormatRange*  zdFormatRangePtr1;
-        if (!HasContainer((std._Iterator_base_aux*)self))
+        if (!IsIteratorAttached((std._Iterator_base_aux*)self))
         {
             _invalid_parameter_noinfo();
         }
         // The element pointer must lie below the container's end, so the end iterator is rejected.
-        if ((uint)(*(int*)((nint)self + 4)) >= (uint)(*(int*)((nint)GetContainer((std._Iterator_base_aux*)self) + 16)))
+        if ((uint)(*(int*)((nint)self + 4)) >= (uint)(*(int*)((nint)GetIteratorContainer((std._Iterator_base_aux*)self) + 16)))
         {
             _invalid_parameter_noinfo();
         }
@@ -1249,7 +1249,7 @@ internal partial class Module1
     {
         // Both iterators must be attached to the same container before their positions are
         // compared.
-        if (!HasContainer((std._Iterator_base_aux*)self) || (!IsSameContainer((std._Iterator_base_aux*)self, (std._Iterator_base_aux*)_Right)))
+        if (!IsIteratorAttached((std._Iterator_base_aux*)self) || (!IsSameContainer((std._Iterator_base_aux*)self, (std._Iterator_base_aux*)_Right)))
         {
             _invalid_parameter_noinfo();
         }
@@ -1279,7 +1279,7 @@ internal partial class Module1
 
     internal unsafe static std.IteratorCoreBase* ResetIteratorCoreBase(std.IteratorCoreBase* self)
     {
-        ResetIteratorAux((std._Iterator_base_aux*)self);
+        DetachIterator((std._Iterator_base_aux*)self);
         return self;
     }
 
@@ -1334,20 +1334,20 @@ internal partial class Module1
         {
             _invalid_parameter_noinfo();
         }
-        AdoptContainer((std._Iterator_base_aux*)self, _Pvector);
+        AttachIterator((std._Iterator_base_aux*)self, _Pvector);
         *(int*)((nint)self + 4) = (int)_Ptr;
         return self;
     }
 
     internal unsafe static std.LineIterator* AdvanceLineCursor(std.LineIterator* self, int _Off)
     {
-        if (!HasContainer((std._Iterator_base_aux*)self))
+        if (!IsIteratorAttached((std._Iterator_base_aux*)self))
         {
             _invalid_parameter_noinfo();
         }
         // The moved position must stay within [begin, end]. Example: _Off -2 moves back 176 bytes
         // and is refused if that passes begin.
-        if ((uint)(*(int*)((nint)self + 4) + _Off * 88) > (uint)(*(int*)((nint)GetContainer((std._Iterator_base_aux*)self) + 16)) || (uint)(*(int*)((nint)self + 4) + _Off * 88) < (uint)(*(int*)((nint)GetContainer((std._Iterator_base_aux*)self) + 12)))
+        if ((uint)(*(int*)((nint)self + 4) + _Off * 88) > (uint)(*(int*)((nint)GetIteratorContainer((std._Iterator_base_aux*)self) + 16)) || (uint)(*(int*)((nint)self + 4) + _Off * 88) < (uint)(*(int*)((nint)GetIteratorContainer((std._Iterator_base_aux*)self) + 12)))
         {
             _invalid_parameter_noinfo();
         }
@@ -1364,19 +1364,19 @@ internal partial class Module1
         {
             _invalid_parameter_noinfo();
         }
-        AdoptContainer((std._Iterator_base_aux*)self, _Pvector);
+        AttachIterator((std._Iterator_base_aux*)self, _Pvector);
         *(int*)((nint)self + 4) = (int)_Ptr;
         return self;
     }
 
     internal unsafe static std.RangeIterator* IncrementRangeIterator(std.RangeIterator* self)
     {
-        if (!HasContainer((std._Iterator_base_aux*)self))
+        if (!IsIteratorAttached((std._Iterator_base_aux*)self))
         {
             _invalid_parameter_noinfo();
         }
         // Stepping from the end position is refused; each step moves 96 bytes.
-        if ((uint)(*(int*)((nint)self + 4)) >= (uint)(*(int*)((nint)GetContainer((std._Iterator_base_aux*)self) + 16)))
+        if ((uint)(*(int*)((nint)self + 4)) >= (uint)(*(int*)((nint)GetIteratorContainer((std._Iterator_base_aux*)self) + 16)))
         {
             _invalid_parameter_noinfo();
         }

@@ -4,15 +4,15 @@ internal partial class Module1
 {
     internal static unsafe std.RangeIterator* AdvanceRangeIterator(std.RangeIterator* it, int offset)
     {
-        if (!bvo((std._Iterator_base_aux*)it))
+        if (!IsIteratorAttached((std._Iterator_base_aux*)it))
         {
             _invalid_parameter_noinfo();
         }
 
         // Elements are 96 bytes, so the step is offset * 96; an offset of 2 moves 192 bytes. The
-        // new position must stay within the bounds at offsets 12 and 16 of cet's result, compared
-        // unsigned. Landing exactly on the upper bound is allowed.
-        if ((uint)(*(int*)((byte*)it + 4) + offset * 96) > (uint)(*(int*)((byte*)cet((std._Iterator_base_aux*)it) + 16)) || (uint)(*(int*)((byte*)it + 4) + offset * 96) < (uint)(*(int*)((byte*)cet((std._Iterator_base_aux*)it) + 12)))
+        // new position must stay within the bounds at offsets 12 and 16 of GetIteratorContainer's
+        // result, compared unsigned. Landing exactly on the upper bound is allowed.
+        if ((uint)(*(int*)((byte*)it + 4) + offset * 96) > (uint)(*(int*)((byte*)GetIteratorContainer((std._Iterator_base_aux*)it) + 16)) || (uint)(*(int*)((byte*)it + 4) + offset * 96) < (uint)(*(int*)((byte*)GetIteratorContainer((std._Iterator_base_aux*)it) + 12)))
         {
             _invalid_parameter_noinfo();
         }
@@ -23,7 +23,7 @@ internal partial class Module1
 
     internal static unsafe int RangeIteratorDistance(std.RangeIterator* it, std.RangeIterator* right)
     {
-        if (!bvo((std._Iterator_base_aux*)it) || !bvn((std._Iterator_base_aux*)it, (std._Iterator_base_aux*)right))
+        if (!IsIteratorAttached((std._Iterator_base_aux*)it) || !IsSameContainer((std._Iterator_base_aux*)it, (std._Iterator_base_aux*)right))
         {
             _invalid_parameter_noinfo();
         }
@@ -36,14 +36,14 @@ internal partial class Module1
 
     internal static unsafe sbyte* GetCurrentBytePointer(std.ByteIterator* it)
     {
-        if (!bvo((std._Iterator_base_aux*)it))
+        if (!IsIteratorAttached((std._Iterator_base_aux*)it))
         {
             _invalid_parameter_noinfo();
         }
 
         // Unlike the advance check, >= also rejects the end position, because there is no element
         // there to read.
-        if ((uint)(*(int*)((byte*)it + 4)) >= (uint)(*(int*)((byte*)cet((std._Iterator_base_aux*)it) + 16)))
+        if ((uint)(*(int*)((byte*)it + 4)) >= (uint)(*(int*)((byte*)GetIteratorContainer((std._Iterator_base_aux*)it) + 16)))
         {
             _invalid_parameter_noinfo();
         }
@@ -60,7 +60,7 @@ internal partial class Module1
 
     internal static unsafe std.IteratorBase2* ValidateIteratorBase(std.IteratorBase2* it)
     {
-        bvl((std._Iterator_base_aux*)it);
+        DetachIterator((std._Iterator_base_aux*)it);
         return it;
     }
 
@@ -124,8 +124,9 @@ internal partial class Module1
     [return: MarshalAs(UnmanagedType.U1)]
     internal static unsafe bool IteratorEqual(std.LineIterator* it, std.LineIterator* right)
     {
-        // Both iterators must pass bvo and bvn before their positions at offset 4 are compared.
-        if (!bvo((std._Iterator_base_aux*)it) || !bvn((std._Iterator_base_aux*)it, (std._Iterator_base_aux*)right))
+        // Both iterators must pass IsIteratorAttached and IsSameContainer before their positions at
+        // offset 4 are compared.
+        if (!IsIteratorAttached((std._Iterator_base_aux*)it) || !IsSameContainer((std._Iterator_base_aux*)it, (std._Iterator_base_aux*)right))
         {
             _invalid_parameter_noinfo();
         }
@@ -146,13 +147,13 @@ internal partial class Module1
 
     internal static unsafe std.ByteIterator* AdvanceByteIterator(std.ByteIterator* it, int offset)
     {
-        if (!bvo((std._Iterator_base_aux*)it))
+        if (!IsIteratorAttached((std._Iterator_base_aux*)it))
         {
             _invalid_parameter_noinfo();
         }
 
         // Same bounds rule as AdvanceRangeIterator, with a 1-byte step.
-        if ((uint)(*(int*)((byte*)it + 4) + offset) > (uint)(*(int*)((byte*)cet((std._Iterator_base_aux*)it) + 16)) || (uint)(*(int*)((byte*)it + 4) + offset) < (uint)(*(int*)((byte*)cet((std._Iterator_base_aux*)it) + 12)))
+        if ((uint)(*(int*)((byte*)it + 4) + offset) > (uint)(*(int*)((byte*)GetIteratorContainer((std._Iterator_base_aux*)it) + 16)) || (uint)(*(int*)((byte*)it + 4) + offset) < (uint)(*(int*)((byte*)GetIteratorContainer((std._Iterator_base_aux*)it) + 12)))
         {
             _invalid_parameter_noinfo();
         }
@@ -334,19 +335,19 @@ internal partial class Module1
 
     internal static unsafe ZdFormatLine* CopyLinesUninitialized(std.LineContainer* container, ZdFormatLine* first, ZdFormatLine* last, ZdFormatLine* ptr)
     {
-        ZdFormatLine* result = czh(first, last, ptr, (std.StdFacetOperators*)((byte*)container + 8));
+        ZdFormatLine* result = czf(first, last, ptr, (std.StdFacetOperators*)((byte*)container + 8));
         return result;
     }
 
     internal static unsafe sbyte* CopyBytesWithAllocator(std.CharBuffer* buffer, sbyte* first, sbyte* last, sbyte* ptr)
     {
-        sbyte* result = czl(first, last, ptr, (std.BlockHandle*)((byte*)buffer + 8));
+        sbyte* result = CopyBytesUnchecked(first, last, ptr, (std.BlockHandle*)((byte*)buffer + 8));
         return result;
     }
 
     internal static unsafe ZdFormatRange* CopyRangesWithAllocator(std.RangeContainer* container, ZdFormatRange* first, ZdFormatRange* last, ZdFormatRange* ptr)
     {
-        ZdFormatRange* result = czq(first, last, ptr, (std.StdNumericOperators*)((byte*)container + 8));
+        ZdFormatRange* result = cyz(first, last, ptr, (std.StdNumericOperators*)((byte*)container + 8));
         return result;
     }
 
@@ -609,7 +610,7 @@ internal partial class Module1
 
     internal static unsafe sbyte* MoveBytesUninitialized(sbyte* first, sbyte* last, sbyte* dest, std.BlockHandle* allocator, std._Undefined_move_tag moveTag, std._Range_checked_iterator_tag checkedTag)
     {
-        sbyte* result = cjb(first, last, dest, allocator);
+        sbyte* result = CopyBytesUnchecked(first, last, dest, allocator);
         return result;
     }
 
@@ -1141,10 +1142,10 @@ internal partial class Module1
         }
         else
         {
-            // Requests above GetBufferCapacity go to del and leave the pointers null.
+            // Requests above GetBufferCapacity go to ThrowLengthError and leave the pointers null.
             if (GetBufferCapacity(buffer) < capacity)
             {
-                del();
+                ThrowLengthError();
             }
             else
             {

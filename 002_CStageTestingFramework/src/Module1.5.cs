@@ -15,20 +15,20 @@ internal partial class Module1
         {
             _invalid_parameter_noinfo();
         }
-        AdoptContainer((std._Iterator_base_aux*)_this, _Pvector);
+        AttachIterator((std._Iterator_base_aux*)_this, _Pvector);
         *(int*)((byte*)_this + 4) = (int)_Ptr;
         return _this;
     }
 
     internal static unsafe byte* GetCurrentPointer(std.PointerIterator* _this)
     {
-        if (!VerifyIterator((std._Iterator_base_aux*)_this))
+        if (!IsIteratorAttached((std._Iterator_base_aux*)_this))
         {
             _invalid_parameter_noinfo();
         }
         // Dereferencing needs a strictly lower bound than construction: the end position, offset
         // 16, is rejected here although SetPointerChecked accepts it.
-        if ((uint)*(int*)((byte*)_this + 4) >= (uint)*(int*)((byte*)GetContainer((std._Iterator_base_aux*)_this) + 16))
+        if ((uint)*(int*)((byte*)_this + 4) >= (uint)*(int*)((byte*)GetIteratorContainer((std._Iterator_base_aux*)_this) + 16))
         {
             _invalid_parameter_noinfo();
         }
@@ -43,7 +43,7 @@ internal partial class Module1
 
     internal static unsafe std.IteratorBase* ResetBase(std.IteratorBase* _this)
     {
-        OrphanIterator((std._Iterator_base_aux*)_this);
+        DetachIterator((std._Iterator_base_aux*)_this);
         return _this;
     }
 
@@ -59,14 +59,14 @@ internal partial class Module1
 
     internal static unsafe std.PointerIterator* AdvanceChecked(std.PointerIterator* _this, int _Off)
     {
-        if (!VerifyIterator((std._Iterator_base_aux*)_this))
+        if (!IsIteratorAttached((std._Iterator_base_aux*)_this))
         {
             _invalid_parameter_noinfo();
         }
         // The moved position may land anywhere from the start (offset 12) to the end (offset 16),
         // end included. A negative offset is checked against the lower bound. For example, with
         // start 1000, end 1010 and position 1004, _Off from -4 to 6 is allowed.
-        if ((uint)(*(int*)((byte*)_this + 4) + _Off) > (uint)*(int*)((byte*)GetContainer((std._Iterator_base_aux*)_this) + 16) || (uint)(*(int*)((byte*)_this + 4) + _Off) < (uint)*(int*)((byte*)GetContainer((std._Iterator_base_aux*)_this) + 12))
+        if ((uint)(*(int*)((byte*)_this + 4) + _Off) > (uint)*(int*)((byte*)GetIteratorContainer((std._Iterator_base_aux*)_this) + 16) || (uint)(*(int*)((byte*)_this + 4) + _Off) < (uint)*(int*)((byte*)GetIteratorContainer((std._Iterator_base_aux*)_this) + 12))
         {
             _invalid_parameter_noinfo();
         }
@@ -94,7 +94,7 @@ internal partial class Module1
     {
         // Both iterators must be valid and belong to the same container before their raw positions
         // are compared.
-        if (!VerifyIterator((std._Iterator_base_aux*)_this) || !IsCompatible((std._Iterator_base_aux*)_this, (std._Iterator_base_aux*)_Right))
+        if (!IsIteratorAttached((std._Iterator_base_aux*)_this) || !IsSameContainer((std._Iterator_base_aux*)_this, (std._Iterator_base_aux*)_Right))
         {
             _invalid_parameter_noinfo();
         }
@@ -336,7 +336,7 @@ internal partial class Module1
     internal static unsafe ZdString* AssignRepeatedChar(ZdString* _this, int rhs)
     {
         Clear(_this);
-        AppendRepeatedCharCore(_this, rhs);
+        AppendString(_this, rhs);
         return _this;
     }
 
@@ -550,7 +550,7 @@ internal partial class Module1
 
     internal static unsafe ZdString* AppendRepeatedChar(ZdString* _this, int rhs)
     {
-        AppendRepeatedCharCore(_this, rhs);
+        AppendString(_this, rhs);
         return _this;
     }
 
@@ -603,7 +603,7 @@ internal partial class Module1
 
     internal static unsafe ZdString* AppendRepeatedChar2(ZdString* _this, int rhs)
     {
-        AppendRepeatedCharCore(_this, rhs);
+        AppendString(_this, rhs);
         return _this;
     }
 
@@ -621,7 +621,7 @@ internal partial class Module1
 
     internal static unsafe ZdString* AppendRepeatedChar(ZdString* _this, uint rhs)
     {
-        AppendRepeatedCharCore(_this, rhs);
+        AppendString(_this, rhs);
         return _this;
     }
 
@@ -650,7 +650,7 @@ internal partial class Module1
 
     internal static unsafe ZdString* Clear(ZdString* _this)
     {
-        *CharRefAt((std.CharBuffer*)((byte*)_this + 4), 0u) = 0;
+        *GetMutableCharAt((std.CharBuffer*)((byte*)_this + 4), 0u) = 0;
         return _this;
     }
 
@@ -663,17 +663,17 @@ internal partial class Module1
     {
         int num = 0;
         int num2 = 0;
-        while (*CharRefAt((std.CharBuffer*)((byte*)_this + 4), (uint)num) != 0)
+        while (*GetMutableCharAt((std.CharBuffer*)((byte*)_this + 4), (uint)num) != 0)
         {
-            if (*CharRefAt((std.CharBuffer*)((byte*)_this + 4), (uint)num) != cRemove)
+            if (*GetMutableCharAt((std.CharBuffer*)((byte*)_this + 4), (uint)num) != cRemove)
             {
                 int num4 = num2;
-                *CharRefAt((std.CharBuffer*)((byte*)_this + 4), (uint)num4) = *CharRefAt((std.CharBuffer*)((byte*)_this + 4), (uint)num);
+                *GetMutableCharAt((std.CharBuffer*)((byte*)_this + 4), (uint)num4) = *GetMutableCharAt((std.CharBuffer*)((byte*)_this + 4), (uint)num);
                 num2++;
             }
             num++;
         }
-        *CharRefAt((std.CharBuffer*)((byte*)_this + 4), (uint)num2) = 0;
+        *GetMutableCharAt((std.CharBuffer*)((byte*)_this + 4), (uint)num2) = 0;
         return _this;
     }
 
@@ -732,7 +732,7 @@ internal partial class Module1
         // on the current C locale through tolower and toupper.
         while (*GetMutableCharAt((std.CharBuffer*)((byte*)_this + 4), (uint)num) != 0)
         {
-            sbyte* obj = CharRefAt((std.CharBuffer*)((byte*)_this + 4), (uint)num);
+            sbyte* obj = GetMutableCharAt((std.CharBuffer*)((byte*)_this + 4), (uint)num);
             *obj = (sbyte)tolower(*obj);
             num++;
         }
@@ -742,9 +742,9 @@ internal partial class Module1
     internal static unsafe ZdString* ToUpper(ZdString* _this)
     {
         int num = 0;
-        while (*CharRefAt((std.CharBuffer*)((byte*)_this + 4), (uint)num) != 0)
+        while (*GetMutableCharAt((std.CharBuffer*)((byte*)_this + 4), (uint)num) != 0)
         {
-            sbyte* obj = CharRefAt((std.CharBuffer*)((byte*)_this + 4), (uint)num);
+            sbyte* obj = GetMutableCharAt((std.CharBuffer*)((byte*)_this + 4), (uint)num);
             *obj = (sbyte)toupper(*obj);
             num++;
         }
@@ -792,7 +792,7 @@ internal partial class Module1
         // The inner exception object lies at offset 4. It is initialized and then released through
         // its base view.
         InitializeException((ZdStringTokenizerException*)((byte*)_this + 4));
-        ReleaseException((ZdException*)((byte*)_this + 4));
+        ClearExceptionFields((ZdException*)((byte*)_this + 4));
     }
 
     internal static unsafe void InitializeException(ZdStringTokenizerException* _this)

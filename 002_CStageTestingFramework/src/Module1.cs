@@ -66,7 +66,7 @@ internal unsafe partial class Module1
     /// </summary>
     internal static bool ConstIteratorEquals(std.SortedTree.const_iterator* c, std.SortedTree.const_iterator* _Right)
     {
-        if (!HasContainer((std._Iterator_base_aux*)c) || !SameContainer((std._Iterator_base_aux*)c, (std._Iterator_base_aux*)_Right))
+        if (!IsIteratorAttached((std._Iterator_base_aux*)c) || !IsSameContainer((std._Iterator_base_aux*)c, (std._Iterator_base_aux*)_Right))
             _invalid_parameter_noinfo();
 
         return ((*(std.TreeNode._Node**)((byte*)c + 4) == *(std.TreeNode._Node**)((byte*)_Right + 4)) ? 1 : 0) != 0;
@@ -169,7 +169,7 @@ internal unsafe partial class Module1
         *(std.TreeNode._Node**)((byte*)c + 4) = _Pnode;
         if (_Plist == null) _invalid_parameter_noinfo();
 
-        SetIteratorContainer((std._Iterator_base_aux*)c, (std._Container_base_aux*)_Plist);
+        AttachIterator((std._Iterator_base_aux*)c, (std._Container_base_aux*)_Plist);
         return c;
     }
 
@@ -188,7 +188,7 @@ internal unsafe partial class Module1
 
     internal static std.IteratorBaseAdapter* ResetIteratorBase(std.IteratorBaseAdapter* c)
     {
-        InitIteratorBaseAux((std._Iterator_base_aux*)c);
+        DetachIterator((std._Iterator_base_aux*)c);
         return c;
     }
 
@@ -201,7 +201,7 @@ internal unsafe partial class Module1
     internal static void MoveToNextNode(std.SortedTree.const_iterator* c)
     {
         std.TreeNode._Node** current = (std.TreeNode._Node**)((byte*)c + 4);
-        if (!HasContainer((std._Iterator_base_aux*)c))
+        if (!IsIteratorAttached((std._Iterator_base_aux*)c))
             _invalid_parameter_noinfo();
 
         if (*IsNilFlagOf(*current) != 0)
@@ -441,7 +441,7 @@ internal unsafe partial class Module1
                 // constructs 2 new ones.
                 sbyte* d = *(sbyte**)((byte*)_Right + 12) + (int)GetBufferLength(c);
                 CopyChars(*(sbyte**)((byte*)_Right + 12), d, *(sbyte**)((byte*)c + 12));
-                *(sbyte**)((byte*)c + 16) = CopyCharsUninitialized(c, d, *(sbyte**)((byte*)_Right + 16), *(sbyte**)((byte*)c + 16));
+                *(sbyte**)((byte*)c + 16) = CopyBytesIntoVector(c, d, *(sbyte**)((byte*)_Right + 16), *(sbyte**)((byte*)c + 16));
             }
             else
             {
@@ -455,7 +455,7 @@ internal unsafe partial class Module1
                 }
                 if (ReserveBuffer(c, GetBufferLength(_Right)))
                 {
-                    *(sbyte**)((byte*)c + 16) = CopyCharsUninitialized(c, *(sbyte**)((byte*)_Right + 12), *(sbyte**)((byte*)_Right + 16), *(sbyte**)((byte*)c + 12));
+                    *(sbyte**)((byte*)c + 16) = CopyBytesIntoVector(c, *(sbyte**)((byte*)_Right + 12), *(sbyte**)((byte*)_Right + 16), *(sbyte**)((byte*)c + 12));
                 }
             }
         }
@@ -532,7 +532,7 @@ internal unsafe partial class Module1
     /// bytes gives 5 ints.
     /// </summary>
     internal static uint GetIntVectorSize(std.IntVector* c) { return (uint)((*(byte**)((byte*)c + 16) - *(byte**)((byte*)c + 12)) >> 2); }
-    internal static int* GetNodeIntValue(std.TreeNode._Node* _Pnode) { return GetPairKey(GetNodeKeyRef(_Pnode)); }
+    internal static int* GetNodeIntValue(std.TreeNode._Node* _Pnode) { return ToIntPointer(GetNodeKeyRef(_Pnode)); }
     internal static std.StdListOperators* GetTreeComparator(std.SortedTree* c, std.StdListOperators* d)
     {
         AssignComparatorHolder(d, (std.StdListOperators*)((byte*)c + 20));
@@ -546,7 +546,7 @@ internal unsafe partial class Module1
 
     internal static std.SortedTree.iterator* FindTreeEntry(std.SortedTree* c, std.SortedTree.iterator* d, int* _Keyval)
     {
-        InitIterator(d, FindTreeLowerBound(c, _Keyval), c);
+        InitIterator(d, FindLowerBoundNode(c, _Keyval), c);
         return d;
     }
 
@@ -599,9 +599,9 @@ internal unsafe partial class Module1
         return ((*_Left < *_Right) ? 1 : 0) != 0;
     }
 
-    internal static std.EntryValue* GetStringMapIteratorValue(std.StringMap.iterator* c) { return GetConstIteratorValue((std.StringMap.const_iterator*)c); }
+    internal static std.EntryValue* GetStringMapIteratorValue(std.StringMap.iterator* c) { return GetElementRef((std.StringMap.const_iterator*)c); }
     internal static std.StringMap.const_iterator* ResetStringMapConstIterator(std.StringMap.const_iterator* c) { ResetConstIteratorBase((std.ConstIteratorBase*)c); *(std.NodeEntry._Node**)((byte*)c + 4) = null; return c; }
-    internal static std.KeyValuePair* GetTreeIteratorNode(std.SortedTree.iterator* c) { return GetTreeConstIteratorValue((std.SortedTree.const_iterator*)c); }
+    internal static std.KeyValuePair* GetTreeIteratorNode(std.SortedTree.iterator* c) { return GetMapValueRef((std.SortedTree.const_iterator*)c); }
     /// <summary>
     /// The layout is an int key at offset 0 and a string at offset 4, which is the offset
     /// DestroyNodeString releases.
@@ -613,12 +613,12 @@ internal unsafe partial class Module1
     }
 
     internal static std.BufferCursor* BeginBufferCursor(std.CharBuffer* c, std.BufferCursor* d) {
-        InitBufferCursor(d, *(sbyte**)((byte*)c + 12), (std._Container_base_aux*)c);
+        ConstructStringAt(d, *(sbyte**)((byte*)c + 12), (std._Container_base_aux*)c);
         return d;
     }
 
     internal static std.BufferCursor* EndBufferCursor(std.CharBuffer* c, std.BufferCursor* d) {
-        InitBufferCursor(d, *(sbyte**)((byte*)c + 16), (std._Container_base_aux*)c);
+        ConstructStringAt(d, *(sbyte**)((byte*)c + 16), (std._Container_base_aux*)c);
         return d;
     }
 
@@ -633,16 +633,16 @@ internal unsafe partial class Module1
     {
         std.NodeEntry._Node* _Root = *StringMapRootLink(c);
         std.NodeEntry._Node* _Y = *(std.NodeEntry._Node**)((byte*)c + 24);
-        while (*StringNodeIsNil(_Root) == 0)
+        while (*SetNodeIsNilFlagOf(_Root) == 0)
         {
             if (CompareKeys((std.KeyCompare*)((byte*)c + 8), GetNodeKey(_Root), _Keyval))
             {
-                _Root = *StringNodeRight(_Root);
+                _Root = *SetNodeRightLinkOf(_Root);
             }
             else
             {
                 _Y = _Root;
-                _Root = *StringNodeLeft(_Root);
+                _Root = *SetNodeLeftLinkOf(_Root);
             }
         }
         return _Y;

@@ -37,7 +37,7 @@ namespace AbstractFormGenerator
 
     private ILog gLog;
 
-    private delegate void update_schema_delegate();
+    private delegate void update_schema_delegate(string sSchema);
     #endregion
 
     public AbstractFormGeneratorForm()
@@ -253,7 +253,9 @@ namespace AbstractFormGenerator
       {
         // This branch only runs when the schema is found from site and histology alone. The list
         // is reset to the single blank entry unless the 981/982 check below replaces it.
-        if (iTempSchemaNum != giCurrentSchemaNum)
+        // The single entry (blank, 981 or 982) depends on site and histology, so it is rebuilt
+        // even when the schema stays the same.
+        if (iTempSchemaNum != giCurrentSchemaNum || this.cmbBoxDiscriminators.Items.Count <= 1)
         {
           //At this point, the schema number is what would be found from site and hist
           //But there may be a discriminator :(
@@ -320,7 +322,7 @@ namespace AbstractFormGenerator
           oBlah2 = oParam;
           oBlah = new object[1];
           oBlah[0] = sSchemaName;
-          this.lblSchemaValue.Invoke(new update_schema_delegate(this.Update), oBlah);
+          this.lblSchemaValue.Invoke(new update_schema_delegate(this.UpdateSchemeLabel), oBlah);
         }
         else
         {
@@ -390,7 +392,7 @@ namespace AbstractFormGenerator
     {
       int iRow;
       string sDesc = null;
-      int iTableNumber = this.gDll.GetTableNumber(Variable.Schema_ID);
+      int iTableNumber = this.gDll.GetTableNumber(Variable.CS_SSF25);
       int iNumRows = gDll.GetNumberRowsInTable(iSchemaNumber, iTableNumber);
       for (iRow = 1; iRow <= iNumRows; iRow++)
       {

@@ -4,7 +4,6 @@ using System.Drawing;
 using System.Reflection;
 using System.Windows.Forms;
 using System.IO;
-using CATCHUtilitiesNET;
 using log4net;
 using log4net.Config;
 using log4net.Appender;
@@ -200,6 +199,61 @@ namespace AbstractFormGenerator
                 // Close files.
                 if (readStream != null) readStream.Close();
                 if (writeStream != null) writeStream.Close();
+            }
+        }
+
+        /// <summary>
+        /// This will write the field/value data as a Word document: the HTML template is opened in
+        /// Word and filled with ReplaceTextInWordDoc the same way ExportToHTML fills it.
+        /// </summary>
+        public void ExportToWord(String sFileName)
+        {
+            int iCount;
+            String sSSF;
+            object oFalse = false;
+            object oTemplate = Path.Combine(Path.GetTempPath(), "template.html");
+            object oFileName = sFileName;
+            object oFormat = Microsoft.Office.Interop.Word.WdSaveFormat.wdFormatDocument;
+            Microsoft.Office.Interop.Word.Application oWord = null;
+            Microsoft.Office.Interop.Word.Document oDoc = null;
+
+            Stream strm = Assembly.GetExecutingAssembly().GetManifestResourceStream("template.html");
+            if (strm == null)
+            {
+               throw new FileNotFoundException("Cannot find template file :(", "template.html");
+            }
+            // Word opens files only, so the template is written to a temporary file first.
+            using (StreamReader readStream = new StreamReader(strm))
+               File.WriteAllText((string)oTemplate, readStream.ReadToEnd());
+
+            try
+            {
+               oWord = new Microsoft.Office.Interop.Word.Application();
+               oDoc = oWord.Documents.Open(ref oTemplate);
+
+               ReplaceTextInWordDoc("ssss", dataGridView.Rows[this.giSiteRow].Cells[1].Value.ToString().Replace("Primary Site:", " ").Trim(), oWord, oDoc);
+               ReplaceTextInWordDoc("yyyy", dataGridView.Rows[this.giHistRow].Cells[1].Value.ToString().Replace("Histology:", " ").Trim(), oWord, oDoc);
+               ReplaceTextInWordDoc("xxxxxxxxxx", dataGridView.Rows[this.giSchemaRow].Cells[1].Value.ToString().Replace("Schema:", " ").Trim(), oWord, oDoc);
+               for (iCount = 0; iCount < 24; iCount++)
+               {
+                  sSSF = (iCount + 1).ToString("00") + "-" + (iCount + 1).ToString("00");
+                  ReplaceTextInWordDoc(sSSF, dataGridView.Rows[this.giSSF1Row + iCount].Cells[1].Value.ToString().Replace(CS_SITE_SPEC + (iCount + 1).ToString(), " ").Trim(), oWord, oDoc);
+               }
+               ReplaceTextInWordDoc("25-25", dataGridView.Rows[this.giSSF25Row].Cells[1].Value.ToString().Replace("SSF25", " ").Trim(), oWord, oDoc);
+               ReplaceTextInWordDoc("26-26", dataGridView.Rows[this.giSSF25Row].Cells[2].Value.ToString(), oWord, oDoc);
+               ReplaceTextInWordDoc("27-27", dataGridView.Rows[this.giSSF25Row].Cells[3].Value.ToString(), oWord, oDoc);
+               for (iCount = 0; iCount < dataGridView.Rows.Count; iCount++)
+               {
+                  ReplaceTextInWordDoc("Zzzz" + this.Get3DigitStringFromNumber((iCount * 2) + 1), dataGridView.Rows[iCount].Cells[2].Value.ToString(), oWord, oDoc);
+                  ReplaceTextInWordDoc("Zzzz" + this.Get3DigitStringFromNumber((iCount * 2) + 2), dataGridView.Rows[iCount].Cells[3].Value.ToString(), oWord, oDoc);
+               }
+               oDoc.SaveAs(ref oFileName, ref oFormat);
+            }
+            finally
+            {
+               if (oDoc != null) oDoc.Close(ref oFalse);
+               if (oWord != null) oWord.Quit(ref oFalse);
+               File.Delete((string)oTemplate);
             }
         }
 

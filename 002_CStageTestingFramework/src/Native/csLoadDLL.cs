@@ -30,10 +30,10 @@ public unsafe struct csLoadDLL
     [DllImport(CStageLibrary)] internal static extern void SetupSchemaIDTable(sbyte* sSchemaIDFileName, [MarshalAs(UnmanagedType.U1)] bool bLoadDefaults);
 
     /// <summary>
-    /// Makes a zeroed object of the given size in unmanaged memory. Null when the staging library
-    /// cannot be reached.
+    /// Makes a zeroed object of the given size in unmanaged memory, with a blank (all spaces) card
+    /// at offset 208. Null when the staging library cannot be reached.
     /// </summary>
-    internal static void* Create(int iSize)
+    internal static void* Create(int iSize, int iCardSize)
     {
         try
         {
@@ -50,6 +50,7 @@ public unsafe struct csLoadDLL
 
         void* p = (void*)Marshal.AllocHGlobal(iSize);
         Module1.memset(p, 0, (uint)iSize);
+        Module1.memset((byte*)p + 208, ' ', (uint)iCardSize);
         return p;
     }
 
@@ -74,7 +75,7 @@ public unsafe struct csLoadDLL_V1
     [DllImport(csLoadDLL.CStageLibrary)] internal static extern void SetVarValue_V1(datacard_v1* dc, csLoadDLL.Variable eVariable, sbyte* sValue);
     [DllImport(csLoadDLL.CStageLibrary)] internal static extern void SetBaselineCSValues_V1(datacard_v1* dc);
 
-    internal static csLoadDLL_V1* Create() { return (csLoadDLL_V1*)csLoadDLL.Create(sizeof(csLoadDLL_V1)); }
+    internal static csLoadDLL_V1* Create() { return (csLoadDLL_V1*)csLoadDLL.Create(sizeof(csLoadDLL_V1), sizeof(datacard_v1)); }
 }
 
 /// <summary>
@@ -120,7 +121,7 @@ public unsafe struct csLoadDLL_V2
     [DllImport(Lib, EntryPoint = "GetTableRole")] private static extern int NativeGetTableRole(int s, int t);
     [DllImport(Lib, EntryPoint = "GetTableUsage")] private static extern int NativeGetTableUsage(int s, int t);
 
-    internal static csLoadDLL_V2* Create() { return (csLoadDLL_V2*)csLoadDLL.Create(sizeof(csLoadDLL_V2)); }
+    internal static csLoadDLL_V2* Create() { return (csLoadDLL_V2*)csLoadDLL.Create(sizeof(csLoadDLL_V2), sizeof(datacard_v2)); }
 
     private datacard_v2* Card
     {

@@ -25,7 +25,7 @@ namespace CStageTestingFramework.csDllUtilities
        /// <summary>
        /// data card to be used in DLL loading
        /// </summary>
-       protected csManagedDataCard DataCard;
+       protected csManagedDataCard gDc;
        /// <summary>
        /// Number of schemas in this DLL
        /// </summary>
@@ -146,24 +146,47 @@ namespace CStageTestingFramework.csDllUtilities
         /// </summary>
         /// <param name="sSchema">metadata set name</param>
         /// <returns>child object to csDLL that contains a particular schema's information, by metadata set name</returns>
-        public abstract csSchema GetSchemaIdentyingInfo(string sSchema);
+        public virtual csSchema GetSchemaIdentyingInfo(string sSchema)
+        {
+            // Each '^'-separated entry of GetAllSchemaIdentifyingInfo is
+            // "name|site|histology|SSF25|1 when a discriminator is needed, else 0".
+            foreach (string sEntry in GetAllSchemaIdentifyingInfo().Split('^'))
+            {
+                string[] sFields = sEntry.Split('|');
+                if (sFields.Length == 5 && sFields[0] == sSchema)
+                    return new csSchema(sFields[0], sFields[1], sFields[2], sFields[3], sFields[4] == "1");
+            }
+            return null;
+        }
         /// <summary>
         /// use a layout to get schema identifying information
         /// </summary>
         /// <param name="layoutWithLoadedRecord">layout that has record loaded</param>
         /// <returns></returns>
-        public abstract string GetSchemaName(csNaaccrLayout layoutWithLoadedRecord);
+        public virtual string GetSchemaName(csNaaccrLayout layoutWithLoadedRecord) { return GetSchemaName(GetSchemaNumber(layoutWithLoadedRecord)); }
         /// <summary>
         /// gets schema name from number
         /// </summary>
         /// <param name="iSchemaNumber">schema number</param>
         /// <returns>schema name</returns>
-        public abstract string GetSchemaName(int iSchemaNumber);
+        public virtual string GetSchemaName(int iSchemaNumber)
+        {
+            // Schemas are numbered from 1 in the order of GetSchemaNames; any other number names none.
+            ArrayList names = GetSchemaNames();
+            return (iSchemaNumber >= 1 && iSchemaNumber <= names.Count) ? (string)names[iSchemaNumber - 1] : string.Empty;
+        }
         /// <summary>
         /// gets all metadata set names
         /// </summary>
         /// <returns>ArrayList that contains string of names of metadata sets</returns>
-        public abstract ArrayList GetSchemaNames();
+        public virtual ArrayList GetSchemaNames()
+        {
+            ArrayList names = new ArrayList();
+            foreach (string sEntry in GetAllSchemaIdentifyingInfo().Split('^'))
+                if (sEntry.Length > 0)
+                    names.Add(sEntry.Split('|')[0]);
+            return names;
+        }
         /// <summary>
         /// gets schema number from a layout (grabs schema identifying variables from layout) 
         /// </summary>
@@ -182,7 +205,7 @@ namespace CStageTestingFramework.csDllUtilities
         /// Gets schema number from data card this dll has in memory
         /// </summary>
         /// <returns></returns>
-        public abstract int GetSchemaNumber();
+        public virtual int GetSchemaNumber() { return GetSchemaNumber(GetVarValue(Variable.Site), GetVarValue(Variable.Histology), GetVarValue(Variable.CS_SSF25)); }
         /// <summary>
         /// gets schema revision date
         /// </summary>
@@ -341,7 +364,18 @@ namespace CStageTestingFramework.csDllUtilities
         /// <param name="sSchema">metadataset</param>
         /// <param name="eEdition">edition</param>
         /// <param name="bAddDefaultCSValues">whether or not to automatically configure the connection between the internal columns in the dll, and the schema ID jAN19 values</param>
-        public abstract void SetSchemaIDInfo(string sSchema, CS_Edition eEdition, bool bAddDefaultCSValues);
+        public virtual void SetSchemaIDInfo(string sSchema, CS_Edition eEdition, bool bAddDefaultCSValues)
+        {
+            // The schema's identifying site, histology and discriminator go on the data card.
+            csSchema oSchema = GetSchemaIdentyingInfo(sSchema);
+            if (oSchema == null)
+                throw new Exception("Unknown schema: " + sSchema);
+            SetVarValue(Variable.Site, oSchema.GetSite());
+            SetVarValue(Variable.Histology, oSchema.GetHist());
+            SetVarValue(Variable.CS_SSF25, oSchema.GetDiscriminator());
+            if (bAddDefaultCSValues)
+                SetBaselineCSValues();
+        }
         /// <summary>
         /// sets up the table information
         /// </summary>
@@ -499,6 +533,29 @@ namespace CStageTestingFramework.csDllUtilities
         /// </summary>
         /// <param name="sString">string to convert</param>
         /// <returns>pointer to the string</returns>
+        /// <summary>
+        /// Loads the unmanaged card's bytes into the managed card gDc, made blank on first use.
+        /// </summary>
+        protected unsafe csManagedDataCard FillManagedDataCard(sbyte* pCard)
+        {
+            if (gDc == null) gDc = CreateABlankDataCard();
+            gDc.LoadADataCard(new string(pCard, 0, gDc.GetDataCard().Length));
+            return gDc;
+        }
+
+        /// <summary>
+        /// Copies the managed card into new unmanaged memory of the card's size, blank-filled.
+        /// </summary>
+        protected unsafe sbyte* FillUnManagedDataCard(csManagedDataCard dc, int iCardSize)
+        {
+            sbyte* pCard = (sbyte*)Marshal.AllocHGlobal(iCardSize);
+            Module1.memset(pCard, ' ', (uint)iCardSize);
+            string sCard = dc.GetDataCard();
+            for (int i = 0; i < sCard.Length && i < iCardSize; i++)
+                pCard[i] = (sbyte)sCard[i];
+            return pCard;
+        }
+
         protected unsafe sbyte* StringToChars(String sString)
         { return (sbyte*)Marshal.StringToHGlobalAnsi(sString); }
 

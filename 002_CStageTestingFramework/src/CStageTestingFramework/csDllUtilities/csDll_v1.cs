@@ -35,6 +35,38 @@ namespace CStageTestingFramework.csDllUtilities
     /// Standard dispose pattern. The native instance is released only on the explicit dispose path,
     /// not from a finalizer.
     /// </summary>
+    /// <summary>
+    /// Loads the staging library and creates the version 1 engine object.
+    /// </summary>
+    /// <returns>False when the staging library cannot be reached.</returns>
+    public override bool LoadDll(string sDllPath)
+    {
+      return LoadDll(sDllPath, null);
+    }
+
+    /// <summary>
+    /// Loads the staging library and creates the engine object, keeping the path and the version
+    /// (null takes the library's own).
+    /// </summary>
+    public override unsafe bool LoadDll(string sDllPath, string sVersion)
+    {
+      gDll = csLoadDLL_V1.Create();
+      if (gDll == null) return false;
+      gsPath = sDllPath;
+      gsVersion = sVersion ?? new string(Module1.caj(gDll));
+      giNumOfSchemas = Module1.caa(gDll);
+      return true;
+    }
+
+    /// <summary>
+    /// The version 1 engine keeps no error message: always an empty string.
+    /// </summary>
+    public override string GetErrorMessage()
+    {
+      string sReturn = string.Empty;
+      return sReturn;
+    }
+
     protected override void Dispose(bool disposing)
     {
       if (disposing == true)
@@ -134,7 +166,7 @@ namespace CStageTestingFramework.csDllUtilities
 
       int iReturn;
       datacard_v1* dc_v1 = (datacard_v1*)Module1.@new(2204u);
-      Module1.memcpy(dc_v1, this.FillUnManagedDataCard(layoutWithLoadedRecord), 4);
+      Module1.memcpy(dc_v1, this.FillUnManagedDataCard(layoutWithLoadedRecord), 2204);
       // Here the card pointer is passed directly to the staging call, instead of being loaded
       // first as in the data-card overload.
       iReturn = Module1.bzu(gDll, dc_v1);
@@ -816,5 +848,31 @@ namespace CStageTestingFramework.csDllUtilities
       return this.gDc;
     }  
 
+
+    /// <summary>
+    /// Copies the engine card into the shared managed card.
+    /// </summary>
+    protected unsafe csManagedDataCard FillManagedDataCard(datacard_v1* dc_v1)
+    {
+      return this.FillManagedDataCard((sbyte*)dc_v1);
+    }
+
+    /// <summary>
+    /// Copies the managed card into a new 2204-byte engine card.
+    /// </summary>
+    protected unsafe datacard_v1* FillUnManagedDataCard(csManagedDataCard dc)
+    {
+      return (datacard_v1*)this.FillUnManagedDataCard(dc, 2204);
+    }
+
+    /// <summary>
+    /// Reads the record's staging inputs into the engine card (Module1.ImportLegacyFields) and
+    /// returns that card.
+    /// </summary>
+    protected unsafe datacard_v1* FillUnManagedDataCard(csNaaccrLayout layoutWithLoadedRecord)
+    {
+      Module1.ImportLegacyFields(gDll, this.StringToChars(layoutWithLoadedRecord.GetDataCard()), false);
+      return Module1.GetDatacardV1(gDll);
+    }
   }
 }

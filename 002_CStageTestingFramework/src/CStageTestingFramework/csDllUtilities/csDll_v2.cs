@@ -26,6 +26,50 @@ namespace CStageTestingFramework.csDllUtilities
         }
 
         /// <summary>
+        ///     Load the staging library and create the native object.
+        /// </summary>
+        /// <param name="sDllPath">Path of the staging library.</param>
+        /// <returns>False when the staging library cannot be reached.</returns>
+        public override unsafe bool LoadDll(string sDllPath)
+        {
+            return this.LoadDll(sDllPath, null);
+        }
+
+        /// <summary>
+        ///     Load the staging library and create the native object, keeping the path and version.
+        /// </summary>
+        /// <param name="sDllPath">Path of the staging library.</param>
+        /// <param name="sVersion">Version stamped into derived records; null takes the library's own.</param>
+        /// <returns>False when the staging library cannot be reached.</returns>
+        public override unsafe bool LoadDll(string sDllPath, string sVersion)
+        {
+            this.NativeDll = csLoadDLL_V2.Create();
+            if (this.NativeDll == null)
+            {
+                return false;
+            }
+
+            this.gsPath = sDllPath;
+            this.gsVersion = sVersion ?? new string(this.NativeDll->GetVersion());
+            this.giNumOfSchemas = this.NativeDll->GetNumSchemas_Describe();
+            return true;
+        }
+
+        /// <summary>
+        ///     Gets the last error message of the DLL.
+        /// </summary>
+        /// <returns>Error message.</returns>
+        public override unsafe string GetErrorMessage()
+        {
+            if (this.NativeDll == null)
+            {
+                throw new Exception("CStage Dll not loaded.");
+            }
+
+            return new string(this.NativeDll->GetErrorMessage());
+        }
+
+        /// <summary>
         /// Destroy the dll class.
         /// </summary>
         private unsafe void ReleaseNativeDll()
@@ -991,6 +1035,8 @@ namespace CStageTestingFramework.csDllUtilities
             {
                 gDll_V2->Delete(1);
             }
+
+            this.NativeDll = null;
         }
 
         /// <summary>
@@ -1094,6 +1140,26 @@ namespace CStageTestingFramework.csDllUtilities
             }
 
             return this.gDc;
+        }
+
+        /// <summary>
+        /// Fill the managed data card from the native card.
+        /// </summary>
+        /// <param name="dc">The native card.</param>
+        /// <returns>The data card.</returns>
+        protected unsafe csManagedDataCard FillManagedDataCard(datacard_v2 dc)
+        {
+            return this.FillManagedDataCard((sbyte*)&dc);
+        }
+
+        /// <summary>
+        /// Copy the managed data card into a new native card.
+        /// </summary>
+        /// <param name="dc">The managed card.</param>
+        /// <returns>The native card.</returns>
+        protected unsafe datacard_v2* FillUnManagedDataCard(csManagedDataCard dc)
+        {
+            return (datacard_v2*)this.FillUnManagedDataCard(dc, sizeof(datacard_v2));
         }
 
         /// <summary>

@@ -1,0 +1,60 @@
+// Tests of the staging library's own logic: format lines, managed cards and the NAACCR record.
+using CStageTestingFramework.csDllUtilities;
+using CStageTestingFramework.csNaaccrUtilities;
+using Xunit;
+
+[assembly: CollectionBehavior(DisableTestParallelization = true)]
+
+public class FormatLineTests
+{
+    [Theory]
+    [InlineData("8500", true)]   // inside a range
+    [InlineData("8800", true)]   // low end
+    [InlineData("9136", true)]   // high end
+    [InlineData("8750", false)]  // between two ranges
+    [InlineData("9140", false)]  // just past a range
+    [InlineData("9700", true)]   // a single value
+    [InlineData(" 8000 ", true)] // blanks around the value
+    [InlineData("C160", false)]  // not a number
+    public void ValueIsTestedAgainstEachRangeOfTheList(string sValue, bool bExpected)
+    {
+        csFormatLine line = new csFormatLine("8000-8713, 8800-9136,9141-9582,9700", "", "I");
+        Assert.Equal(bExpected, line.GetIsInFormatLine(sValue));
+    }
+}
+
+public class ManagedCardTests
+{
+    [Fact]
+    public void V2CardFieldIsWrittenAndReadByName()
+    {
+        csManagedDataCardV2 dc = new csManagedDataCardV2();
+        dc.SetValueOfProperty("site", "C160");
+        dc.SetValueOfProperty("cs_ssf25", "981");
+        Assert.Equal("C160", dc.GetValueOfProperty("site"));
+        Assert.Equal("981", dc.GetValueOfProperty("cs_ssf25"));
+        // The card's fields sit at the offsets the native card uses (SSF25 at 115, 3 bytes).
+        Assert.Equal("981", dc.GetDataCard().Substring(115, 3));
+        Assert.Null(dc.GetValueOfProperty("no_such_field"));
+    }
+
+    [Fact]
+    public void V1CardKeepsTheDerivedFieldsWhereTheEngineWritesThem()
+    {
+        csManagedDataCardV1 dc = new csManagedDataCardV1();
+        dc.SetValueOfProperty("stor_ss2000", "3");
+        Assert.Equal(197, dc.GetDataCard().IndexOf('3'));
+    }
+
+    [Fact]
+    public void NaaccrRecordFieldIsWrittenAndReadByName()
+    {
+        csNaaccrLayout layout = new csNaaccrLayout();
+        layout.SetValueOfProperty("primarySite", "C340");
+        layout.SetValueOfProperty("derivedAjcc6T", "1");
+        Assert.Equal("C340", layout.GetValueOfProperty("primarySite"));
+        Assert.Equal("C340", layout.GetValueOfProperty("400"));   // by NAACCR item number too
+        Assert.Equal(" 1", layout.GetValueOfProperty("derivedAjcc6T"));
+        Assert.Null(layout.GetValueOfProperty("noSuchItem"));
+    }
+}
