@@ -6,7 +6,7 @@
    not in its table. On 1 and 2 the derived fields are left blank and GetErrorMessage says why.
    Inputs checked (by staging and ValidateInputs_Describe): tables 1-9 and SSF1-SSF24 (V1 card:
    SSF1-SSF6) that have rows; SSF25 only selects the schema. A V1 code shorter than the V2 field
-   (extension, nodes) is read with '0' appended ("10" is table code "100").
+   (extension, nodes) is the first row whose code starts with it ("10" is "100", "99" is "999").
 
    GetDisplayCode lists (the display numbers of StageVariable): 1 T, 3 N, 5 M, 7 stage group
    (6th-edition storage codes); 8 T, 10 N, 12 M, 14 stage group (7th-edition storage codes);
@@ -23,7 +23,13 @@
    the schema. Lines that do not read so (comments, blank lines) are skipped. Rows are tried in
    order: the first whose ranges hold the site and histology and whose code is '*' or equals the
    SSF25 gives the schema; when rows matched only on site and histology the answer is the smallest
-   such schema number * 65536 (discriminator needed); else 0. */
+   such schema number * 65536 (discriminator needed); else 0. A dot in the site is ignored. With
+   loadDefaults the file's rows follow the built-in ones (schemas.h), else they replace them. File ""
+   reads schemaidinfo.xml beside this library, or restores the built-in rows when there is none. A
+   file that cannot be opened sets GetErrorMessage and keeps the current rows.
+
+   SetBaselineCSValues(_V1) sets every input and SSF with rows (of the card's schema; with no schema
+   the inputs 1-9) to its table's last row, the "unknown" code. */
 #define _GNU_SOURCE
 #include <dlfcn.h>
 #include <stdio.h>
@@ -113,11 +119,14 @@ static const Row *card_row(const char *card, int v1, int s, int var)
 {
   char c[8];
   int len, off = field(v1, var, &len), full;
+  const Row *r;
   field(0, var, &full);
   memcpy(c, card + off, len);
   c[len] = 0;
-  if (len < full && c[0] != ' ') strcat(c, "0");
-  return find_row(s, var, c);
+  if (len == full) return find_row(s, var, c);
+  for (r = rows_of(s, var); r && r->code; r++)
+    if (!strncmp(r->code, c, len)) return r;
+  return 0;
 }
 
 /* Counts the card's invalid inputs of schema s, setting their bits when flags are given. */

@@ -4,6 +4,7 @@ using System.Diagnostics;
 using System.Drawing;
 using System.IO;
 using System.Windows.Forms;
+using NaaccrUtilities;
 
 namespace AbstractFormGenerator
 {
@@ -20,9 +21,24 @@ namespace AbstractFormGenerator
             StartPosition = FormStartPosition.CenterParent;
             MaximizeBox = MinimizeBox = false;
             Controls.Add(new Label { Text = sMessage, Location = new Point(12, 12), Size = new Size(436, 80) });
-            AddButton("Open Folder", 12, (s, e) => Process.Start(Path.GetDirectoryName(Path.GetFullPath(gsFileName))));
-            AddButton("Open File", 112, (s, e) => Process.Start(gsFileName));
+            AddButton("Open Folder", 12, (s, e) => Open(Path.GetDirectoryName(Path.GetFullPath(gsFileName))));
+            AddButton("Open File", 112, (s, e) => Open(gsFileName));
             AcceptButton = AddButton("OK", 373, (s, e) => Close());
+        }
+
+        /// <summary>
+        /// Opens a file or folder with the system's default program; a failure shows the error box.
+        /// </summary>
+        private void Open(string sPath)
+        {
+            try
+            {
+                Process.Start(sPath);
+            }
+            catch (Exception ex)
+            {
+                csGuiUtils.ShowErrorMessageBox(ex, false);
+            }
         }
 
         private Button AddButton(string sText, int iLeft, EventHandler oClick)
