@@ -1,5 +1,6 @@
 // Small GUI and platform helpers the form calls: error boxes and the operating system type.
 using System;
+using System.Diagnostics;
 using System.Windows.Forms;
 
 namespace NaaccrUtilities
@@ -27,6 +28,18 @@ namespace NaaccrUtilities
                 default:
                     return csOSType.Windows;
             }
+        }
+
+        /// <summary>
+        /// Opens a file, folder or link with the desktop's default program. Mono on Linux no longer
+        /// hands these to the desktop itself, so xdg-open is called there.
+        /// </summary>
+        public static void ShellOpen(string sTarget)
+        {
+            if (GetOSType() == csOSType.Linux)
+                Process.Start("xdg-open", "\"" + sTarget + "\"");
+            else
+                Process.Start(sTarget);
         }
     }
 

@@ -66,8 +66,9 @@ public class Utils
     /// </summary>
     public static String GetLogFileName()
     {
-        // Return the path to the log file.
-        return sProgramDir + sLogName;
+        // Return the path to the log file. Process.Start gets no backslash mapping, so the
+        // separators are made the platform's own.
+        return (sProgramDir + sLogName).Replace('\\', Path.DirectorySeparatorChar);
     }
 
     /// <summary>

@@ -37,7 +37,7 @@ namespace AbstractFormGenerator
 
     private ILog gLog;
 
-    private delegate void update_schema_delegate(string sSchema);
+    private delegate void update_schema_delegate();
     #endregion
 
     public AbstractFormGeneratorForm()
@@ -292,9 +292,10 @@ namespace AbstractFormGenerator
               // Descriptions can span lines, and a combo box item needs a single line.
               sDesc = sDesc.Replace('\n', ' ');
               this.cmbBoxDiscriminators.Items.Add(new AbstractTableGeneratorListItem(sDesc, sCode, sCode + "  " + sDesc));
-              this.cmbBoxDiscriminators.SelectedItem = this.cmbBoxDiscriminators.Items[0];
             }
           }
+          // Selected after the loop, so a schema without table-34 rows still has the blank entry chosen.
+          this.cmbBoxDiscriminators.SelectedItem = this.cmbBoxDiscriminators.Items[0];
         }
       }
     }
@@ -322,7 +323,7 @@ namespace AbstractFormGenerator
           oBlah2 = oParam;
           oBlah = new object[1];
           oBlah[0] = sSchemaName;
-          this.lblSchemaValue.Invoke(new update_schema_delegate(this.UpdateSchemeLabel), oBlah);
+          this.lblSchemaValue.Invoke(new update_schema_delegate(this.Update), oBlah);
         }
         else
         {
@@ -710,7 +711,7 @@ namespace AbstractFormGenerator
 
     private void emailTechnicalSupportToolStripMenuItem_Click(object sender, EventArgs e)
     {
-      System.Diagnostics.Process.Start("mailto:support@registryhelp.example");
+      csUtils.ShellOpen("mailto:support@registryhelp.example");
     }
     private void btnClose_Click(object sender, EventArgs e)
     {
@@ -722,7 +723,7 @@ namespace AbstractFormGenerator
 
     private void openLogToolStripMenuItem_Click(object sender, EventArgs e)
     {
-      System.Diagnostics.Process.Start(Utils.GetLogFileName());
+      csUtils.ShellOpen(Utils.GetLogFileName());
     }
 
     private void AbstractFormGeneratorForm_FormClosed(object sender, FormClosedEventArgs e)

@@ -1,6 +1,5 @@
 // The dialog shown after a save: the message, and Open Folder, Open File and OK buttons.
 using System;
-using System.Diagnostics;
 using System.Drawing;
 using System.IO;
 using System.Windows.Forms;
@@ -33,7 +32,7 @@ namespace AbstractFormGenerator
         {
             try
             {
-                Process.Start(sPath);
+                csUtils.ShellOpen(sPath);
             }
             catch (Exception ex)
             {
