@@ -58,3 +58,34 @@ public class ManagedCardTests
         Assert.Null(layout.GetValueOfProperty("noSuchItem"));
     }
 }
+
+public class LoadWithoutLibraryTests
+{
+    /// <summary>
+    /// Loads the library in a domain whose folder holds no staging library.
+    /// </summary>
+    public class Loader : System.MarshalByRefObject
+    {
+        public bool Load() { return new csDll_v2().LoadDll("cstage.dll"); }
+    }
+
+    [Fact]
+    public void LoadDllIsFalseWhereNoStagingLibraryIsPresent()
+    {
+        string sDir = System.IO.Path.Combine(System.IO.Path.GetTempPath(), System.IO.Path.GetRandomFileName());
+        System.IO.Directory.CreateDirectory(sDir);
+        foreach (System.Type t in new[] { typeof(Loader), typeof(csDll_v2), typeof(Assert) })
+            System.IO.File.Copy(t.Assembly.Location, System.IO.Path.Combine(sDir, System.IO.Path.GetFileName(t.Assembly.Location)));
+        System.AppDomain domain = System.AppDomain.CreateDomain("no-cstage", null, new System.AppDomainSetup { ApplicationBase = sDir });
+        try
+        {
+            Loader loader = (Loader)domain.CreateInstanceAndUnwrap(typeof(Loader).Assembly.FullName, typeof(Loader).FullName);
+            Assert.False(loader.Load());
+        }
+        finally
+        {
+            System.AppDomain.Unload(domain);
+            System.IO.Directory.Delete(sDir, true);
+        }
+    }
+}
