@@ -529,11 +529,6 @@ namespace CStageTestingFramework.csDllUtilities
         }
 
         /// <summary>
-        /// used to convert strings to char pointers for us in c++
-        /// </summary>
-        /// <param name="sString">string to convert</param>
-        /// <returns>pointer to the string</returns>
-        /// <summary>
         /// Loads the unmanaged card's bytes into the managed card gDc, made blank on first use.
         /// </summary>
         protected unsafe csManagedDataCard FillManagedDataCard(sbyte* pCard)
@@ -556,6 +551,11 @@ namespace CStageTestingFramework.csDllUtilities
             return pCard;
         }
 
+        /// <summary>
+        /// used to convert strings to char pointers for us in c++
+        /// </summary>
+        /// <param name="sString">string to convert</param>
+        /// <returns>pointer to the string</returns>
         protected unsafe sbyte* StringToChars(String sString)
         { return (sbyte*)Marshal.StringToHGlobalAnsi(sString); }
 

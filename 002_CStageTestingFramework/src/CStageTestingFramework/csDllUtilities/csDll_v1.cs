@@ -32,10 +32,6 @@ namespace CStageTestingFramework.csDllUtilities
     }
 
     /// <summary>
-    /// Standard dispose pattern. The native instance is released only on the explicit dispose path,
-    /// not from a finalizer.
-    /// </summary>
-    /// <summary>
     /// Loads the staging library and creates the version 1 engine object.
     /// </summary>
     /// <returns>False when the staging library cannot be reached.</returns>
@@ -67,6 +63,10 @@ namespace CStageTestingFramework.csDllUtilities
       return sReturn;
     }
 
+    /// <summary>
+    /// Standard dispose pattern. The native instance is released only on the explicit dispose path,
+    /// not from a finalizer.
+    /// </summary>
     protected override void Dispose(bool disposing)
     {
       if (disposing == true)
