@@ -36,6 +36,9 @@ public class ManagedCardTests
         // The card's fields sit at the offsets the native card uses (SSF25 at 115, 3 bytes).
         Assert.Equal("981", dc.GetDataCard().Substring(115, 3));
         Assert.Null(dc.GetValueOfProperty("no_such_field"));
+        string sCard = dc.GetDataCard();
+        dc.SetValueOfProperty("site", ref sCard, "C341");   // the caller's card is changed
+        Assert.Equal("C341", dc.GetValueOfProperty("site", sCard));
     }
 
     [Fact]
@@ -44,6 +47,12 @@ public class ManagedCardTests
         csManagedDataCardV1 dc = new csManagedDataCardV1();
         dc.SetValueOfProperty("stor_ss2000", "3");
         Assert.Equal(197, dc.GetDataCard().IndexOf('3'));
+        Assert.IsType<csManagedDataCardV1>(new V1Engine().FillFromRecord(new csNaaccrLayout()));
+    }
+
+    private class V1Engine : csDll_v1
+    {
+        public csManagedDataCard FillFromRecord(csNaaccrLayout layout) { return FillManagedDataCard(layout); }
     }
 
     [Fact]

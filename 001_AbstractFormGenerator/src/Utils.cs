@@ -19,7 +19,7 @@ public class Utils
     static String sLogName = "\\log.txt";
     /// <summary>
     /// Shared by every caller. It is created once and then returned again on each later CreateLog
-    /// call.
+    /// call, until CloseLog releases it.
     /// </summary>
     static FileAppender appender = null;
 
@@ -76,7 +76,9 @@ public class Utils
     /// </summary>
     public static void CloseLog()
     {
-        // Close the logger.
-        appender.Close();
+        // Close the logger. Both the Close button and FormClosed call this, so a second call
+        // finds nothing to close.
+        if (appender != null) appender.Close();
+        appender = null;
     }
 }

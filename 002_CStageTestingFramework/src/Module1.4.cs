@@ -977,9 +977,7 @@ internal partial class Module1
             selected = 1;
         }
 
-        // The direction is chosen by comparing against lStartSelected, not against the selected
-        // value set above.
-        if (lGotoSelectedRecNum > lStartSelected)
+        if (lGotoSelectedRecNum > selected)
         {
             while (absolute > 0 && selected != lGotoSelectedRecNum)
             {

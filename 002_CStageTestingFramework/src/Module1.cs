@@ -522,7 +522,10 @@ internal unsafe partial class Module1
     internal static ZdString* GetNodeKey(std.NodeEntry._Node* _Pnode) { return GetEntryString(GetNodeValueRef(_Pnode)); }
     internal static std.StringMap.iterator* FindStringMapEntry(std.StringMap* c, std.StringMap.iterator* d, ZdString* _Keyval)
     {
-        InitStringMapIterator(d, FindLowerBoundNode(c, _Keyval), c);
+        std.NodeEntry._Node* _Where = FindLowerBoundNode(c, _Keyval);
+        std.NodeEntry._Node* _Head = *(std.NodeEntry._Node**)((byte*)c + 24);
+        // The lower bound is a hit only when _Keyval is not less than its key; otherwise end.
+        InitStringMapIterator(d, (_Where == _Head || CompareKeys((std.KeyCompare*)((byte*)c + 8), _Keyval, GetNodeKey(_Where))) ? _Head : _Where, c);
         return d;
     }
 
@@ -546,7 +549,10 @@ internal unsafe partial class Module1
 
     internal static std.SortedTree.iterator* FindTreeEntry(std.SortedTree* c, std.SortedTree.iterator* d, int* _Keyval)
     {
-        InitIterator(d, FindLowerBoundNode(c, _Keyval), c);
+        std.TreeNode._Node* _Where = FindLowerBoundNode(c, _Keyval);
+        std.TreeNode._Node* _Head = *(std.TreeNode._Node**)((byte*)c + 24);
+        // The lower bound is a hit only when _Keyval is not less than its key; otherwise end.
+        InitIterator(d, (_Where == _Head || LessThanInts((std.LessComparer*)((byte*)c + 8), _Keyval, GetNodeIntValue(_Where))) ? _Head : _Where, c);
         return d;
     }
 

@@ -314,7 +314,6 @@ namespace AbstractFormGenerator
       // chosen.
       if (iSchemaNum >= 0 && gDll.GetNumSchemas() != 0)
       {
-        this.giCurrentSchemaNum = iSchemaNum;
         sSchemaName = gDll.GetSchemaName(iSchemaNum);
         if (bInvoke)
         {

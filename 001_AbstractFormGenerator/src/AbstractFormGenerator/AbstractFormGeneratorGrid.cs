@@ -4,6 +4,7 @@ using System.Drawing;
 using System.Reflection;
 using System.Windows.Forms;
 using System.IO;
+using System.Net;
 using log4net;
 using log4net.Config;
 using log4net.Appender;
@@ -170,8 +171,8 @@ namespace AbstractFormGenerator
                // The SSF25 row fills three tokens: name text for 25-25, Code for 26-26, and
                // Rationale for 27-27.
                sTextContent = sTextContent.Replace("25-25", dataGridView.Rows[this.giSSF25Row].Cells[1].Value.ToString().Replace("SSF25", " ").Trim());
-               sTextContent = sTextContent.Replace("26-26", dataGridView.Rows[this.giSSF25Row].Cells[2].Value.ToString());
-               sTextContent = sTextContent.Replace("27-27", dataGridView.Rows[this.giSSF25Row].Cells[3].Value.ToString());
+               sTextContent = sTextContent.Replace("26-26", WebUtility.HtmlEncode(dataGridView.Rows[this.giSSF25Row].Cells[2].Value.ToString()));
+               sTextContent = sTextContent.Replace("27-27", WebUtility.HtmlEncode(dataGridView.Rows[this.giSSF25Row].Cells[3].Value.ToString()));
                // Each row, including the yellow header rows, owns two template tokens: code is
                // Zzzz + (2i+1) and rationale is Zzzz + (2i+2). For example, row 0 uses Zzzz001 and
                // Zzzz002, and row 10 uses Zzzz021 and Zzzz022. Adding or removing any row in
@@ -180,8 +181,8 @@ namespace AbstractFormGenerator
                {
                   resourceExportedToHtml = "Zzzz" + this.Get3DigitStringFromNumber((iCount * 2) + 1);
                   resourceExportedToHtmlTransformed = "Zzzz" + this.Get3DigitStringFromNumber((iCount * 2) + 2);
-                  sTextContent = sTextContent.Replace(resourceExportedToHtml, dataGridView.Rows[iCount].Cells[2].Value.ToString());
-                  sTextContent = sTextContent.Replace(resourceExportedToHtmlTransformed, dataGridView.Rows[iCount].Cells[3].Value.ToString());
+                  sTextContent = sTextContent.Replace(resourceExportedToHtml, WebUtility.HtmlEncode(dataGridView.Rows[iCount].Cells[2].Value.ToString()));
+                  sTextContent = sTextContent.Replace(resourceExportedToHtmlTransformed, WebUtility.HtmlEncode(dataGridView.Rows[iCount].Cells[3].Value.ToString()));
                }
                writeStream.Write(sTextContent);
             }

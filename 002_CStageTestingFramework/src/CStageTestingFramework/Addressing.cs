@@ -257,7 +257,7 @@ namespace CStageTestingFramework
                 return result;
             }
     
-            public void SetValueOfProperty(string propId, string sDataCard, string value)
+            public void SetValueOfProperty(string propId, ref string sDataCard, string value)
             {
                 csDataCardPropertyDto property = null;
                 if (sDataCard != null)
@@ -433,7 +433,7 @@ namespace CStageTestingFramework
                     throw new System.IO.FileNotFoundException("Cannot find mappings file.", resourceName);
                 }
                 document = new System.Xml.XmlDocument();
-                document.Load(stream);
+                using (stream) document.Load(stream);
                 fillLayoutTable(document);
             }
         }
@@ -458,7 +458,7 @@ namespace CStageTestingFramework
                     throw new System.IO.FileNotFoundException("Cannot find mappings file.", resourceName);
                 }
                 document = new System.Xml.XmlDocument();
-                document.Load(stream);
+                using (stream) document.Load(stream);
                 fillLayoutTable(document);
             }
         }

@@ -843,7 +843,7 @@ namespace CStageTestingFramework.csDllUtilities
     {
       // The shared card is created on first use and then reused, so repeated calls return the same
       // instance.
-      if (this.gDc == null) this.gDc = new csManagedDataCardV2();
+      if (this.gDc == null) this.gDc = new csManagedDataCardV1();
 
       return this.gDc;
     }  

@@ -101,8 +101,12 @@ namespace CStageTestingFramework.csDllUtilities
         public unsafe bool GetIsInFormatLine([MarshalAs(UnmanagedType.LPStr)] string sValue)
         {
             // gZdFormatLine is dereferenced without a null check, so the native object must be
-            // attached before this is called. The value is passed as an unmanaged ANSI copy.
-            return this.gZdFormatLine->IsInFormatLine(this.StringToChars(sValue), true, true, true);
+            // attached before this is called. The value is passed as an unmanaged ANSI copy, freed
+            // after the test.
+            sbyte* pcValue = this.StringToChars(sValue);
+            bool bInFormatLine = this.gZdFormatLine->IsInFormatLine(pcValue, true, true, true);
+            Marshal.FreeHGlobal((IntPtr)pcValue);
+            return bInFormatLine;
         }
 
         /// <summary>
