@@ -492,7 +492,7 @@ namespace AbstractFormGenerator
                // Move to the beginning of the document.
                oWord.Selection.SetRange(0, 0);
 
-               Module1.ir(oWord, sFindText, sReplaceText);
+               Module1.ReplaceAll(oWord, sFindText, sReplaceText);
             }
             catch (Exception exc)
             {

@@ -8,7 +8,7 @@ internal static class Module1
     /// Replaces every findText with replaceText, searching from the selection (ReplaceTextInWordDoc
     /// moves it to the start first).
     /// </summary>
-    internal static void ir(Application oWord, object findText, object replaceText)
+    internal static void ReplaceAll(Application oWord, object findText, object replaceText)
     {
         object oMissing = Missing.Value;
         object oReplaceAll = WdReplace.wdReplaceAll;
