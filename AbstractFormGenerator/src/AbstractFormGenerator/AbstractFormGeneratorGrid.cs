@@ -117,14 +117,14 @@ namespace AbstractFormGenerator
             StreamWriter writeStream;
             Stream strm = null;
             string resource = null;
-            string resourceExportedToHtml;
-            string resourceExportedToHtmlTransformed;
+            string sCodeToken;
+            string sRationaleToken;
             readStream = null;
             writeStream = null;
             sTextContent = null;
             sSSF = null;
-            resourceExportedToHtmlTransformed = null;
-            resourceExportedToHtml = null;
+            sRationaleToken = null;
+            sCodeToken = null;
             exception = null;
 
             // Get abstract HTML template from embedded resource.
@@ -179,10 +179,10 @@ namespace AbstractFormGenerator
                // GenerateTable shifts every later token.
                for (iCount = 0; iCount < dataGridView.Rows.Count; iCount++)
                {
-                  resourceExportedToHtml = "Zzzz" + this.Get3DigitStringFromNumber((iCount * 2) + 1);
-                  resourceExportedToHtmlTransformed = "Zzzz" + this.Get3DigitStringFromNumber((iCount * 2) + 2);
-                  sTextContent = sTextContent.Replace(resourceExportedToHtml, WebUtility.HtmlEncode(dataGridView.Rows[iCount].Cells[2].Value.ToString()));
-                  sTextContent = sTextContent.Replace(resourceExportedToHtmlTransformed, WebUtility.HtmlEncode(dataGridView.Rows[iCount].Cells[3].Value.ToString()));
+                  sCodeToken = "Zzzz" + this.Get3DigitStringFromNumber((iCount * 2) + 1);
+                  sRationaleToken = "Zzzz" + this.Get3DigitStringFromNumber((iCount * 2) + 2);
+                  sTextContent = sTextContent.Replace(sCodeToken, WebUtility.HtmlEncode(dataGridView.Rows[iCount].Cells[2].Value.ToString()));
+                  sTextContent = sTextContent.Replace(sRationaleToken, WebUtility.HtmlEncode(dataGridView.Rows[iCount].Cells[3].Value.ToString()));
                }
                writeStream.Write(sTextContent);
             }
@@ -306,18 +306,18 @@ namespace AbstractFormGenerator
             // Returns the new row's index. Header rows (merge) leave the number column blank and
             // are uppercase, yellow, bold and read-only. An iFieldNum of -1 also leaves the number
             // blank.
-            int iRow;
+            int iCell;
             string[] sRowValues = null;
             sRowValues = new string[4];
-            iRow = 0;
+            iCell = 0;
             int iAddedRow = -1;
 
             if (merge)
             {
-                sRowValues[iRow++] = " ";
-                sRowValues[iRow++] = sFieldName.ToUpper();
-                sRowValues[iRow++] = " ";
-                sRowValues[iRow++] = " ";
+                sRowValues[iCell++] = " ";
+                sRowValues[iCell++] = sFieldName.ToUpper();
+                sRowValues[iCell++] = " ";
+                sRowValues[iCell++] = " ";
                 iAddedRow = dataGridView.Rows.Add(sRowValues);
                 System.Drawing.Color rowColor = System.Drawing.Color.Yellow;
                 dataGridView.Rows[iAddedRow].DefaultCellStyle.BackColor = rowColor;
@@ -328,15 +328,15 @@ namespace AbstractFormGenerator
             {
                 if (iFieldNum == -1)
                 {
-                    sRowValues[iRow++] = " ";
+                    sRowValues[iCell++] = " ";
                 }
                 else
                 {
-                    sRowValues[iRow++] = iFieldNum.ToString();
+                    sRowValues[iCell++] = iFieldNum.ToString();
                 }
-                sRowValues[iRow++] = sFieldName;
-                sRowValues[iRow++] = " ";
-                sRowValues[iRow++] = " ";
+                sRowValues[iCell++] = sFieldName;
+                sRowValues[iCell++] = " ";
+                sRowValues[iCell++] = " ";
                 iAddedRow = dataGridView.Rows.Add(sRowValues);
             }
 
@@ -350,7 +350,7 @@ namespace AbstractFormGenerator
         private void GenerateTable(AbstractTableGeneratorSession session, Dictionary<string, string> valuesToReplace)
         {
             int iFieldNum;
-            int iHacws;
+            int iCell;
             string[] sRowValues;
             int iCount;
             string sSiteSpecificFactor = null;
@@ -446,17 +446,17 @@ namespace AbstractFormGenerator
 
             // Add SSF25
             sRowValues = new string[4];
-            iHacws = 0;
+            iCell = 0;
             // A discriminator counts only when its trimmed code is longer than one character. A
             // blank or single-character code gives the "Not Applicable" row with blank Code and
             // Rationale.
-            if (session.GetDisrimItem().GetCode().Trim().Length > 1)
+            if (session.GetDiscrimItem().GetCode().Trim().Length > 1)
             {
                 iFieldNum = iFieldNum + 1;
-                sRowValues[iHacws++] = iFieldNum.ToString();
-                sRowValues[iHacws++] = CS_SITE_SPEC + "25" + "  Schema Discriminator";
-                sRowValues[iHacws++] = session.GetDisrimItem().GetCode();
-                sRowValues[iHacws++] = session.GetDisrimItem().GetDescription();
+                sRowValues[iCell++] = iFieldNum.ToString();
+                sRowValues[iCell++] = CS_SITE_SPEC + "25" + "  Schema Discriminator";
+                sRowValues[iCell++] = session.GetDiscrimItem().GetCode();
+                sRowValues[iCell++] = session.GetDiscrimItem().GetDescription();
                 // Unlike AddRow rows, this row's Code and Rationale cells are prefilled, and they
                 // feed the 26-26 and 27-27 tokens.
                 giSSF25Row = dataGridView.Rows.Add(sRowValues);
@@ -464,10 +464,10 @@ namespace AbstractFormGenerator
             else
             {
                 iFieldNum = iFieldNum + 1;
-                sRowValues[iHacws++] = iFieldNum.ToString();
-                sRowValues[iHacws++] = CS_SITE_SPEC + "25" + "  Not Applicable";
-                sRowValues[iHacws++] = " ";
-                sRowValues[iHacws++] = " ";
+                sRowValues[iCell++] = iFieldNum.ToString();
+                sRowValues[iCell++] = CS_SITE_SPEC + "25" + "  Not Applicable";
+                sRowValues[iCell++] = " ";
+                sRowValues[iCell++] = " ";
                 giSSF25Row = dataGridView.Rows.Add(sRowValues);
             }
 

@@ -82,7 +82,7 @@ namespace AbstractFormGenerator
             return goHistItem;
         }
 
-        public AbstractTableGeneratorListItem GetDisrimItem()
+        public AbstractTableGeneratorListItem GetDiscrimItem()
         {
             return goDiscrimItem;
         }
