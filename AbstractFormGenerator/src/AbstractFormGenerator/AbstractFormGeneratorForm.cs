@@ -131,7 +131,7 @@ namespace AbstractFormGenerator
 
     private void PopulateSiteBox()
     {
-      string[] sArray;
+      string[] sLineParts;
       System.IO.StreamReader oSiteList;
       System.IO.Stream oSiteStream;
       string sFilename = null;
@@ -142,7 +142,7 @@ namespace AbstractFormGenerator
 
       oSiteStream = null;
       oSiteList = null;
-      sArray = null;
+      sLineParts = null;
       oTempListItem = null;
       oException = null;
 
@@ -156,13 +156,13 @@ namespace AbstractFormGenerator
         oSiteList = new System.IO.StreamReader(oSiteStream); 
         while (!oSiteList.EndOfStream)
         {
-          sArray = oSiteList.ReadLine().Split(new char[] {'\t'});
+          sLineParts = oSiteList.ReadLine().Split(new char[] {'\t'});
           // Each usable line is "<code>\t<description>". Lines without exactly one tab are
           // skipped, and the item stores the description, the code and "code  description" for
           // display.
-          if (sArray.Length == 2)
+          if (sLineParts.Length == 2)
           {
-            oTempListItem = new AbstractTableGeneratorListItem(sArray[1], sArray[0], sArray[0] + "  " + sArray[1]);
+            oTempListItem = new AbstractTableGeneratorListItem(sLineParts[1], sLineParts[0], sLineParts[0] + "  " + sLineParts[1]);
             this.cmbBoxSites.Items.Add(oTempListItem);
           }
         }
@@ -306,8 +306,6 @@ namespace AbstractFormGenerator
       int iSchemaNum;
 
       object[] oParam = null;
-      object[] oBlah;
-      object[] oBlah2 = null;
 
       iSchemaNum = gDll.GetSchemaNumber(sSite, sHist, sDisc);
       // Schema 0 is allowed here, so the label updates even before a discriminator has been
@@ -319,10 +317,7 @@ namespace AbstractFormGenerator
         {
           oParam = new object[1];
           oParam[0] = sSchemaName;
-          oBlah2 = oParam;
-          oBlah = new object[1];
-          oBlah[0] = sSchemaName;
-          this.lblSchemaValue.Invoke(new update_schema_delegate(this.Update), oBlah);
+          this.lblSchemaValue.Invoke(new update_schema_delegate(this.Update), oParam);
         }
         else
         {
@@ -331,7 +326,7 @@ namespace AbstractFormGenerator
       }
     }
 
-    private void UpdateSchemeLabel(string sSchema)
+    private void UpdateSchemaLabel(string sSchema)
     {
       this.lblSchemaValue.Text = sSchema;
     }
@@ -424,16 +419,12 @@ namespace AbstractFormGenerator
 			string sRetString = null;
 				
       sDateParts = sDate.Split(cDelim2)[1].Split(cDelim1);
-			string sFinishedString = null;
 
 			System.DateTime oDate = new System.DateTime(Convert.ToInt32(sDateParts[2]), Convert.ToInt32(sDateParts[0]), Convert.ToInt32(sDateParts[1]));
-			System.DateTime oFormatted = (System.DateTime)oDate;
 
-			sRetString = oFormatted.ToString("MMMM dd, yyyy");
+			sRetString = oDate.ToString("MMMM dd, yyyy");
 
-			sFinishedString = sRetString;
-
-			return sFinishedString;
+			return sRetString;
       
 		}
 
@@ -454,8 +445,7 @@ namespace AbstractFormGenerator
       oBuilder.Append(".");
       oBuilder.Append(sVersion[4]);
       oBuilder.Append(sVersion[5]);
-      string retString = oBuilder.ToString();
-      return retString;
+      return oBuilder.ToString();
     }
 
     private void btnGenerateTable_Click(object sender, EventArgs e)
