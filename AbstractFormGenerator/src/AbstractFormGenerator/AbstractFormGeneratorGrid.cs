@@ -112,7 +112,6 @@ namespace AbstractFormGenerator
             string sTextContent = null;
             int iCount;
             String sSSF;
-            Exception exception = null;
             StreamReader readStream;
             StreamWriter writeStream;
             Stream strm = null;
@@ -125,7 +124,6 @@ namespace AbstractFormGenerator
             sSSF = null;
             sRationaleToken = null;
             sCodeToken = null;
-            exception = null;
 
             // Get abstract HTML template from embedded resource.
             resource = "template.html";
@@ -188,7 +186,6 @@ namespace AbstractFormGenerator
             }
             catch (Exception e)
             {
-               exception = e;
                 // log it
                 this.gLog.Error("Could not create template.", e);
                 // Callers receive only the message text. The original exception and its stack
@@ -482,13 +479,8 @@ namespace AbstractFormGenerator
         private void ReplaceTextInWordDoc(object sFindText, object sReplaceText,
             Microsoft.Office.Interop.Word.Application oWord, Microsoft.Office.Interop.Word.Document oDoc)
         {
-            Exception exception = null;
-            object oMissing = null;
-            exception = null;
             try
             {
-               oMissing = System.Reflection.Missing.Value;
-
                // Move to the beginning of the document.
                oWord.Selection.SetRange(0, 0);
 
@@ -496,8 +488,7 @@ namespace AbstractFormGenerator
             }
             catch (Exception exc)
             {
-               exception = exc;
-               throw exception;
+               throw exc;
             }
         }
 

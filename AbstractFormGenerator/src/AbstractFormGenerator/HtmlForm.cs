@@ -27,13 +27,11 @@ namespace AbstractFormGenerator
         {
             string sContent;
             string sKey;
-            Exception exception = null;
             // Read the stream from the embedded file.
             // Open the file using StreamReader.
             StreamReader file = null;
             sContent = null;
             sKey = null;
-            exception = null;
 
             // Dispose runs only when construction did not finish; the exception still reaches the
             // caller.
@@ -73,8 +71,7 @@ namespace AbstractFormGenerator
                }
                catch (Exception exc)
                {
-                  exception = exc;
-                  throw exception;
+                  throw exc;
                }
                
                // This completed.
