@@ -138,13 +138,11 @@ namespace AbstractFormGenerator
 
       Assembly oAsm = null;
       AbstractTableGeneratorListItem oTempListItem;
-      Exception oException;
 
       oSiteStream = null;
       oSiteList = null;
       sLineParts = null;
       oTempListItem = null;
-      oException = null;
 
       sFilename = "site.list.txt";
       oAsm = Assembly.GetExecutingAssembly();
@@ -175,8 +173,7 @@ namespace AbstractFormGenerator
       }
       catch (Exception e)
       {
-        oException = e;
-        throw(oException);
+        throw(e);
       }
       finally
       {
@@ -191,14 +188,12 @@ namespace AbstractFormGenerator
       string sFilename = null;
       System.IO.StreamReader oHistList;
       System.IO.Stream oHistStream;
-      Exception oException;
       AbstractTableGeneratorListItem oListItem;
 
       oHistStream = null;
       oHistList = null;
       sLine = null;
       oListItem = null;
-      oException = null;
 
       sFilename = "hist.list.txt";
       oAsm = Assembly.GetExecutingAssembly();
@@ -227,8 +222,7 @@ namespace AbstractFormGenerator
       }
       catch (Exception e)
       {
-        oException = e;
-        throw(oException);
+        throw(e);
       }
       finally
       {
