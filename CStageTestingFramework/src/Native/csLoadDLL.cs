@@ -65,7 +65,7 @@ public unsafe struct csLoadDLL
 }
 
 /// <summary>
-/// Version 1 wrapper: a 2204-byte card at offset 208. Its calls are Module1's short-named functions.
+/// Version 1 wrapper: a 2204-byte card at offset 208. Its calls are Module1's V1 functions (Module1.StagingV1.cs).
 /// </summary>
 [StructLayout(LayoutKind.Sequential, Size = 2416)]
 public unsafe struct csLoadDLL_V1

@@ -25,7 +25,7 @@ namespace CStageTestingFramework.csDllUtilities
       // The null check keeps a second release from passing a stale pointer to the native side.
       // Clearing the field afterwards makes repeated calls harmless.
       if (gDll != null)
-        Module1.bvi(gDll, 1u);
+        Module1.DeleteV1(gDll, 1u);
       // The field is cleared even when it was already null, so the instance always ends in the
       // "not loaded" state.
       gDll = null;
@@ -49,8 +49,8 @@ namespace CStageTestingFramework.csDllUtilities
       gDll = csLoadDLL_V1.Create();
       if (gDll == null) return false;
       gsPath = sDllPath;
-      gsVersion = sVersion ?? new string(Module1.caj(gDll));
-      giNumOfSchemas = Module1.caa(gDll);
+      gsVersion = sVersion ?? new string(Module1.GetVersionV1(gDll));
+      giNumOfSchemas = Module1.GetNumSchemasV1(gDll);
       return true;
     }
 
@@ -115,7 +115,7 @@ namespace CStageTestingFramework.csDllUtilities
 
       // The engine's result code is kept and returned unchanged, with no check here. Callers must
       // compare it against the stage return values themselves.
-      iReturn = Module1.bzu(gDll);
+      iReturn = Module1.CalculateStagingV1(gDll);
 
       // Copies the computed card back into the managed card, so the stage outputs become visible
       // to callers after the call.
@@ -139,7 +139,7 @@ namespace CStageTestingFramework.csDllUtilities
 
       int iReturn;
 
-      iReturn = Module1.bzu(gDll);
+      iReturn = Module1.CalculateStagingV1(gDll);
 
       // Reads the engine's own current card after the calculation, so the managed card reflects
       // the values the engine just computed.
@@ -169,7 +169,7 @@ namespace CStageTestingFramework.csDllUtilities
       Module1.memcpy(dc_v1, this.FillUnManagedDataCard(layoutWithLoadedRecord), 2204);
       // Here the card pointer is passed directly to the staging call, instead of being loaded
       // first as in the data-card overload.
-      iReturn = Module1.bzu(gDll, dc_v1);
+      iReturn = Module1.CalculateStagingV1(gDll, dc_v1);
 
       // The managed card is refreshed from the card that was just staged, before the layout is
       // touched.
@@ -215,7 +215,7 @@ namespace CStageTestingFramework.csDllUtilities
 
       // Builds a managed copy of the native character string. The result is the '^'-separated list
       // of schema and table identifiers, in the order the engine holds them.
-      string sReturn = new string(Module1.bvz((csLoadDLL*)gDll));
+      string sReturn = new string(Module1.GetAllSchemaIdentifyingInfoV1((csLoadDLL*)gDll));
       return sReturn;
     }
 
@@ -325,7 +325,7 @@ namespace CStageTestingFramework.csDllUtilities
 
       // The code text is converted to a character array before the native call. The field number
       // is passed through unchanged.
-      bool bReturn = Module1.bzz(gDll, iSchemaNumber, iFieldNum, this.StringToChars(sCode));
+      bool bReturn = Module1.IsCodeValidV1(gDll, iSchemaNumber, iFieldNum, this.StringToChars(sCode));
       return bReturn;
     }
 
@@ -339,7 +339,7 @@ namespace CStageTestingFramework.csDllUtilities
       if (gDll == null) throw new Exception("CStage Dll not loaded.");
 
       // The count comes directly from the engine without adjustment.
-      int iReturn = Module1.caa(gDll);
+      int iReturn = Module1.GetNumSchemasV1(gDll);
       return iReturn;
     }
 
@@ -416,7 +416,7 @@ namespace CStageTestingFramework.csDllUtilities
 
       // The engine takes histology first and site second, which is the reverse of this method's
       // documented order. The property names must match the layout's field names exactly.
-      int iReturn = Module1.cad(gDll, this.StringToChars(layoutWithLoadedRecord.GetValueOfProperty("histologyIcdO3")), this.StringToChars(layoutWithLoadedRecord.GetValueOfProperty("primarySite")));
+      int iReturn = Module1.GetSchemaNumberV1(gDll, this.StringToChars(layoutWithLoadedRecord.GetValueOfProperty("histologyIcdO3")), this.StringToChars(layoutWithLoadedRecord.GetValueOfProperty("primarySite")));
       return iReturn;
     }
 
@@ -433,7 +433,7 @@ namespace CStageTestingFramework.csDllUtilities
       if (gDll == null) throw new Exception("CStage Dll not loaded.");
 
       // Same argument order as the layout overload: histology, then site.
-      int iReturn = Module1.cad(gDll, this.StringToChars(sHist), this.StringToChars(sSite));
+      int iReturn = Module1.GetSchemaNumberV1(gDll, this.StringToChars(sHist), this.StringToChars(sSite));
       return iReturn;
     }
 
@@ -638,7 +638,7 @@ namespace CStageTestingFramework.csDllUtilities
     {
       if (gDll == null) throw new Exception("CStage Dll not loaded.");
 
-      string sReturn = new string(Module1.cag(gDll));
+      string sReturn = new string(Module1.GetTimeStampV1(gDll));
       return sReturn;
     }
 
@@ -666,7 +666,7 @@ namespace CStageTestingFramework.csDllUtilities
 
       // The managed variable enum is cast straight to the engine's enum, so both enums must keep
       // the same numeric values.
-      string sReturn = new string(Module1.cai(gDll, (csLoadDLL.Variable)eVariable));
+      string sReturn = new string(Module1.GetVarValueV1(gDll, (csLoadDLL.Variable)eVariable));
       return sReturn;
     }
 
@@ -679,7 +679,7 @@ namespace CStageTestingFramework.csDllUtilities
     {
       if (gDll == null) throw new Exception("CStage Dll not loaded.");
 
-      string sReturn = new string(Module1.caj(gDll));
+      string sReturn = new string(Module1.GetVersionV1(gDll));
       return sReturn;
     }
 
@@ -698,7 +698,7 @@ namespace CStageTestingFramework.csDllUtilities
 
       // Relies on the same enum correspondence as GetVarValue. The value is passed as characters,
       // and the engine reads it on the next parameterless CalculateStaging.
-      Module1.cbc(gDll, (csLoadDLL.Variable)eVariable, this.StringToChars(sFieldValue));
+      Module1.SetVarValueV1(gDll, (csLoadDLL.Variable)eVariable, this.StringToChars(sFieldValue));
     }
 
     /// <summary>
@@ -718,7 +718,7 @@ namespace CStageTestingFramework.csDllUtilities
 
       // The file name is passed through as given. Per the summary, an empty string selects the
       // default file next to the runtime library.
-      Module1.cbb(gDll, this.StringToChars(sSchemaIDFileName), bLoadDefaults);
+      Module1.SetupSchemaIDTableV1(gDll, this.StringToChars(sSchemaIDFileName), bLoadDefaults);
     }
 
     /// <summary>
@@ -743,7 +743,7 @@ namespace CStageTestingFramework.csDllUtilities
     {
       if (gDll == null) throw new Exception("CStage Dll not loaded.");
 
-      Module1.cao(gDll);
+      Module1.SetBaselineCSValuesV1(gDll);
     }
 
     /// <summary>
@@ -770,7 +770,7 @@ namespace CStageTestingFramework.csDllUtilities
       // Same release as ReleaseDll. After this call every engine-backed member throws until a new
       // engine is assigned.
       if (gDll != null)
-        Module1.bvi(gDll, 1u);
+        Module1.DeleteV1(gDll, 1u);
       gDll = null;
     }
 
