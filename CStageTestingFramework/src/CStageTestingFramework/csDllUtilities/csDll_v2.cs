@@ -1165,12 +1165,12 @@ namespace CStageTestingFramework.csDllUtilities
         /// <summary>
         ///     Remove unmanaged memory.
         /// </summary>
-        /// <param name="c">Dispose of the unamanged memory.</param>
-        protected override void Dispose([MarshalAs(UnmanagedType.U1)] bool c)
+        /// <param name="disposing">Dispose of the unamanged memory.</param>
+        protected override void Dispose([MarshalAs(UnmanagedType.U1)] bool disposing)
         {
             // A true argument means an explicit Dispose call, and only that path releases the
             // native object.
-            if (c)
+            if (disposing)
             {
                 try
                 {
