@@ -406,8 +406,7 @@ namespace CStageTestingFramework.csDllUtilities
         {
                 // Without an override this does no staging and returns 0. A 0 from this method
                 // does not show on its own whether a calculation ran.
-                int t = 0;
-                return t;
+                return 0;
         }
 
         /// <summary>
@@ -421,8 +420,7 @@ namespace CStageTestingFramework.csDllUtilities
             // Without an override the data card passed in is left untouched and 0 is returned.
             // Callers should not expect staging values to appear in dc unless a child class
             // supplies them.
-            int t = 0;
-                  return t;
+            return 0;
         }
         /// <summary>
         /// does the staging of a layout
@@ -435,8 +433,7 @@ namespace CStageTestingFramework.csDllUtilities
 
             // Without an override the layout is not staged and is not filled, whatever fillLayout
             // says, and 0 is returned. The record loaded in the layout comes back unchanged.
-            int t = 0;
-            return t;
+            return 0;
         }
         /// <summary>
         /// clears the data card contained in the dll
@@ -447,8 +444,7 @@ namespace CStageTestingFramework.csDllUtilities
 
             // Without an override no data card is cleared and 0 is returned. Values set earlier
             // through SetVarValue are only reset if a child class implements the clearing.
-            int t = 0;
-            return t;
+            return 0;
         }
         /// <summary>
         /// gets path dll was loaded from
@@ -466,15 +462,14 @@ namespace CStageTestingFramework.csDllUtilities
             // The base loader never loads anything and always reports false. Only a child class
             // that overrides this method can report a loaded library, so a false result does not
             // show whether the path or the version was at fault.
-            bool t = false;
-            return t;
+            return false;
         }
         /// <summary>
         /// loads DLL from path specified
         /// </summary>
         /// <param name="sDllPath">path to dll</param>
         /// <returns></returns>
-        public virtual bool LoadDll(string sDllPath) { bool t = false; return t; }
+        public virtual bool LoadDll(string sDllPath) { return false; }
 
         #endregion
 
@@ -501,18 +496,18 @@ namespace CStageTestingFramework.csDllUtilities
             // "libs\\stage.dll" shows as "stage.dll". gsPath must be set before this is called,
             // because Contains on a null path throws a NullReferenceException. Only the backslash
             // is treated as a separator, so a path written with forward slashes is returned whole.
-            string sTemp;
+            string sFileName;
             // LastIndexOf gives the position of the final backslash, and adding 1 starts the
             // substring just after it. A path ending in a backslash therefore yields an empty
             // name. A path with no backslash skips this branch and is used as it stands.
             if (gsPath.Contains("\\"))
-                sTemp = gsPath.Substring(gsPath.LastIndexOf('\\') + 1);
+                sFileName = gsPath.Substring(gsPath.LastIndexOf('\\') + 1);
             else
-                sTemp = gsPath;
+                sFileName = gsPath;
             // The string returned here is only for display of the loaded library and is not a
             // usable path. Code that needs to reload the library or read from it should call
             // GetDLLPath instead.
-            return sTemp;
+            return sFileName;
         }
 
         /// <summary>
@@ -522,10 +517,9 @@ namespace CStageTestingFramework.csDllUtilities
         public virtual csManagedDataCard CreateABlankDataCard()
         {
             //this will be overwritten in the child classes when a DLL is locked and loaded.
-            csManagedDataCard temp = null;
             // A null data card is what callers receive unless a child class overrides this method.
             // Callers must check for null before reading or filling the card.
-            return temp;
+            return null;
         }
 
         /// <summary>

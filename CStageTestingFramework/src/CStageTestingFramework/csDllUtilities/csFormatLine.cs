@@ -118,8 +118,7 @@ namespace CStageTestingFramework.csDllUtilities
         {
             // Allocates unmanaged memory from the global heap through Marshal.StringToHGlobalAnsi;
             // a null string yields a null pointer. This method never frees the allocation.
-            sbyte* c = (sbyte*)(void*)(IntPtr)Marshal.StringToHGlobalAnsi(sString);
-            return c;
+            return (sbyte*)Marshal.StringToHGlobalAnsi(sString);
         }
     }
 }
