@@ -142,7 +142,9 @@ internal unsafe struct ZdFormatLine
             if (sBounds.Length == 2 && !int.TryParse(sBounds[1].Trim(), out lHigh))
                 continue;
             // Type 1 is [low, high], 2 [low, high), 3 (low, high], 4 (low, high).
-            *(int*)((byte*)&range + 88) = bIncludeLow ? (bIncludeHigh ? 1 : 2) : (bIncludeHigh ? 3 : 4);
+            *(int*)((byte*)&range + 88) = (int)(bIncludeLow
+                ? (bIncludeHigh ? ZdFormatRange.RangeType.Inclusive : ZdFormatRange.RangeType.LowInclusive)
+                : (bIncludeHigh ? ZdFormatRange.RangeType.HighInclusive : ZdFormatRange.RangeType.Exclusive));
             *(int*)((byte*)&range + 8) = lLow;
             *(int*)((byte*)&range + 48) = lHigh;
             if (Module1.IsInRange(&range, lValue))

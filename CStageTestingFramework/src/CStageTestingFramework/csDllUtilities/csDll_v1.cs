@@ -862,7 +862,7 @@ namespace CStageTestingFramework.csDllUtilities
     /// </summary>
     protected unsafe datacard_v1* FillUnManagedDataCard(csManagedDataCard dc)
     {
-      return (datacard_v1*)this.FillUnManagedDataCard(dc, 2204);
+      return (datacard_v1*)this.FillUnManagedDataCard(dc, sizeof(datacard_v1));
     }
 
     /// <summary>
