@@ -33,26 +33,22 @@ namespace CStageTestingFramework
     
             public string GetName()
             {
-                string name = gsName;
-                return name;
+                return gsName;
             }
 
             public string GetSite()
             {
-                string site = gsSite;
-                return site;
+                return gsSite;
             }
 
             public string GetHist()
             {
-                string hist = gsHist;
-                return hist;
+                return gsHist;
             }
 
             public string GetDiscriminator()
             {
-                string discriminator = gsDiscrimnator;
-                return discriminator;
+                return gsDiscrimnator;
             }
 
             /// <summary>
@@ -62,8 +58,7 @@ namespace CStageTestingFramework
             [return: MarshalAs(UnmanagedType.U1)]
             public bool IsDiscriminatorNeeded()
             {
-                bool needed = gbDiscriminatorNeeded;
-                return needed;
+                return gbDiscriminatorNeeded;
             }
         }
         
@@ -109,32 +104,27 @@ namespace CStageTestingFramework
 
             public int GetStartPos()
             {
-                int pos = iStartPos;
-                return pos;
+                return iStartPos;
             }
 
             public int GetEndPos()
             {
-                int pos = iEndPos;
-                return pos;
+                return iEndPos;
             }
 
             public int GetLength()
             {
-                int length = iLength;
-                return length;
+                return iLength;
             }
 
             public string GetId()
             {
-                string id = sId;
-                return id;
+                return sId;
             }
 
             public string GetNaaccrId()
             {
-                string id = sNaaccrId;
-                return id;
+                return sNaaccrId;
             }
         }
     
@@ -164,28 +154,24 @@ namespace CStageTestingFramework
 
             public int GetPropertyStartPosition(string propId)
             {
-                int position = ((csDataCardPropertyDto)gTableLayout[propId]).GetStartPos();
-                return position;
+                return ((csDataCardPropertyDto)gTableLayout[propId]).GetStartPos();
             }
     
             public int GetPropertyEndPosition(string propId)
             {
-                int position = ((csDataCardPropertyDto)gTableLayout[propId]).GetEndPos();
-                return position;
+                return ((csDataCardPropertyDto)gTableLayout[propId]).GetEndPos();
             }
 
             public int GetPropertyLength(string propId)
             {
-                int length = ((csDataCardPropertyDto)gTableLayout[propId]).GetLength();
-                return length;
+                return ((csDataCardPropertyDto)gTableLayout[propId]).GetLength();
             }
     
             [return: MarshalAs(UnmanagedType.U1)]
             public bool LoadADataCard(string sDataCard)
             {
                 gsDataCardString = sDataCard;
-                bool loaded = true;
-                return loaded;
+                return true;
             }
     
             /// <summary>
@@ -194,8 +180,7 @@ namespace CStageTestingFramework
             /// </summary>
             public string GetValueOfProperty(string propId, string sDataCard)
             {
-                csDataCardPropertyDto property = null;
-                property = (csDataCardPropertyDto)gTableLayout[propId];
+                csDataCardPropertyDto property = (csDataCardPropertyDto)gTableLayout[propId];
                 string result;
                 if (property != null)
                 {
@@ -228,8 +213,7 @@ namespace CStageTestingFramework
             /// </summary>
             public string GetValueOfProperty(string propId)
             {
-                csDataCardPropertyDto property = null;
-                property = (csDataCardPropertyDto)gTableLayout[propId];
+                csDataCardPropertyDto property = (csDataCardPropertyDto)gTableLayout[propId];
                 string result;
                 if (property != null)
                 {
@@ -313,14 +297,12 @@ namespace CStageTestingFramework
     
             public string GetDataCard()
             {
-                string dataCard = gsDataCardString;
-                return dataCard;
+                return gsDataCardString;
             }
             
             public uint GetError()
             {
-                uint error = lError;
-                return error;
+                return lError;
             }
 
             public void SetError(uint error)
@@ -330,18 +312,15 @@ namespace CStageTestingFramework
             
             private string createBlankString(int iLength)
             {
-                int count;
-                System.Text.StringBuilder builder = null;
-                builder = new System.Text.StringBuilder();
-                count = 0;
+                System.Text.StringBuilder builder = new System.Text.StringBuilder();
+                int count = 0;
                 // A zero or negative length yields an empty string.
                 while (count < iLength)
                 {
                     builder.Append(" ");
                     count += 1;
                 }
-                string blank = builder.ToString();
-                return blank;
+                return builder.ToString();
             }
     
             protected virtual void readXmlDoc()
