@@ -108,8 +108,6 @@ namespace CStageTestingFramework.csDllUtilities
         /// </returns>
         public override unsafe int CalculateStaging()
         {
-            int iReturn;
-
             // Every entry point that touches the native object checks for null first, so an
             // unloaded library raises a managed exception instead of an access violation.
             if (this.NativeDll == null)
@@ -122,8 +120,7 @@ namespace CStageTestingFramework.csDllUtilities
             // values this call produced.
             this.FillManagedDataCard(*Module1.GetDatacardV2(this.NativeDll));
 
-            iReturn = iRes;
-            return iReturn;
+            return iRes;
         }
 
         /// <summary>
@@ -451,8 +448,6 @@ namespace CStageTestingFramework.csDllUtilities
         /// <returns>Schema number.</returns>
         public override unsafe int GetSchemaNumber(CStageTestingFramework.csNaaccrUtilities.csNaaccrLayout layoutWithLoadedRecord)
         {
-            int iReturn;
-
             if (this.NativeDll == null)
             {
                 throw new Exception("CStage Dll not loaded.");
@@ -465,8 +460,7 @@ namespace CStageTestingFramework.csDllUtilities
                 this.StringToChars(layoutWithLoadedRecord.GetValueOfProperty("histologyIcdO3")),
                 this.StringToChars(layoutWithLoadedRecord.GetValueOfProperty("primarySite")),
                 this.StringToChars(layoutWithLoadedRecord.GetValueOfProperty("csSiteSpecificFactor25")));
-            iReturn = iRes;
-            return iReturn;
+            return iRes;
         }
 
         /// <summary>
@@ -478,8 +472,6 @@ namespace CStageTestingFramework.csDllUtilities
         /// <returns>Schema number.</returns>
         public override unsafe int GetSchemaNumber(string sSite, string sHist, string sSSF25)
         {
-            int iReturn;
-
             if (this.NativeDll == null)
             {
                 throw new Exception("CStage Dll not loaded.");
@@ -492,8 +484,7 @@ namespace CStageTestingFramework.csDllUtilities
                 this.StringToChars(sHist),
                 this.StringToChars(sSite),
                 this.StringToChars(sSSF25));
-            iReturn = iRes;
-            return iReturn;
+            return iRes;
         }
 
         /// <summary>
@@ -620,8 +611,6 @@ namespace CStageTestingFramework.csDllUtilities
         /// <returns>Table number.</returns>
         public override unsafe int GetTableNumber(Variable eVariable)
         {
-            int iReturn;
-
             if (this.NativeDll == null)
             {
                 throw new Exception("CStage Dll not loaded.");
@@ -631,8 +620,7 @@ namespace CStageTestingFramework.csDllUtilities
             // enums must keep identical numbering.
             int iRes = this.NativeDll->GetTableNumber_Describe((csLoadDLL.Variable)eVariable);
 
-            iReturn = iRes;
-            return iReturn;
+            return iRes;
         }
 
         /// <summary>
@@ -755,8 +743,6 @@ namespace CStageTestingFramework.csDllUtilities
         /// <returns>Table currency as an int.</returns>
         public override unsafe int GetTableCurrency(int iSchemaNumber, int iTableNumber)
         {
-            int iReturn;
-
             if (this.NativeDll == null)
             {
                 throw new Exception("CStage Dll not loaded.");
@@ -766,8 +752,7 @@ namespace CStageTestingFramework.csDllUtilities
             // mapping applied.
             int iRes = this.NativeDll->GetTableCurrency(iSchemaNumber, iTableNumber);
 
-            iReturn = iRes;
-            return iReturn;
+            return iRes;
         }
 
         /// <summary>
@@ -825,8 +810,6 @@ namespace CStageTestingFramework.csDllUtilities
         /// <returns>Table role as an int.</returns>
         public override unsafe int GetTableRole(int iSchemaNumber, int iTableNumber)
         {
-            int iReturn;
-
             if (this.NativeDll == null)
             {
                 throw new Exception("CStage Dll not loaded.");
@@ -836,8 +819,7 @@ namespace CStageTestingFramework.csDllUtilities
             // applied.
             int iRes = this.NativeDll->GetTableRole(iSchemaNumber, iTableNumber);
 
-            iReturn = iRes;
-            return iReturn;
+            return iRes;
         }
 
         /// <summary>
@@ -859,8 +841,7 @@ namespace CStageTestingFramework.csDllUtilities
 
             int iRes = this.NativeDll->GetTableUsage(iSchemaNumber, iTableNumber);
 
-            int iReturn = iRes;
-            return iReturn;
+            return iRes;
         }
 
         /// <summary>
@@ -890,8 +871,6 @@ namespace CStageTestingFramework.csDllUtilities
         /// <returns>Length of the variable.</returns>
         public override unsafe int GetVarLength(Variable eVariable)
         {
-            int iReturn;
-
             if (this.NativeDll == null)
             {
                 throw new Exception("CStage Dll not loaded.");
@@ -901,8 +880,7 @@ namespace CStageTestingFramework.csDllUtilities
             // GetTableNumber.
             int iRes = this.NativeDll->GetVarLength((csLoadDLL.Variable)eVariable);
 
-            iReturn = iRes;
-            return iReturn;
+            return iRes;
         }
 
         /// <summary>
