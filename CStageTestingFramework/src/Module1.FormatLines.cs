@@ -60,17 +60,7 @@ internal partial class Module1
         // The dirty byte at offset 16 is tested and FlushSet run before the byte vector is read,
         // so the read sees the set after any flush. Keep the read after this call.
         FlushIfDirty(self);
-        int num1;
-        if ((*GetByteAt((std.ByteContainer*)((nint)self + 20), (uint)GetRecordByteIndex(self, lRecNum)) & GetRecordBitMask(self, lRecNum)) != 0)
-        {
-            num1 = 1;
-        }
-        else
-        {
-            num1 = 0;
-        }
-        bool ok = num1 != 0;
-        return ok;
+        return (*GetByteAt((std.ByteContainer*)((nint)self + 20), (uint)GetRecordByteIndex(self, lRecNum)) & GetRecordBitMask(self, lRecNum)) != 0;
     }
 
     internal unsafe static void ResetMalformedState(ZdMalformedDataException* self)
@@ -92,82 +82,35 @@ internal partial class Module1
 
     internal unsafe static bool RangeEquals(ZdFormatRange* self, ZdFormatRange* rhs)
     {
-        int num1;
         // Equal means the same range type at offset 88 and identical bytes in both 40-byte value
         // blocks. Every byte counts, including any the stored value does not use, and doubles
         // compare by bit pattern, so 0.0 and -0.0 differ. The byte at offset 92 takes no part.
-        if ((*(int*)((nint)self + 88) == *(int*)((nint)rhs + 88)) && (memcmp((void*)((nint)self + 8), (void*)((nint)rhs + 8), 40u) == 0) && (memcmp((void*)((nint)self + 48), (void*)((nint)rhs + 48), 40u) == 0))
-        {
-            num1 = 1;
-        }
-        else
-        {
-            num1 = 0;
-        }
-        bool ok = num1 != 0;
-        return ok;
+        return (*(int*)((nint)self + 88) == *(int*)((nint)rhs + 88)) && (memcmp((void*)((nint)self + 8), (void*)((nint)rhs + 8), 40u) == 0) && (memcmp((void*)((nint)self + 48), (void*)((nint)rhs + 48), 40u) == 0);
     }
 
     internal unsafe static bool RangeLessThan(ZdFormatRange* self, ZdFormatRange* rhs)
     {
-        int num1;
-        int num2;
+        int lowComparison;
         // Ordering is lexicographic: range type first, then the low block, then the high block. A
         // later key is consulted only when all earlier ones tie.
-        if (*(int*)((nint)self + 88) < *(int*)((nint)rhs + 88))
-        {
-            num1 = 1;
-        }
-        else
-        {
-            num1 = 0;
-        }
-        bool flag1 = num1 != 0;
-        if (!flag1 && (*(int*)((nint)self + 88) == *(int*)((nint)rhs + 88)))
+        bool isLess = *(int*)((nint)self + 88) < *(int*)((nint)rhs + 88);
+        if (!isLess && (*(int*)((nint)self + 88) == *(int*)((nint)rhs + 88)))
         {
             // memcmp orders raw bytes from the lowest address up, not numeric values. The order is
             // consistent for sorting but does not follow the size of the bounds.
-            num2 = memcmp((void*)((nint)self + 8), (void*)((nint)rhs + 8), 40u);
-            if (num2 < 0)
+            lowComparison = memcmp((void*)((nint)self + 8), (void*)((nint)rhs + 8), 40u);
+            isLess = lowComparison < 0;
+            if (!isLess && (lowComparison == 0))
             {
-                num1 = 1;
-            }
-            else
-            {
-                num1 = 0;
-            }
-            flag1 = num1 != 0;
-            if (!flag1 && (num2 == 0))
-            {
-                int num3;
-                if (memcmp((void*)((nint)self + 48), (void*)((nint)rhs + 48), 40u) < 0)
-                {
-                    num3 = 1;
-                }
-                else
-                {
-                    num3 = 0;
-                }
-                flag1 = num3 != 0;
+                isLess = memcmp((void*)((nint)self + 48), (void*)((nint)rhs + 48), 40u) < 0;
             }
         }
-        bool ok = flag1;
-        return ok;
+        return isLess;
     }
 
     internal unsafe static bool RangeNotEquals(ZdFormatRange* self, ZdFormatRange* rhs)
     {
-        int num1;
-        if (!RangeEquals(self, rhs))
-        {
-            num1 = 1;
-        }
-        else
-        {
-            num1 = 0;
-        }
-        bool ok = num1 != 0;
-        return ok;
+        return !RangeEquals(self, rhs);
     }
 
     /// <summary>
@@ -190,7 +133,7 @@ internal partial class Module1
     /// </summary>
     internal unsafe static bool IsInRange(ZdFormatRange* self, double dValue)
     {
-        bool flag2 = false;
+        bool inRange = false;
         // Every comparison with NaN is false, so a NaN value is never in range under any type.
         switch (*(int*)((nint)self + 88))
         {
@@ -206,7 +149,7 @@ internal partial class Module1
                     {
                         num1 = 0;
                     }
-                    flag2 = num1 != 0;
+                    inRange = num1 != 0;
                     break;
                 }
 
@@ -222,7 +165,7 @@ internal partial class Module1
                     {
                         num5 = 0;
                     }
-                    flag2 = num5 != 0;
+                    inRange = num5 != 0;
                     break;
                 }
 
@@ -238,7 +181,7 @@ internal partial class Module1
                     {
                         num4 = 0;
                     }
-                    flag2 = num4 != 0;
+                    inRange = num4 != 0;
                     break;
                 }
 
@@ -254,7 +197,7 @@ internal partial class Module1
                     {
                         num3 = 0;
                     }
-                    flag2 = num3 != 0;
+                    inRange = num3 != 0;
                     break;
                 }
 
@@ -270,12 +213,11 @@ internal partial class Module1
                     {
                         num2 = 0;
                     }
-                    flag2 = num2 != 0;
+                    inRange = num2 != 0;
                     break;
                 }
         }
-        bool ok = flag2;
-        return ok;
+        return inRange;
     }
 
     /// <summary>
@@ -283,7 +225,7 @@ internal partial class Module1
     /// </summary>
     internal unsafe static bool IsInRange(ZdFormatRange* self, int lValue)
     {
-        bool flag2 = false;
+        bool inRange = false;
         switch (*(int*)((nint)self + 88))
         {
 
@@ -298,7 +240,7 @@ internal partial class Module1
                     {
                         num1 = 0;
                     }
-                    flag2 = num1 != 0;
+                    inRange = num1 != 0;
                     break;
                 }
 
@@ -314,7 +256,7 @@ internal partial class Module1
                     {
                         num5 = 0;
                     }
-                    flag2 = num5 != 0;
+                    inRange = num5 != 0;
                     break;
                 }
 
@@ -330,7 +272,7 @@ internal partial class Module1
                     {
                         num4 = 0;
                     }
-                    flag2 = num4 != 0;
+                    inRange = num4 != 0;
                     break;
                 }
 
@@ -346,7 +288,7 @@ internal partial class Module1
                     {
                         num3 = 0;
                     }
-                    flag2 = num3 != 0;
+                    inRange = num3 != 0;
                     break;
                 }
 
@@ -362,12 +304,11 @@ internal partial class Module1
                     {
                         num2 = 0;
                     }
-                    flag2 = num2 != 0;
+                    inRange = num2 != 0;
                     break;
                 }
         }
-        bool ok = flag2;
-        return ok;
+        return inRange;
     }
 
     /// <summary>
@@ -375,7 +316,7 @@ internal partial class Module1
     /// </summary>
     internal unsafe static bool IsInRange(ZdFormatRange* self, short wValue)
     {
-        bool flag2 = false;
+        bool inRange = false;
         switch (*(int*)((nint)self + 88))
         {
 
@@ -390,7 +331,7 @@ internal partial class Module1
                     {
                         num1 = 0;
                     }
-                    flag2 = num1 != 0;
+                    inRange = num1 != 0;
                     break;
                 }
 
@@ -406,7 +347,7 @@ internal partial class Module1
                     {
                         num5 = 0;
                     }
-                    flag2 = num5 != 0;
+                    inRange = num5 != 0;
                     break;
                 }
 
@@ -422,7 +363,7 @@ internal partial class Module1
                     {
                         num4 = 0;
                     }
-                    flag2 = num4 != 0;
+                    inRange = num4 != 0;
                     break;
                 }
 
@@ -438,7 +379,7 @@ internal partial class Module1
                     {
                         num3 = 0;
                     }
-                    flag2 = num3 != 0;
+                    inRange = num3 != 0;
                     break;
                 }
 
@@ -454,17 +395,16 @@ internal partial class Module1
                     {
                         num2 = 0;
                     }
-                    flag2 = num2 != 0;
+                    inRange = num2 != 0;
                     break;
                 }
         }
-        bool ok = flag2;
-        return ok;
+        return inRange;
     }
 
     internal unsafe static bool IsInRange(ZdFormatRange* self, uint ulValue)
     {
-        bool flag2 = false;
+        bool inRange = false;
         switch (*(int*)((nint)self + 88))
         {
 
@@ -481,7 +421,7 @@ internal partial class Module1
                     {
                         num1 = 0;
                     }
-                    flag2 = num1 != 0;
+                    inRange = num1 != 0;
                     break;
                 }
 
@@ -499,7 +439,7 @@ internal partial class Module1
                     {
                         num5 = 0;
                     }
-                    flag2 = num5 != 0;
+                    inRange = num5 != 0;
                     break;
                 }
 
@@ -515,7 +455,7 @@ internal partial class Module1
                     {
                         num4 = 0;
                     }
-                    flag2 = num4 != 0;
+                    inRange = num4 != 0;
                     break;
                 }
 
@@ -531,7 +471,7 @@ internal partial class Module1
                     {
                         num3 = 0;
                     }
-                    flag2 = num3 != 0;
+                    inRange = num3 != 0;
                     break;
                 }
 
@@ -547,12 +487,11 @@ internal partial class Module1
                     {
                         num2 = 0;
                     }
-                    flag2 = num2 != 0;
+                    inRange = num2 != 0;
                     break;
                 }
         }
-        bool ok = flag2;
-        return ok;
+        return inRange;
     }
 
     /// <summary>
@@ -560,7 +499,7 @@ internal partial class Module1
     /// </summary>
     internal unsafe static bool IsInRange(ZdFormatRange* self, ushort uwValue)
     {
-        bool flag2 = false;
+        bool inRange = false;
         switch (*(int*)((nint)self + 88))
         {
 
@@ -575,7 +514,7 @@ internal partial class Module1
                     {
                         num1 = 0;
                     }
-                    flag2 = num1 != 0;
+                    inRange = num1 != 0;
                     break;
                 }
 
@@ -591,7 +530,7 @@ internal partial class Module1
                     {
                         num5 = 0;
                     }
-                    flag2 = num5 != 0;
+                    inRange = num5 != 0;
                     break;
                 }
 
@@ -607,7 +546,7 @@ internal partial class Module1
                     {
                         num4 = 0;
                     }
-                    flag2 = num4 != 0;
+                    inRange = num4 != 0;
                     break;
                 }
 
@@ -623,7 +562,7 @@ internal partial class Module1
                     {
                         num3 = 0;
                     }
-                    flag2 = num3 != 0;
+                    inRange = num3 != 0;
                     break;
                 }
 
@@ -639,12 +578,11 @@ internal partial class Module1
                     {
                         num2 = 0;
                     }
-                    flag2 = num2 != 0;
+                    inRange = num2 != 0;
                     break;
                 }
         }
-        bool ok = flag2;
-        return ok;
+        return inRange;
     }
 
     internal unsafe static ZdFormatRange.RangeType GetRangeType(ZdFormatRange* self)
@@ -723,17 +661,7 @@ internal partial class Module1
 
     internal unsafe static bool IsBufferEmpty(std.CharBuffer* self)
     {
-        int num1;
-        if (GetBufferLength(self) == 0)
-        {
-            num1 = 1;
-        }
-        else
-        {
-            num1 = 0;
-        }
-        bool ok = num1 != 0;
-        return ok;
+        return GetBufferLength(self) == 0;
     }
 
     internal unsafe static std.RangeContainer* AssignRanges(std.RangeContainer* self, std.RangeContainer* _Right)
@@ -929,17 +857,7 @@ internal partial class Module1
 
     internal unsafe static bool IteratorNotEquals(std.RangeIterator* self, std.RangeIterator* _Right)
     {
-        int num1;
-        if (!IteratorEquals(self, _Right))
-        {
-            num1 = 1;
-        }
-        else
-        {
-            num1 = 0;
-        }
-        bool ok = num1 != 0;
-        return ok;
+        return !IteratorEquals(self, _Right);
     }
 
     internal unsafe static void DisposeRangeAdapter(std.RangeAdapter* self)
@@ -1253,9 +1171,7 @@ internal partial class Module1
         {
             _invalid_parameter_noinfo();
         }
-        int num1 = *(int*)((nint)self + 4) == *(int*)((nint)_Right + 4) ? 1 : 0;
-        bool ok = num1 != 0;
-        return ok;
+        return *(int*)((nint)self + 4) == *(int*)((nint)_Right + 4);
     }
 
     internal unsafe static std.NativeLocale* AdvanceRangeCursor(std.NativeLocale* self, int _Off)
