@@ -12,14 +12,12 @@ internal partial class Module1
 
     internal unsafe static int GetLineCount(ZdFormat* self)
     {
-        int num1 = (int)GetLineListCount((std.LineContainer*)((nint)self + 36));
-        return num1;
+        return (int)GetLineListCount((std.LineContainer*)((nint)self + 36));
     }
 
     internal unsafe static std.VectorProxy* GetLineRangeCursor(ZdFormat* self, int lLineIndex)
     {
-        std.VectorProxy*    afPtr1 = GetLineChildRange(GetLineAt((std.LineContainer*)((nint)self + 36), (uint)lLineIndex));
-        return afPtr1;
+        return GetLineChildRange(GetLineAt((std.LineContainer*)((nint)self + 36), (uint)lLineIndex));
     }
 
     /// <summary>
@@ -28,8 +26,7 @@ internal partial class Module1
     /// </summary>
     internal unsafe static int GetRecordByteIndex(ZdSet* self, int lRecordNumber)
     {
-        int num1 = (lRecordNumber - 1) / 8;
-        return num1;
+        return (lRecordNumber - 1) / 8;
     }
 
     /// <summary>
@@ -38,8 +35,7 @@ internal partial class Module1
     /// </summary>
     internal unsafe static byte GetRecordBitMask(ZdSet* self, int lRecordNumber)
     {
-        byte num1 = (byte)(128 >> (lRecordNumber - 1) % 8);
-        return num1;
+        return (byte)(128 >> (lRecordNumber - 1) % 8);
     }
 
     internal unsafe static void FlushIfDirty(ZdSet* self)
@@ -587,8 +583,7 @@ internal partial class Module1
 
     internal unsafe static ZdFormatRange.RangeType GetRangeType(ZdFormatRange* self)
     {
-        ZdFormatRange.RangeType type1 = (ZdFormatRange.RangeType)(*(int*)((nint)self + 88));
-        return type1;
+        return (ZdFormatRange.RangeType)(*(int*)((nint)self + 88));
     }
 
     /// <summary>
@@ -605,35 +600,30 @@ internal partial class Module1
     internal unsafe static int CompareOrdinal(sbyte* left, sbyte* right)
     {
         // strcmp compares bytes up to the first NUL; only the sign of the result carries meaning.
-        int num1 = strcmp(left, right);
-        return num1;
+        return strcmp(left, right);
     }
 
     internal unsafe static int CompareIgnoreCase(sbyte* left, sbyte* right)
     {
         // stricmp compares without regard to letter case; only the sign of the result carries
         // meaning.
-        int num1 = stricmp(left, right);
-        return num1;
+        return stricmp(left, right);
     }
 
     internal unsafe static std.VectorProxy* GetLineSecondaryRange(ZdFormatLine* self)
     {
-        std.VectorProxy*    afPtr1 = (std.VectorProxy*)((nint)self + 32);
-        return afPtr1;
+        return (std.VectorProxy*)((nint)self + 32);
     }
 
     internal unsafe static std.VectorProxy* GetLineChildRange(ZdFormatLine* self)
     {
-        std.VectorProxy*    afPtr1 = (std.VectorProxy*)((nint)self + 4);
-        return afPtr1;
+        return (std.VectorProxy*)((nint)self + 4);
     }
 
     internal unsafe static sbyte GetDataType(ZdFormat* self)
     {
         // The data type is the single byte at offset 60.
-        sbyte num1 = *(sbyte*)((nint)self + 60);
-        return num1;
+        return *(sbyte*)((nint)self + 60);
     }
 
     internal unsafe static void SetDataType(ZdFormat* self, sbyte cDataType)
@@ -643,14 +633,12 @@ internal partial class Module1
 
     internal unsafe static int CompareStringsOrdinal(sbyte* left, sbyte* right)
     {
-        int num1 = strcmp(left, right);
-        return num1;
+        return strcmp(left, right);
     }
 
     internal unsafe static int CompareStringsIgnoreCase(sbyte* left, sbyte* right)
     {
-        int num1 = stricmp(left, right);
-        return num1;
+        return stricmp(left, right);
     }
 
     internal unsafe static void ResizeCharBuffer(std.CharBuffer* self, uint _Newsize)
@@ -667,7 +655,6 @@ internal partial class Module1
     internal unsafe static std.RangeContainer* AssignRanges(std.RangeContainer* self, std.RangeContainer* _Right)
     {
         ZdFormatRange* zdFormatRangePtr1;
-        std.RangeContainer* njPtr1;
         // Self-assignment returns at once. Without this guard the last branch would free the
         // storage it then copies from.
         if (self != _Right)
@@ -716,30 +703,26 @@ internal partial class Module1
                 }
             }
         }
-        njPtr1 = self;
-        return njPtr1;
+        return self;
     }
 
     internal unsafe static std.MutableRangeIterator* GetRangeBeginIterator(std.RangeContainer* self, std.MutableRangeIterator* result)
     {
         InitRangeIterator(result, (ZdFormatRange*)(*(int*)((nint)self + 12)), (std._Container_base_aux*)self);
-        std.MutableRangeIterator*     nkPtr1 = result;
-        return nkPtr1;
+        return result;
     }
 
     internal unsafe static std.MutableRangeIterator* GetRangeEndIterator(std.RangeContainer* self, std.MutableRangeIterator* result)
     {
         InitRangeIterator(result, (ZdFormatRange*)(*(int*)((nint)self + 16)), (std._Container_base_aux*)self);
-        std.MutableRangeIterator*     nkPtr1 = result;
-        return nkPtr1;
+        return result;
     }
 
     internal unsafe static uint GetRangeCount(std.RangeContainer* self)
     {
         // Ranges are 96 bytes each, and the count is the byte span from begin at offset 12 to end
         // at offset 16. Example: a span of 288 bytes gives 3.
-        uint num1 = (uint)((*(int*)((nint)self + 16) - *(int*)((nint)self + 12)) / 96);
-        return num1;
+        return (uint)((*(int*)((nint)self + 16) - *(int*)((nint)self + 12)) / 96);
     }
 
     internal unsafe static ZdFormatRange* GetRangeAt(std.RangeContainer* self, uint _Pos)
@@ -758,7 +741,6 @@ internal partial class Module1
     internal unsafe static std.LineContainer* AssignLines(std.LineContainer* self, std.LineContainer* _Right)
     {
         ZdFormatLine* zdFormatLinePtr1;
-        std.LineContainer* duPtr1;
         // Guards self-assignment, which would otherwise free the source block before copying from
         // it.
         if (self != _Right)
@@ -799,48 +781,41 @@ internal partial class Module1
                 }
             }
         }
-        duPtr1 = self;
-        return duPtr1;
+        return self;
     }
 
     internal unsafe static std.MutableLineIterator* GetLineBeginIterator(std.LineContainer* self, std.MutableLineIterator* result)
     {
         InitLineIterator(result, (ZdFormatLine*)(*(int*)((nint)self + 12)), (std._Container_base_aux*)self);
-        std.MutableLineIterator*     dvPtr1 = result;
-        return dvPtr1;
+        return result;
     }
 
     internal unsafe static std.MutableLineIterator* GetLineEndIterator(std.LineContainer* self, std.MutableLineIterator* result)
     {
         InitLineIterator(result, (ZdFormatLine*)(*(int*)((nint)self + 16)), (std._Container_base_aux*)self);
-        std.MutableLineIterator*     dvPtr1 = result;
-        return dvPtr1;
+        return result;
     }
 
     internal unsafe static uint GetLineListCount(std.LineContainer* self)
     {
         // Lines are 88 bytes each, so a span of 264 bytes gives 3.
-        uint num1 = (uint)((*(int*)((nint)self + 16) - *(int*)((nint)self + 12)) / 88);
-        return num1;
+        return (uint)((*(int*)((nint)self + 16) - *(int*)((nint)self + 12)) / 88);
     }
 
     internal unsafe static uint GetByteCount(std.ByteContainer* self)
     {
         // The elements are single bytes, so the span is the count with no division.
-        uint num1 = (uint)(*(int*)((nint)self + 16) - *(int*)((nint)self + 12));
-        return num1;
+        return (uint)(*(int*)((nint)self + 16) - *(int*)((nint)self + 12));
     }
 
     internal unsafe static byte* GetByteAt(std.ByteContainer* self, uint _Pos)
     {
-        byte*   numPtr1;
         // A position at or past the byte count is reported through the invalid-parameter handler.
         if (_Pos >= GetByteCount(self))
         {
             _invalid_parameter_noinfo();
         }
-        numPtr1 = (byte*)(*(int*)((nint)self + 12) + (int)_Pos);
-        return numPtr1;
+        return (byte*)(*(int*)((nint)self + 12) + (int)_Pos);
     }
 
     internal unsafe static std.MutableRangeIterator* ResetRangeIterator(std.MutableRangeIterator* self)
@@ -890,8 +865,7 @@ internal partial class Module1
     internal unsafe static std.RangeIterator* GetRangeBeginIterator(std.RangeContainer* self, std.RangeIterator* result)
     {
         InitIteratorBase(result, (ZdFormatRange*)(*(int*)((nint)self + 12)), (std._Container_base_aux*)self);
-        std.RangeIterator*     ndPtr1 = result;
-        return ndPtr1;
+        return result;
     }
 
     /// <summary>
@@ -995,15 +969,13 @@ internal partial class Module1
     internal unsafe static std.LineIterator* GetLineBeginIterator(std.LineContainer* self, std.LineIterator* result)
     {
         InitLineCursor(result, (ZdFormatLine*)(*(int*)((nint)self + 12)), (std._Container_base_aux*)self);
-        std.LineIterator*     clPtr1 = result;
-        return clPtr1;
+        return result;
     }
 
     internal unsafe static std.LineIterator* GetLineEndIterator(std.LineContainer* self, std.LineIterator* result)
     {
         InitLineCursor(result, (ZdFormatLine*)(*(int*)((nint)self + 16)), (std._Container_base_aux*)self);
-        std.LineIterator*     clPtr1 = result;
-        return clPtr1;
+        return result;
     }
 
     /// <summary>
@@ -1086,8 +1058,7 @@ internal partial class Module1
     internal unsafe static std.MutableLineIterator* AdvanceLineIterator(std.MutableLineIterator* self, int _Off)
     {
         AdvanceLineCursor((std.LineIterator*)self, _Off);
-        std.MutableLineIterator*     dvPtr1 = self;
-        return dvPtr1;
+        return self;
     }
 
     internal unsafe static ZdFormatLine* DereferenceLineIterator(std.LineIterator* self)
@@ -1115,8 +1086,7 @@ internal partial class Module1
         }
         // The byte difference is divided by 88: 264 bytes give 3, and the result is negative when
         // self is before _Right. Both iterators must belong to the same container.
-        int num1 = (*(int*)((nint)self + 4) - *(int*)((nint)_Right + 4)) / 88;
-        return num1;
+        return (*(int*)((nint)self + 4) - *(int*)((nint)_Right + 4)) / 88;
     }
 
     internal unsafe static std.MutableRangeIterator* InitRangeIterator(std.MutableRangeIterator* self, ZdFormatRange* _Ptr, std._Container_base_aux* _Pvector)
@@ -1128,15 +1098,13 @@ internal partial class Module1
     internal unsafe static std.MutableRangeIterator* IncrementRangeIterator(std.MutableRangeIterator* self)
     {
         IncrementRangeIterator((std.RangeIterator*)self);
-        std.MutableRangeIterator*     nkPtr1 = self;
-        return nkPtr1;
+        return self;
     }
 
     internal unsafe static std.MutableRangeIterator* AdvanceRangeIterator(std.MutableRangeIterator* self, int _Off)
     {
         AdvanceRangeIterator((std.RangeIterator*)self, _Off);
-        std.MutableRangeIterator*     nkPtr1 = self;
-        return nkPtr1;
+        return self;
     }
 
     internal unsafe static std.RangeIterator* ResetIteratorBase(std.RangeIterator* self)
@@ -1177,14 +1145,12 @@ internal partial class Module1
     internal unsafe static std.NativeLocale* AdvanceRangeCursor(std.NativeLocale* self, int _Off)
     {
         AdvanceLocaleCursor((std.LocaleCursor*)self, _Off);
-        std.NativeLocale*     egPtr1 = self;
-        return egPtr1;
+        return self;
     }
 
     internal unsafe static sbyte* GetCharCursorPointer(std.BufferCursor* self)
     {
-        sbyte*  numPtr1 = GetCurrentBytePointer((std.ByteIterator*)self);
-        return numPtr1;
+        return GetCurrentBytePointer((std.ByteIterator*)self);
     }
 
     internal unsafe static std.IteratorCore* ResetIteratorCore(std.IteratorCore* self)
@@ -1201,17 +1167,14 @@ internal partial class Module1
 
     internal unsafe static sbyte* FillCharBuffer(std.CharBuffer* self, sbyte* _Ptr, uint _Count, sbyte* _Val)
     {
-        sbyte*  numPtr1;
         FillCharsWithAllocator(_Ptr, _Count, _Val, (std.BlockHandle*)((nint)self + 8));
         // Each char is one byte, so the filled run ends at _Ptr + _Count.
-        numPtr1 = (sbyte*)((nint)_Ptr + (int)_Count);
-        return numPtr1;
+        return (sbyte*)((nint)_Ptr + (int)_Count);
     }
 
     internal unsafe static uint GetRangeStorageCapacity(std.RangeContainer* self)
     {
-        uint num1 = GetMaxRangeCount((std.StdNumericOperators*)((nint)self + 8));
-        return num1;
+        return GetMaxRangeCount((std.StdNumericOperators*)((nint)self + 8));
     }
 
     internal unsafe static ZdFormatRange* AllocateRanges(std.StdNumericOperators* self, uint _Count)
@@ -1222,8 +1185,7 @@ internal partial class Module1
 
     internal unsafe static uint GetLineStorageCapacity(std.LineContainer* self)
     {
-        uint num1 = GetMaxLineCount((std.StdFacetOperators*)((nint)self + 8));
-        return num1;
+        return GetMaxLineCount((std.StdFacetOperators*)((nint)self + 8));
     }
 
     internal unsafe static ZdFormatLine* FillLineBuffer(std.LineContainer* self, ZdFormatLine* _Ptr, uint _Count, ZdFormatLine* _Val)
@@ -1268,8 +1230,7 @@ internal partial class Module1
             _invalid_parameter_noinfo();
         }
         *(int*)((nint)self + 4) = *(int*)((nint)self + 4) + _Off * 88;
-        std.LineIterator*     clPtr1 = self;
-        return clPtr1;
+        return self;
     }
 
     internal unsafe static std.RangeIterator* InitIteratorBase(std.RangeIterator* self, ZdFormatRange* _Ptr, std._Container_base_aux* _Pvector)
@@ -1297,7 +1258,6 @@ internal partial class Module1
             _invalid_parameter_noinfo();
         }
         *(int*)((nint)self + 4) = *(int*)((nint)self + 4) + 96;
-        std.RangeIterator*     ndPtr1 = self;
-        return ndPtr1;
+        return self;
     }
 }
