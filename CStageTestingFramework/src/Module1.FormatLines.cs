@@ -849,17 +849,16 @@ internal partial class Module1
     {
         // A null begin means no storage, and capacity is then 0. Otherwise it is the span from
         // begin to capacity end at offset 20, divided by 96.
-        int num1;
+        int capacity;
         if (*(int*)((nint)self + 12) == 0)
         {
-            num1 = 0;
+            capacity = 0;
         }
         else
         {
-            num1 = (*(int*)((nint)self + 20) - *(int*)((nint)self + 12)) / 96;
+            capacity = (*(int*)((nint)self + 20) - *(int*)((nint)self + 12)) / 96;
         }
-        uint num2 = (uint)num1;
-        return num2;
+        return (uint)capacity;
     }
 
     internal unsafe static std.RangeIterator* GetRangeBeginIterator(std.RangeContainer* self, std.RangeIterator* result)
@@ -878,10 +877,10 @@ internal partial class Module1
         *(int*)((nint)self + 12) = 0;
         *(int*)((nint)self + 16) = 0;
         *(int*)((nint)self + 20) = 0;
-        bool flag1;
+        bool reserved;
         if (_Capacity == 0)
         {
-            flag1 = false;
+            reserved = false;
         }
         else
         {
@@ -896,9 +895,9 @@ internal partial class Module1
                 *(int*)((nint)self + 16) = (int)zdFormatRangePtr1;
                 *(int*)((nint)self + 20) = (int)zdFormatRangePtr1 + (int)_Capacity * 96;
             }
-            flag1 = true;
+            reserved = true;
         }
-        return flag1;
+        return reserved;
     }
 
     internal unsafe static void DestroyRangeElements(std.RangeContainer* self, ZdFormatRange* _First, ZdFormatRange* _Last)
@@ -953,17 +952,16 @@ internal partial class Module1
     internal unsafe static uint GetLineAllocatedCount(std.LineContainer* self)
     {
         // A null begin gives capacity 0; otherwise the span to capacity end is divided by 88.
-        int num1;
+        int capacity;
         if (*(int*)((nint)self + 12) == 0)
         {
-            num1 = 0;
+            capacity = 0;
         }
         else
         {
-            num1 = (*(int*)((nint)self + 20) - *(int*)((nint)self + 12)) / 88;
+            capacity = (*(int*)((nint)self + 20) - *(int*)((nint)self + 12)) / 88;
         }
-        uint num2 = (uint)num1;
-        return num2;
+        return (uint)capacity;
     }
 
     internal unsafe static std.LineIterator* GetLineBeginIterator(std.LineContainer* self, std.LineIterator* result)
@@ -987,10 +985,10 @@ internal partial class Module1
         *(int*)((nint)self + 12) = 0;
         *(int*)((nint)self + 16) = 0;
         *(int*)((nint)self + 20) = 0;
-        bool flag1;
+        bool reserved;
         if (_Capacity == 0)
         {
-            flag1 = false;
+            reserved = false;
         }
         else
         {
@@ -1005,9 +1003,9 @@ internal partial class Module1
                 *(int*)((nint)self + 16) = (int)zdFormatLinePtr1;
                 *(int*)((nint)self + 20) = (int)zdFormatLinePtr1 + (int)_Capacity * 88;
             }
-            flag1 = true;
+            reserved = true;
         }
-        return flag1;
+        return reserved;
     }
 
     internal unsafe static void DestroyLineElements(std.LineContainer* self, ZdFormatLine* _First, ZdFormatLine* _Last)
