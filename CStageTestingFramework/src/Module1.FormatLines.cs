@@ -6,8 +6,7 @@ internal partial class Module1
     {
         // Lines live in the container at offset 36 of the format. The index is passed as unsigned,
         // so a negative index becomes a very large position.
-        ZdFormatLine*   zdFormatLinePtr1 = GetLineAt((std.LineContainer*)((nint)self + 36), (uint)lLineIndex);
-        return zdFormatLinePtr1;
+        return GetLineAt((std.LineContainer*)((nint)self + 36), (uint)lLineIndex);
     }
 
     internal unsafe static int GetLineCount(ZdFormat* self)
@@ -72,8 +71,7 @@ internal partial class Module1
         {
             CopyRangeFields(self, rhs);
         }
-        ZdFormatRange*  zdFormatRangePtr1 = self;
-        return zdFormatRangePtr1;
+        return self;
     }
 
     internal unsafe static bool RangeEquals(ZdFormatRange* self, ZdFormatRange* rhs)
@@ -727,15 +725,13 @@ internal partial class Module1
 
     internal unsafe static ZdFormatRange* GetRangeAt(std.RangeContainer* self, uint _Pos)
     {
-        ZdFormatRange* zdFormatRangePtr1;
         // An index at or past the count is reported through the C runtime invalid-parameter
         // handler.
         if (_Pos >= GetRangeCount(self))
         {
             _invalid_parameter_noinfo();
         }
-        zdFormatRangePtr1 = (ZdFormatRange*)(*(int*)((nint)self + 12) + (int)(_Pos * 96));
-        return zdFormatRangePtr1;
+        return (ZdFormatRange*)(*(int*)((nint)self + 12) + (int)(_Pos * 96));
     }
 
     internal unsafe static std.LineContainer* AssignLines(std.LineContainer* self, std.LineContainer* _Right)
@@ -826,8 +822,7 @@ internal partial class Module1
 
     internal unsafe static ZdFormatRange* DereferenceRangeIterator(std.MutableRangeIterator* self)
     {
-        ZdFormatRange*  zdFormatRangePtr1 = DereferenceIteratorBase((std.RangeIterator*)self);
-        return zdFormatRangePtr1;
+        return DereferenceIteratorBase((std.RangeIterator*)self);
     }
 
     internal unsafe static bool IteratorNotEquals(std.RangeIterator* self, std.RangeIterator* _Right)
@@ -922,11 +917,9 @@ internal partial class Module1
 
     internal unsafe static ZdFormatRange* UninitFillRanges(std.RangeContainer* self, ZdFormatRange* _Ptr, uint _Count, ZdFormatRange* _Val)
     {
-        ZdFormatRange*  zdFormatRangePtr1;
         FillRangesWithAllocator(_Ptr, _Count, _Val, (std.StdNumericOperators*)((nint)self + 8));
         // Returns the slot just past the filled run: 3 ranges from p end at p + 288.
-        zdFormatRangePtr1 = (ZdFormatRange*)((nint)_Ptr + (int)(_Count * 96));
-        return zdFormatRangePtr1;
+        return (ZdFormatRange*)((nint)_Ptr + (int)(_Count * 96));
     }
 
     internal unsafe static std.StdNumericOperators* GetRangeAllocator(std.StdNumericOperators* self)
@@ -1061,7 +1054,6 @@ internal partial class Module1
 
     internal unsafe static ZdFormatLine* DereferenceLineIterator(std.LineIterator* self)
     {
-        ZdFormatLine*   zdFormatLinePtr1;
         if (!IsIteratorAttached((std._Iterator_base_aux*)self))
         {
             _invalid_parameter_noinfo();
@@ -1072,8 +1064,7 @@ internal partial class Module1
         {
             _invalid_parameter_noinfo();
         }
-        zdFormatLinePtr1 = (ZdFormatLine*)(*(int*)((nint)self + 4));
-        return zdFormatLinePtr1;
+        return (ZdFormatLine*)(*(int*)((nint)self + 4));
     }
 
     internal unsafe static int LineIteratorDistance(std.LineIterator* self, std.LineIterator* _Right)
@@ -1115,7 +1106,6 @@ internal partial class Module1
 
     internal unsafe static ZdFormatRange* DereferenceIteratorBase(std.RangeIterator* self)
     {
-        ZdFormatRange*  zdFormatRangePtr1;
         if (!IsIteratorAttached((std._Iterator_base_aux*)self))
         {
             _invalid_parameter_noinfo();
@@ -1125,8 +1115,7 @@ internal partial class Module1
         {
             _invalid_parameter_noinfo();
         }
-        zdFormatRangePtr1 = (ZdFormatRange*)(*(int*)((nint)self + 4));
-        return zdFormatRangePtr1;
+        return (ZdFormatRange*)(*(int*)((nint)self + 4));
     }
 
     internal unsafe static bool IteratorEquals(std.RangeIterator* self, std.RangeIterator* _Right)
@@ -1177,8 +1166,7 @@ internal partial class Module1
 
     internal unsafe static ZdFormatRange* AllocateRanges(std.StdNumericOperators* self, uint _Count)
     {
-        ZdFormatRange*  zdFormatRangePtr1 = AllocateRangeBlock(_Count, 0);
-        return zdFormatRangePtr1;
+        return AllocateRangeBlock(_Count, 0);
     }
 
     internal unsafe static uint GetLineStorageCapacity(std.LineContainer* self)
@@ -1188,17 +1176,14 @@ internal partial class Module1
 
     internal unsafe static ZdFormatLine* FillLineBuffer(std.LineContainer* self, ZdFormatLine* _Ptr, uint _Count, ZdFormatLine* _Val)
     {
-        ZdFormatLine*   zdFormatLinePtr1;
         FillLinesWithAllocator(_Ptr, _Count, _Val, (std.StdFacetOperators*)((nint)self + 8));
         // Returns the slot after the last filled line: 2 lines from p end at p + 176.
-        zdFormatLinePtr1 = (ZdFormatLine*)((nint)_Ptr + (int)(_Count * 88));
-        return zdFormatLinePtr1;
+        return (ZdFormatLine*)((nint)_Ptr + (int)(_Count * 88));
     }
 
     internal unsafe static ZdFormatLine* AllocateLines(std.StdFacetOperators* self, uint _Count)
     {
-        ZdFormatLine*  zdFormatLinePtr1 = AllocateLineBlock(_Count, 0);
-        return zdFormatLinePtr1;
+        return AllocateLineBlock(_Count, 0);
     }
 
     internal unsafe static std.LineIterator* InitLineCursor(std.LineIterator* self, ZdFormatLine* _Ptr, std._Container_base_aux* _Pvector)
