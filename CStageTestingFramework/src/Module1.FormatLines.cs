@@ -652,7 +652,7 @@ internal partial class Module1
 
     internal unsafe static std.RangeContainer* AssignRanges(std.RangeContainer* self, std.RangeContainer* _Right)
     {
-        ZdFormatRange* zdFormatRangePtr1;
+        ZdFormatRange* sourceSplit;
         // Self-assignment returns at once. Without this guard the last branch would free the
         // storage it then copies from.
         if (self != _Right)
@@ -668,8 +668,8 @@ internal partial class Module1
                 // and the surplus tail is destroyed. End then becomes begin plus count times 96.
                 // Example: self holds 5 and the source 3, so 2 are destroyed and end = begin +
                 // 288.
-                ZdFormatRange*  zdFormatRangePtr2 = CopyRanges((ZdFormatRange*)(*(int*)((nint)_Right + 12)), (ZdFormatRange*)(*(int*)((nint)_Right + 16)), (ZdFormatRange*)(*(int*)((nint)self + 12)));
-                DestroyRangeElements(self, zdFormatRangePtr2, (ZdFormatRange*)(*(int*)((nint)self + 16)));
+                ZdFormatRange*  copiedEnd = CopyRanges((ZdFormatRange*)(*(int*)((nint)_Right + 12)), (ZdFormatRange*)(*(int*)((nint)_Right + 16)), (ZdFormatRange*)(*(int*)((nint)self + 12)));
+                DestroyRangeElements(self, copiedEnd, (ZdFormatRange*)(*(int*)((nint)self + 16)));
                 *(int*)((nint)self + 16) = *(int*)((nint)self + 12) + (int)(GetRangeCount(_Right) * 96);
             }
             else if (GetRangeCount(_Right) <= GetRangeCapacity(self))
@@ -678,9 +678,9 @@ internal partial class Module1
                 // elements are assigned over live ones, and the rest are copy-constructed into the
                 // raw slots after self's end. Example: self holds 3, source holds 5, capacity is
                 // 8, so 3 are assigned, 2 are constructed and end moves forward 192 bytes.
-                zdFormatRangePtr1 = (ZdFormatRange*)(*(int*)((nint)_Right + 12) + (int)(GetRangeCount(self) * 96));
-                CopyRanges((ZdFormatRange*)(*(int*)((nint)_Right + 12)), zdFormatRangePtr1, (ZdFormatRange*)(*(int*)((nint)self + 12)));
-                *(int*)((nint)self + 16) = (int)CopyConstructRanges(self, zdFormatRangePtr1, (ZdFormatRange*)(*(int*)((nint)_Right + 16)), (ZdFormatRange*)(*(int*)((nint)self + 16)));
+                sourceSplit = (ZdFormatRange*)(*(int*)((nint)_Right + 12) + (int)(GetRangeCount(self) * 96));
+                CopyRanges((ZdFormatRange*)(*(int*)((nint)_Right + 12)), sourceSplit, (ZdFormatRange*)(*(int*)((nint)self + 12)));
+                *(int*)((nint)self + 16) = (int)CopyConstructRanges(self, sourceSplit, (ZdFormatRange*)(*(int*)((nint)_Right + 16)), (ZdFormatRange*)(*(int*)((nint)self + 16)));
             }
             else
             {
@@ -736,7 +736,7 @@ internal partial class Module1
 
     internal unsafe static std.LineContainer* AssignLines(std.LineContainer* self, std.LineContainer* _Right)
     {
-        ZdFormatLine* zdFormatLinePtr1;
+        ZdFormatLine* sourceSplit;
         // Guards self-assignment, which would otherwise free the source block before copying from
         // it.
         if (self != _Right)
@@ -749,8 +749,8 @@ internal partial class Module1
             {
                 // Surplus lines past the source count are destroyed and end is reset to begin +
                 // count * 88.
-                ZdFormatLine*   zdFormatLinePtr2 = CopyLines((ZdFormatLine*)(*(int*)((nint)_Right + 12)), (ZdFormatLine*)(*(int*)((nint)_Right + 16)), (ZdFormatLine*)(*(int*)((nint)self + 12)));
-                DestroyLineElements(self, zdFormatLinePtr2, (ZdFormatLine*)(*(int*)((nint)self + 16)));
+                ZdFormatLine*   copiedEnd = CopyLines((ZdFormatLine*)(*(int*)((nint)_Right + 12)), (ZdFormatLine*)(*(int*)((nint)_Right + 16)), (ZdFormatLine*)(*(int*)((nint)self + 12)));
+                DestroyLineElements(self, copiedEnd, (ZdFormatLine*)(*(int*)((nint)self + 16)));
                 *(int*)((nint)self + 16) = *(int*)((nint)self + 12) + (int)(GetLineListCount(_Right) * 88);
             }
             else if (GetLineListCount(_Right) <= GetLineAllocatedCount(self))
@@ -758,9 +758,9 @@ internal partial class Module1
                 // Same split as for ranges, with 88-byte lines: the elements up to self's count
                 // are assigned, the rest copy-constructed past self's end. Example: self 2, source
                 // 4, capacity 6, so end moves 176 bytes.
-                zdFormatLinePtr1 = (ZdFormatLine*)(*(int*)((nint)_Right + 12) + (int)(GetLineListCount(self) * 88));
-                CopyLines((ZdFormatLine*)(*(int*)((nint)_Right + 12)), zdFormatLinePtr1, (ZdFormatLine*)(*(int*)((nint)self + 12)));
-                *(int*)((nint)self + 16) = (int)CopyLinesWithAllocator(self, zdFormatLinePtr1, (ZdFormatLine*)(*(int*)((nint)_Right + 16)), (ZdFormatLine*)(*(int*)((nint)self + 16)));
+                sourceSplit = (ZdFormatLine*)(*(int*)((nint)_Right + 12) + (int)(GetLineListCount(self) * 88));
+                CopyLines((ZdFormatLine*)(*(int*)((nint)_Right + 12)), sourceSplit, (ZdFormatLine*)(*(int*)((nint)self + 12)));
+                *(int*)((nint)self + 16) = (int)CopyLinesWithAllocator(self, sourceSplit, (ZdFormatLine*)(*(int*)((nint)_Right + 16)), (ZdFormatLine*)(*(int*)((nint)self + 16)));
             }
             else
             {
@@ -885,10 +885,10 @@ internal partial class Module1
             }
             else
             {
-                ZdFormatRange*  zdFormatRangePtr1 = AllocateRanges((std.StdNumericOperators*)((nint)self + 8), _Capacity);
-                *(int*)((nint)self + 12) = (int)zdFormatRangePtr1;
-                *(int*)((nint)self + 16) = (int)zdFormatRangePtr1;
-                *(int*)((nint)self + 20) = (int)zdFormatRangePtr1 + (int)_Capacity * 96;
+                ZdFormatRange*  block = AllocateRanges((std.StdNumericOperators*)((nint)self + 8), _Capacity);
+                *(int*)((nint)self + 12) = (int)block;
+                *(int*)((nint)self + 16) = (int)block;
+                *(int*)((nint)self + 20) = (int)block + (int)_Capacity * 96;
             }
             reserved = true;
         }
@@ -991,10 +991,10 @@ internal partial class Module1
             }
             else
             {
-                ZdFormatLine*   zdFormatLinePtr1 = AllocateLines((std.StdFacetOperators*)((nint)self + 8), _Capacity);
-                *(int*)((nint)self + 12) = (int)zdFormatLinePtr1;
-                *(int*)((nint)self + 16) = (int)zdFormatLinePtr1;
-                *(int*)((nint)self + 20) = (int)zdFormatLinePtr1 + (int)_Capacity * 88;
+                ZdFormatLine*   block = AllocateLines((std.StdFacetOperators*)((nint)self + 8), _Capacity);
+                *(int*)((nint)self + 12) = (int)block;
+                *(int*)((nint)self + 16) = (int)block;
+                *(int*)((nint)self + 20) = (int)block + (int)_Capacity * 88;
             }
             reserved = true;
         }
