@@ -171,7 +171,7 @@ internal unsafe partial class Module1
     /// Copy-constructs each 96-byte range of [first, last) into raw storage at dest; returns the
     /// end of what was written.
     /// </summary>
-    internal static ZdFormatRange* cyz(ZdFormatRange* first, ZdFormatRange* last, ZdFormatRange* dest, std.StdNumericOperators* allocator)
+    internal static ZdFormatRange* UninitializedCopyRanges(ZdFormatRange* first, ZdFormatRange* last, ZdFormatRange* dest, std.StdNumericOperators* allocator)
     {
         for (; first != last; first = (ZdFormatRange*)((byte*)first + 96), dest = (ZdFormatRange*)((byte*)dest + 96))
             ConstructRangeAt(allocator, dest, first);
@@ -179,18 +179,18 @@ internal unsafe partial class Module1
     }
 
     /// <summary>
-    /// Same as cyz for 88-byte lines.
+    /// Same as UninitializedCopyRanges for 88-byte lines.
     /// </summary>
-    internal static ZdFormatLine* czf(ZdFormatLine* first, ZdFormatLine* last, ZdFormatLine* dest, std.StdFacetOperators* allocator)
+    internal static ZdFormatLine* UninitializedCopyLines(ZdFormatLine* first, ZdFormatLine* last, ZdFormatLine* dest, std.StdFacetOperators* allocator)
     {
         for (; first != last; first = (ZdFormatLine*)((byte*)first + 88), dest = (ZdFormatLine*)((byte*)dest + 88))
             ConstructLineAt(allocator, dest, first);
         return dest;
     }
 
-    internal static ZdFormatLine* cza(std.LineIterator first, std.LineIterator last, ZdFormatLine* dest, std.StdFacetOperators* allocator)
+    internal static ZdFormatLine* UninitializedCopyLineIterators(std.LineIterator first, std.LineIterator last, ZdFormatLine* dest, std.StdFacetOperators* allocator)
     {
-        return czf(GetLineIteratorPointer(&first), GetLineIteratorPointer(&last), dest, allocator);
+        return UninitializedCopyLines(GetLineIteratorPointer(&first), GetLineIteratorPointer(&last), dest, allocator);
     }
 
     /// <summary>
@@ -198,7 +198,7 @@ internal unsafe partial class Module1
     /// its separator at +84; its other bytes are plain values. A copy gives each text its own
     /// storage, and destruction frees the texts kept outside the line.
     /// </summary>
-    internal static ZdFormatLine* crr(ZdFormatLine* dest, ZdFormatLine* src)
+    internal static ZdFormatLine* AssignLine(ZdFormatLine* dest, ZdFormatLine* src)
     {
         if (dest != src)
         {
@@ -211,16 +211,16 @@ internal unsafe partial class Module1
         return dest;
     }
 
-    internal static void daw(ZdFormatLine* ptr, ZdFormatLine* value)
+    internal static void ConstructLineCopy(ZdFormatLine* ptr, ZdFormatLine* value)
     {
         if (ptr != null)
         {
             memset(ptr, 0, 88u);
-            crr(ptr, value);
+            AssignLine(ptr, value);
         }
     }
 
-    internal static void dax(ZdFormatLine* ptr)
+    internal static void DestroyFormatLine(ZdFormatLine* ptr)
     {
         for (int offset = 4; offset <= 32; offset += 28)
             if (*(uint*)((byte*)ptr + offset + 24) > 15u) delete((void*)*(int*)((byte*)ptr + offset + 4));
@@ -231,26 +231,26 @@ internal unsafe partial class Module1
     /// </summary>
     internal static sbyte* GetText(std.VectorProxy* c) { return *(uint*)((byte*)c + 24) > 15u ? (sbyte*)*(int*)((byte*)c + 4) : (sbyte*)((byte*)c + 4); }
 
-    internal static void dar(sbyte* first, uint count, sbyte* value) { FillBytesCountTagged(first, count, value, default(std._Range_checked_iterator_tag)); }
+    internal static void FillCharsUnchecked(sbyte* first, uint count, sbyte* value) { FillBytesCountTagged(first, count, value, default(std._Range_checked_iterator_tag)); }
 
     /// <summary>
     /// A range owns nothing outside its 96 bytes: copy-construction copies them, destruction has
     /// nothing to release.
     /// </summary>
-    internal static void dau(ZdFormatRange* ptr, ZdFormatRange* value) { if (ptr != null) memcpy(ptr, value, 96u); }
-    internal static void dav(ZdFormatRange* ptr) { }
+    internal static void ConstructRangeCopy(ZdFormatRange* ptr, ZdFormatRange* value) { if (ptr != null) memcpy(ptr, value, 96u); }
+    internal static void DestroyFormatRange(ZdFormatRange* ptr) { }
 
     /// <summary>
     /// Secure char iterator: first word the container (-4 = unchecked), second the position.
     /// </summary>
-    internal static sbyte* dac(std.fa* it)
+    internal static sbyte* GetSecureCharPointer(std.fa* it)
     {
         if (*(int*)it != -4 && !IsSecureIteratorValid((std._Iterator_base_secure*)it))
             _invalid_parameter_noinfo();
         return (sbyte*)*(int*)((byte*)it + 4);
     }
 
-    internal static std.fa* dad(std.fa* it)
+    internal static std.fa* AdvanceSecureCharIterator(std.fa* it)
     {
         if (*(int*)it != -4 && !IsSecureIteratorValid((std._Iterator_base_secure*)it))
             _invalid_parameter_noinfo();
@@ -262,19 +262,19 @@ internal unsafe partial class Module1
     /// Gives the bit vector the size ResetSet gives it (the total count at +8 plus 8 bytes), all
     /// bits clear, and marks the set allocated (+16).
     /// </summary>
-    internal static void ddc(ZdSet* set)
+    internal static void AllocateSetBits(ZdSet* set)
     {
         ClearBuffer((std.ByteContainer*)((byte*)set + 20));
-        ddp((std.ByteContainer*)((byte*)set + 20), (uint)(*(int*)((byte*)set + 8) + 8), 0);
+        ResizeByteBuffer((std.ByteContainer*)((byte*)set + 20), (uint)(*(int*)((byte*)set + 8) + 8), 0);
         *((byte*)set + 16) = 1;
     }
 
-    internal static byte* ddr(std.ByteContainer* buffer) { return (byte*)*(int*)((byte*)buffer + 12); }
+    internal static byte* GetByteBufferBegin(std.ByteContainer* buffer) { return (byte*)*(int*)((byte*)buffer + 12); }
 
     /// <summary>
     /// Copies the scalar fields (+4 to +16); the caller assigns the bit vector.
     /// </summary>
-    internal static void dcb(ZdSet* set, ZdSet* rhs)
+    internal static void CopySetScalars(ZdSet* set, ZdSet* rhs)
     {
         *(int*)((byte*)set + 4) = *(int*)((byte*)rhs + 4);
         *(int*)((byte*)set + 8) = *(int*)((byte*)rhs + 8);
@@ -286,7 +286,7 @@ internal unsafe partial class Module1
     /// The first selected record (its bit set) after lAbsolute (0 = from the start), or 0 when
     /// there is none.
     /// </summary>
-    internal static uint dcn(ZdSet* set, int lAbsolute)
+    internal static uint NextSelectedRecord(ZdSet* set, int lAbsolute)
     {
         std.ByteContainer* bits = (std.ByteContainer*)((byte*)set + 20);
         for (int lRecord = lAbsolute + 1; lRecord <= *(int*)((byte*)set + 8); lRecord++)
@@ -297,7 +297,7 @@ internal unsafe partial class Module1
     /// <summary>
     /// The last selected record before lAbsolute, or 0 when there is none.
     /// </summary>
-    internal static uint dcp(ZdSet* set, int lAbsolute)
+    internal static uint PreviousSelectedRecord(ZdSet* set, int lAbsolute)
     {
         std.ByteContainer* bits = (std.ByteContainer*)((byte*)set + 20);
         for (int lRecord = lAbsolute - 1; lRecord >= 1; lRecord--)
@@ -308,13 +308,13 @@ internal unsafe partial class Module1
     /// <summary>
     /// Empties the buffer and keeps its storage.
     /// </summary>
-    internal static void ddv(std.ByteContainer* buffer)
+    internal static void EmptyByteBuffer(std.ByteContainer* buffer)
     {
         DestroyBufferRange(buffer, (byte*)*(int*)((byte*)buffer + 12), (byte*)*(int*)((byte*)buffer + 16));
         *(int*)((byte*)buffer + 16) = *(int*)((byte*)buffer + 12);
     }
 
-    internal static byte* dfc(byte* first, byte* last, byte* dest)
+    internal static byte* CopyByteRange(byte* first, byte* last, byte* dest)
     {
         return CopyBytesForward(first, last, dest, default(std.random_access_iterator_tag), default(std._Scalar_ptr_iterator_tag), default(std._Range_checked_iterator_tag));
     }
@@ -323,7 +323,7 @@ internal unsafe partial class Module1
     /// Resizes to newSize bytes: a shorter size drops the tail, a longer one appends copies of
     /// value, moving the bytes to exactly newSize of new storage when the capacity is too small.
     /// </summary>
-    internal static void ddp(std.ByteContainer* buffer, uint newSize, byte value)
+    internal static void ResizeByteBuffer(std.ByteContainer* buffer, uint newSize, byte value)
     {
         uint size = GetByteCount(buffer);
         byte* first = (byte*)*(int*)((byte*)buffer + 12);
@@ -351,7 +351,7 @@ internal unsafe partial class Module1
     /// <summary>
     /// The owner's first word is the auxiliary block it owns (see SwapContainers); it is freed.
     /// </summary>
-    internal static void deb(std.og* owner)
+    internal static void FreeOwnedAuxBlock(std.og* owner)
     {
         delete((void*)*(int*)owner);
         *(int*)owner = 0;
@@ -360,12 +360,12 @@ internal unsafe partial class Module1
     /// <summary>
     /// Bytes have no destructors.
     /// </summary>
-    internal static void dfe(byte* first, byte* last, std.StdObjectOperators* allocator) { }
+    internal static void DestroyBytes(byte* first, byte* last, std.StdObjectOperators* allocator) { }
 
-    internal static void dfi(byte* ptr, uint count, byte* value, std.StdObjectOperators* allocator)
+    internal static void UninitializedFillBytes(byte* ptr, uint count, byte* value, std.StdObjectOperators* allocator)
     {
         FillBytesCounted(ptr, count, value, allocator, default(std._Scalar_ptr_iterator_tag), default(std._Range_checked_iterator_tag));
     }
 
-    internal static byte* dfk(uint count, byte* hint) { return (byte*)@new(count); }
+    internal static byte* AllocateByteBlock(uint count, byte* hint) { return (byte*)@new(count); }
 }

@@ -317,25 +317,25 @@ internal partial class Module1
 
     internal static unsafe ZdFormatRange* CopyConstructRanges(std.RangeContainer* container, ZdFormatRange* first, ZdFormatRange* last, ZdFormatRange* ptr)
     {
-        ZdFormatRange* result = cyz(first, last, ptr, (std.StdNumericOperators*)((byte*)container + 8));
+        ZdFormatRange* result = UninitializedCopyRanges(first, last, ptr, (std.StdNumericOperators*)((byte*)container + 8));
         return result;
     }
 
     internal static unsafe ZdFormatLine* CopyConstructLines(std.LineContainer* container, std.LineIterator first, std.LineIterator last, ZdFormatLine* ptr)
     {
-        ZdFormatLine* result = cza(first, last, ptr, (std.StdFacetOperators*)((byte*)container + 8));
+        ZdFormatLine* result = UninitializedCopyLineIterators(first, last, ptr, (std.StdFacetOperators*)((byte*)container + 8));
         return result;
     }
 
     internal static unsafe ZdFormatLine* CopyLinesWithAllocator(std.LineContainer* container, ZdFormatLine* first, ZdFormatLine* last, ZdFormatLine* ptr)
     {
-        ZdFormatLine* result = czf(first, last, ptr, (std.StdFacetOperators*)((byte*)container + 8));
+        ZdFormatLine* result = UninitializedCopyLines(first, last, ptr, (std.StdFacetOperators*)((byte*)container + 8));
         return result;
     }
 
     internal static unsafe ZdFormatLine* CopyLinesUninitialized(std.LineContainer* container, ZdFormatLine* first, ZdFormatLine* last, ZdFormatLine* ptr)
     {
-        ZdFormatLine* result = czf(first, last, ptr, (std.StdFacetOperators*)((byte*)container + 8));
+        ZdFormatLine* result = UninitializedCopyLines(first, last, ptr, (std.StdFacetOperators*)((byte*)container + 8));
         return result;
     }
 
@@ -347,7 +347,7 @@ internal partial class Module1
 
     internal static unsafe ZdFormatRange* CopyRangesWithAllocator(std.RangeContainer* container, ZdFormatRange* first, ZdFormatRange* last, ZdFormatRange* ptr)
     {
-        ZdFormatRange* result = cyz(first, last, ptr, (std.StdNumericOperators*)((byte*)container + 8));
+        ZdFormatRange* result = UninitializedCopyRanges(first, last, ptr, (std.StdNumericOperators*)((byte*)container + 8));
         return result;
     }
 
@@ -429,7 +429,7 @@ internal partial class Module1
     {
         while (first != last)
         {
-            crr(first, value);
+            AssignLine(first, value);
             first = (ZdFormatLine*)((byte*)first + 88);
         }
     }
@@ -456,7 +456,7 @@ internal partial class Module1
 
     internal static unsafe void FillBytesCount(sbyte* first, uint count, sbyte* value, std.BlockHandle* allocator, std._Scalar_ptr_iterator_tag pointerTag, std._Range_checked_iterator_tag checkedTag)
     {
-        dar(first, count, value);
+        FillCharsUnchecked(first, count, value);
     }
 
     internal static unsafe void FillRanges(ZdFormatRange* first, ZdFormatRange* last, ZdFormatRange* value)
@@ -475,33 +475,33 @@ internal partial class Module1
 
     internal static unsafe void ConstructRangeAt(std.StdNumericOperators* allocator, ZdFormatRange* ptr, ZdFormatRange* value)
     {
-        dau(ptr, value);
+        ConstructRangeCopy(ptr, value);
     }
 
     internal static unsafe void DestroyRangeAt(std.StdNumericOperators* allocator, ZdFormatRange* ptr)
     {
-        dav(ptr);
+        DestroyFormatRange(ptr);
     }
 
     internal static unsafe void ConstructLineAt(std.StdFacetOperators* allocator, ZdFormatLine* ptr, ZdFormatLine* value)
     {
-        daw(ptr, value);
+        ConstructLineCopy(ptr, value);
     }
 
     internal static unsafe void DestroyLineAt(std.StdFacetOperators* allocator, ZdFormatLine* ptr)
     {
-        dax(ptr);
+        DestroyFormatLine(ptr);
     }
 
     internal static unsafe sbyte* GetBytePointerFromNode(std.NativeLocale* node)
     {
-        sbyte* result = dac((std.fa*)node);
+        sbyte* result = GetSecureCharPointer((std.fa*)node);
         return result;
     }
 
     internal static unsafe std.NativeLocale* AdvanceNodeIterator(std.NativeLocale* node)
     {
-        dad((std.fa*)node);
+        AdvanceSecureCharIterator((std.fa*)node);
         return node;
     }
 
@@ -593,7 +593,7 @@ internal partial class Module1
     {
         while (first != last)
         {
-            crr(dest, first);
+            AssignLine(dest, first);
             dest = (ZdFormatLine*)((byte*)dest + 88);
             first = (ZdFormatLine*)((byte*)first + 88);
         }
@@ -604,7 +604,7 @@ internal partial class Module1
 
     internal static unsafe ZdFormatLine* MoveLinesUninitialized(ZdFormatLine* first, ZdFormatLine* last, ZdFormatLine* dest, std.StdFacetOperators* allocator, std._Undefined_move_tag moveTag, std._Range_checked_iterator_tag checkedTag)
     {
-        ZdFormatLine* result = czf(first, last, dest, allocator);
+        ZdFormatLine* result = UninitializedCopyLines(first, last, dest, allocator);
         return result;
     }
 
@@ -634,7 +634,7 @@ internal partial class Module1
 
     internal static unsafe ZdFormatRange* MoveRangesUninitialized(ZdFormatRange* first, ZdFormatRange* last, ZdFormatRange* dest, std.StdNumericOperators* allocator, std._Undefined_move_tag moveTag, std._Range_checked_iterator_tag checkedTag)
     {
-        ZdFormatRange* result = cyz(first, last, dest, allocator);
+        ZdFormatRange* result = UninitializedCopyRanges(first, last, dest, allocator);
         return result;
     }
 
@@ -655,7 +655,7 @@ internal partial class Module1
         {
             last = (ZdFormatLine*)((byte*)last - 88);
             dest = (ZdFormatLine*)((byte*)dest - 88);
-            crr(dest, last);
+            AssignLine(dest, last);
         }
 
         ZdFormatLine* result = dest;
@@ -719,11 +719,11 @@ internal partial class Module1
 
     internal static unsafe void EnsureAllocatedSet(ZdSet* set)
     {
-        // ddc runs only while the byte flag at offset 16 is zero; IsSetAllocated and ResetSet use
-        // the same flag.
+        // AllocateSetBits runs only while the byte flag at offset 16 is zero; IsSetAllocated and
+        // ResetSet use the same flag.
         if (*((byte*)set + 16) == 0)
         {
-            ddc(set);
+            AllocateSetBits(set);
         }
     }
 
@@ -736,7 +736,7 @@ internal partial class Module1
         short bitOffset = (short)(*(int*)((byte*)set + 12) % 8);
         byte mask = (byte)(255 >> bitOffset);
         std.ByteContainer* buffer = (std.ByteContainer*)((byte*)set + 20);
-        byte* target = (byte*)ddr(buffer) + byteIndex;
+        byte* target = (byte*)GetByteBufferBegin(buffer) + byteIndex;
         *target = (byte)(*target & ~mask);
         // The length is an unsigned difference, so the buffer must hold more than byteIndex bytes.
         memset((void*)GetByteAt(buffer, (uint)(byteIndex + 1)), 0, GetByteCount(buffer) - (uint)(byteIndex + 1));
@@ -801,11 +801,11 @@ internal partial class Module1
 
     internal static unsafe ZdSet* AssignSet(ZdSet* set, ZdSet* rhs)
     {
-        // Self-assignment is skipped, so dcb and the buffer copy never see the same object on both
-        // sides.
+        // Self-assignment is skipped, so CopySetScalars and the buffer copy never see the same
+        // object on both sides.
         if (set != rhs)
         {
-            dcb(set, rhs);
+            CopySetScalars(set, rhs);
             AssignBuffer((std.ByteContainer*)((byte*)set + 20), (std.ByteContainer*)((byte*)rhs + 20));
         }
 
@@ -829,20 +829,20 @@ internal partial class Module1
         else
         {
             selected = 1u;
-            // Without a starting pair, the walk begins at dcn(set, 0), which counts as selected
-            // record 1.
-            absolute = dcn(set, 0);
+            // Without a starting pair, the walk begins at NextSelectedRecord(set, 0), which counts as
+            // selected record 1.
+            absolute = NextSelectedRecord(set, 0);
         }
 
         if (ulAbsoluteNumber != absolute)
         {
             if (ulAbsoluteNumber < absolute)
             {
-                // Each dcp step counts back one selected record. A 0 from dcp ends the walk, and
-                // the test below then turns the result into 0.
+                // Each PreviousSelectedRecord step counts back one selected record. A 0 from
+                // PreviousSelectedRecord ends the walk, and the test below then turns the result into 0.
                 while (absolute > 0u && absolute > ulAbsoluteNumber)
                 {
-                    absolute = dcp(set, (int)absolute);
+                    absolute = PreviousSelectedRecord(set, (int)absolute);
                     selected--;
                 }
             }
@@ -850,7 +850,7 @@ internal partial class Module1
             {
                 while (absolute > 0u && absolute < ulAbsoluteNumber)
                 {
-                    absolute = dcn(set, (int)absolute);
+                    absolute = NextSelectedRecord(set, (int)absolute);
                     selected++;
                 }
             }
@@ -973,7 +973,7 @@ internal partial class Module1
         }
         else
         {
-            absolute = (int)dcn(set, 0);
+            absolute = (int)NextSelectedRecord(set, 0);
             selected = 1;
         }
 
@@ -982,14 +982,14 @@ internal partial class Module1
             while (absolute > 0 && selected != lGotoSelectedRecNum)
             {
                 selected = selected + 1;
-                absolute = (int)dcn(set, absolute);
+                absolute = (int)NextSelectedRecord(set, absolute);
             }
         }
         else
         {
             while (absolute > 0 && selected != lGotoSelectedRecNum)
             {
-                absolute = (int)dcp(set, absolute);
+                absolute = (int)PreviousSelectedRecord(set, absolute);
                 selected = selected - 1;
             }
         }
@@ -1004,7 +1004,7 @@ internal partial class Module1
         {
             // Reserves eight bytes beyond the count at offset 8, and the memset below zeroes that
             // same length; a count of 100 gives 108 bytes. Clearing the flag at offset 16 makes
-            // EnsureAllocatedSet call ddc again.
+            // EnsureAllocatedSet call AllocateSetBits again.
             ReserveBuffer((std.ByteContainer*)((byte*)set + 20), (uint)(*(int*)((byte*)set + 8) + 8));
             *((byte*)set + 16) = 0;
         }
@@ -1012,7 +1012,7 @@ internal partial class Module1
         // With a count of 0 or less nothing is zeroed, but the field at offset 4 is still reset.
         if (*(int*)((byte*)set + 8) > 0)
         {
-            memset((void*)ddr((std.ByteContainer*)((byte*)set + 20)), 0, (uint)(*(int*)((byte*)set + 8) + 8));
+            memset((void*)GetByteBufferBegin((std.ByteContainer*)((byte*)set + 20)), 0, (uint)(*(int*)((byte*)set + 8) + 8));
         }
 
         *(int*)((byte*)set + 4) = 0;
@@ -1020,8 +1020,8 @@ internal partial class Module1
 
     /// <summary>
     /// Layout: begin is at offset 12, end at 16, and end of storage at 20. An empty source goes to
-    /// ddv. A source no longer than the current contents overwrites them and the surplus is
-    /// destroyed. One that fits the existing storage overwrites the current bytes and appends the
+    /// EmptyByteBuffer. A source no longer than the current contents overwrites them and the surplus
+    /// is destroyed. One that fits the existing storage overwrites the current bytes and appends the
     /// rest through FindBytes. Anything larger releases the storage and allocates exactly the
     /// source length.
     /// </summary>
@@ -1031,11 +1031,11 @@ internal partial class Module1
         {
             if (GetByteCount(right) == 0u)
             {
-                ddv(buffer);
+                EmptyByteBuffer(buffer);
             }
             else if (GetByteCount(right) <= GetByteCount(buffer))
             {
-                byte* newLast = dfc(*(byte**)((byte*)right + 12), *(byte**)((byte*)right + 16), *(byte**)((byte*)buffer + 12));
+                byte* newLast = CopyByteRange(*(byte**)((byte*)right + 12), *(byte**)((byte*)right + 16), *(byte**)((byte*)buffer + 12));
                 // Copy first, then destroy from the new end onward; end becomes begin plus the
                 // source length.
                 DestroyBufferRange(buffer, newLast, *(byte**)((byte*)buffer + 16));
@@ -1046,7 +1046,7 @@ internal partial class Module1
                 // Only the first GetByteCount(buffer) source bytes overwrite existing elements;
                 // the rest are placed after the old end.
                 byte* middle = *(byte**)((byte*)right + 12) + (int)GetByteCount(buffer);
-                dfc(*(byte**)((byte*)right + 12), middle, *(byte**)((byte*)buffer + 12));
+                CopyByteRange(*(byte**)((byte*)right + 12), middle, *(byte**)((byte*)buffer + 12));
                 *(byte**)((byte*)buffer + 16) = FindBytes(buffer, middle, *(byte**)((byte*)right + 16), *(byte**)((byte*)buffer + 16));
             }
             else
@@ -1083,12 +1083,12 @@ internal partial class Module1
 
     internal static unsafe void ReserveBuffer(std.ByteContainer* buffer, uint newSize)
     {
-        ddp(buffer, newSize, (byte)0);
+        ResizeByteBuffer(buffer, newSize, (byte)0);
     }
 
     internal static unsafe void ReleaseOwner(std.of* owner)
     {
-        deb((std.og*)owner);
+        FreeOwnedAuxBlock((std.og*)owner);
     }
 
     /// <summary>
@@ -1160,7 +1160,7 @@ internal partial class Module1
 
     internal static unsafe void DestroyBufferRange(std.ByteContainer* buffer, byte* first, byte* last)
     {
-        dfe(first, last, (std.StdObjectOperators*)((byte*)buffer + 8));
+        DestroyBytes(first, last, (std.StdObjectOperators*)((byte*)buffer + 8));
     }
 
     internal static unsafe void ClearBuffer(std.ByteContainer* buffer)
@@ -1215,7 +1215,7 @@ internal partial class Module1
 
     internal static unsafe byte* CopyBytesReturnEnd(std.ByteContainer* buffer, byte* ptr, uint count, byte* value)
     {
-        dfi(ptr, count, value, (std.StdObjectOperators*)((byte*)buffer + 8));
+        UninitializedFillBytes(ptr, count, value, (std.StdObjectOperators*)((byte*)buffer + 8));
         // Returns one past the last byte written, ptr + count.
         byte* result = ptr + (int)count;
         return result;
@@ -1223,7 +1223,7 @@ internal partial class Module1
 
     internal static unsafe byte* AllocateBytes(std.StdObjectOperators* allocator, uint count)
     {
-        byte* result = dfk(count, null);
+        byte* result = AllocateByteBlock(count, null);
         return result;
     }
 
