@@ -243,14 +243,14 @@ internal unsafe partial class Module1
     /// <summary>
     /// Secure char iterator: first word the container (-4 = unchecked), second the position.
     /// </summary>
-    internal static sbyte* GetSecureCharPointer(std.fa* it)
+    internal static sbyte* GetSecureCharPointer(std.SecureCharIterator* it)
     {
         if (*(int*)it != -4 && !IsSecureIteratorValid((std._Iterator_base_secure*)it))
             _invalid_parameter_noinfo();
         return (sbyte*)*(int*)((byte*)it + 4);
     }
 
-    internal static std.fa* AdvanceSecureCharIterator(std.fa* it)
+    internal static std.SecureCharIterator* AdvanceSecureCharIterator(std.SecureCharIterator* it)
     {
         if (*(int*)it != -4 && !IsSecureIteratorValid((std._Iterator_base_secure*)it))
             _invalid_parameter_noinfo();
@@ -351,7 +351,7 @@ internal unsafe partial class Module1
     /// <summary>
     /// The owner's first word is the auxiliary block it owns (see SwapContainers); it is freed.
     /// </summary>
-    internal static void FreeOwnedAuxBlock(std.og* owner)
+    internal static void FreeOwnedAuxBlock(std.AuxBlockOwner* owner)
     {
         delete((void*)*(int*)owner);
         *(int*)owner = 0;

@@ -20,9 +20,9 @@ internal unsafe partial class Module1
         ViewAllocBaseAsLink((std.TreeAllocBase*)c);
     }
 
-    internal static void ReleaseRootBase(std.TreeRootBase* c) { FreeOwnedAuxBlock((std.og*)c); }
-    internal static void ReleaseListNode(std.ListNodeBase* c) { FreeOwnedAuxBlock((std.og*)c); }
-    internal static void DisposeRangeOwnerBase(std.RangeOwnerBase* c) { FreeOwnedAuxBlock((std.og*)c); }
+    internal static void ReleaseRootBase(std.TreeRootBase* c) { FreeOwnedAuxBlock((std.AuxBlockOwner*)c); }
+    internal static void ReleaseListNode(std.ListNodeBase* c) { FreeOwnedAuxBlock((std.AuxBlockOwner*)c); }
+    internal static void DisposeRangeOwnerBase(std.RangeOwnerBase* c) { FreeOwnedAuxBlock((std.AuxBlockOwner*)c); }
     internal static void DisposeRangeAdapterBase(std.RangeAdapterBase* c) { FreeRangeStorage((std.RangeContainer*)c); }
 
     /// <summary>

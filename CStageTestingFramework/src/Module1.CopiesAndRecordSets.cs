@@ -495,18 +495,18 @@ internal partial class Module1
 
     internal static unsafe sbyte* GetBytePointerFromNode(std.NativeLocale* node)
     {
-        sbyte* result = GetSecureCharPointer((std.fa*)node);
+        sbyte* result = GetSecureCharPointer((std.SecureCharIterator*)node);
         return result;
     }
 
     internal static unsafe std.NativeLocale* AdvanceNodeIterator(std.NativeLocale* node)
     {
-        AdvanceSecureCharIterator((std.fa*)node);
+        AdvanceSecureCharIterator((std.SecureCharIterator*)node);
         return node;
     }
 
     [return: MarshalAs(UnmanagedType.U1)]
-    internal static unsafe bool IteratorNotEqualSecure(std.fa* it, std.fa* right)
+    internal static unsafe bool IteratorNotEqualSecure(std.SecureCharIterator* it, std.SecureCharIterator* right)
     {
         int different;
         if (!IteratorEqualSecure(it, right))
@@ -523,7 +523,7 @@ internal partial class Module1
     }
 
     [return: MarshalAs(UnmanagedType.U1)]
-    internal static unsafe bool IteratorEqualSecure(std.fa* it, std.fa* right)
+    internal static unsafe bool IteratorEqualSecure(std.SecureCharIterator* it, std.SecureCharIterator* right)
     {
         // When the first word is -4, the validity and pairing checks are skipped. Positions are
         // compared in every case.
@@ -691,7 +691,7 @@ internal partial class Module1
         return result;
     }
 
-    internal static unsafe int CompareSecureIterators(std.fa* it, std.fa* right)
+    internal static unsafe int CompareSecureIterators(std.SecureCharIterator* it, std.SecureCharIterator* right)
     {
         if (*(int*)it != -4)
         {
@@ -1086,9 +1086,9 @@ internal partial class Module1
         ResizeByteBuffer(buffer, newSize, (byte)0);
     }
 
-    internal static unsafe void ReleaseOwner(std.of* owner)
+    internal static unsafe void ReleaseOwner(std.ByteAuxBlockOwner* owner)
     {
-        FreeOwnedAuxBlock((std.og*)owner);
+        FreeOwnedAuxBlock((std.AuxBlockOwner*)owner);
     }
 
     /// <summary>

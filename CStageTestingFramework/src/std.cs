@@ -63,7 +63,7 @@ namespace std
     internal struct EntryValue { }
 
     [StructLayout(LayoutKind.Sequential, Size = 8)]
-    internal struct fa { }
+    internal struct SecureCharIterator { }
 
     internal struct forward_iterator_tag { }
 
@@ -145,9 +145,9 @@ namespace std
 
     internal struct NodeHandleAllocator { }
 
-    internal struct of { }
+    internal struct ByteAuxBlockOwner { }
 
-    internal struct og { }
+    internal struct AuxBlockOwner { }
 
     internal struct PointerIterator
     {
