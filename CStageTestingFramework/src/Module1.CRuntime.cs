@@ -1,5 +1,5 @@
-// Module1 (group 1): the C runtime calls (libc through "msvcrt.dll", the rest in C#), the checked
-// iterator and length-error helpers, and the short-named helpers of the container code.
+// Module1: the C runtime calls (libc through "msvcrt.dll", the rest in C#), the checked
+// iterator and length-error helpers, and the small helpers of the container code.
 using System;
 using System.Runtime.InteropServices;
 
@@ -103,8 +103,8 @@ internal unsafe partial class Module1
     internal static CalendarTime* _localtime64(long* _Time)
     {
         if (_Time == null || *_Time < 0) return null;
-        DateTime local = DateTimeOffset.FromUnixTimeSeconds(*_Time).LocalDateTime;
-        return FillCalendarTime(local, local.IsDaylightSavingTime());
+        DateTime localTime = DateTimeOffset.FromUnixTimeSeconds(*_Time).LocalDateTime;
+        return FillCalendarTime(localTime, localTime.IsDaylightSavingTime());
     }
 
     private static CalendarTime* FillCalendarTime(DateTime t, bool bDst)
