@@ -131,7 +131,7 @@ internal partial class Module1
         return UninitializedCopyChecked(_First, _Last, _Ptr, (std.StdObjectOperators*)((byte*)_this + 8));
     }
 
-    internal static unsafe std.AllocatorHolder* AllocatorPassthrough(std.AllocatorHolder* result, std.StdObjectOperators* __unnamed000)
+    internal static unsafe std.AllocatorHolder* AllocatorPassthrough(std.AllocatorHolder* result, std.StdObjectOperators* _Al)
     {
         return result;
     }
@@ -141,12 +141,12 @@ internal partial class Module1
         return GetIteratorPointer(_It, default(std._Different_checked_iterator_base_type_tag));
     }
 
-    internal static unsafe std.random_access_iterator_tag* SelectIteratorTag(std.random_access_iterator_tag* result, std.CheckedIterator* __unnamed000, std.CheckedIterator* __unnamed001)
+    internal static unsafe std.random_access_iterator_tag* SelectIteratorTag(std.random_access_iterator_tag* result, std.CheckedIterator* _First, std.CheckedIterator* _Last)
     {
         return result;
     }
 
-    internal static unsafe std._Scalar_ptr_iterator_tag SelectScalarTag(std.CheckedIterator* __unnamed000, std.CheckedIterator* __unnamed001)
+    internal static unsafe std._Scalar_ptr_iterator_tag SelectScalarTag(std.CheckedIterator* _First, std.CheckedIterator* _Last)
     {
         return default(std._Scalar_ptr_iterator_tag);
     }
@@ -167,46 +167,46 @@ internal partial class Module1
         return GetUncheckedPointer(_It, default(std._Unchanged_checked_iterator_base_type_tag));
     }
 
-    internal static unsafe std.random_access_iterator_tag* SelectRandomAccessTag(std.random_access_iterator_tag* result, byte** __unnamed000, byte** __unnamed001)
+    internal static unsafe std.random_access_iterator_tag* SelectRandomAccessTag(std.random_access_iterator_tag* result, byte** _First, byte** _Last)
     {
         return result;
     }
 
-    internal static unsafe std._Scalar_ptr_iterator_tag SelectScalarPtrTag(byte** __unnamed000, byte** __unnamed001)
+    internal static unsafe std._Scalar_ptr_iterator_tag SelectScalarPtrTag(byte** _First, byte** _Last)
     {
         return default(std._Scalar_ptr_iterator_tag);
     }
 
-    internal static unsafe byte* CopyBytesForward(byte* _First, byte* _Last, byte* _Dest, std.random_access_iterator_tag __unnamed003, std._Scalar_ptr_iterator_tag __unnamed004, std._Range_checked_iterator_tag __unnamed005)
+    internal static unsafe byte* CopyBytesForward(byte* _First, byte* _Last, byte* _Dest, std.random_access_iterator_tag iteratorTag, std._Scalar_ptr_iterator_tag pointerTag, std._Range_checked_iterator_tag checkedTag)
     {
         // A reversed range gives a negative count, so nothing is copied, but the result still
         // moves by that count. For example, a range 3 bytes long returns _Dest + 3.
-        int num = (int)(_Last - _First);
-        byte* result = _Dest + num;
-        if (num > 0)
+        int count = (int)(_Last - _First);
+        byte* result = _Dest + count;
+        if (count > 0)
         {
             // memmove_s tolerates overlap between source and destination, and the destination size
             // passed equals the count.
-            memmove_s(_Dest, (uint)num, _First, (uint)num);
+            memmove_s(_Dest, (uint)count, _First, (uint)count);
         }
         return result;
     }
 
-    internal static unsafe void NoOpDestroy(byte* _First, byte* _Last, std.StdObjectOperators* _Al, std._Scalar_ptr_iterator_tag __unnamed003)
+    internal static unsafe void NoOpDestroy(byte* _First, byte* _Last, std.StdObjectOperators* _Al, std._Scalar_ptr_iterator_tag pointerTag)
     {
     }
 
-    internal static unsafe std._Undefined_move_tag SelectUndefinedMoveTag(byte** __unnamed000)
+    internal static unsafe std._Undefined_move_tag SelectUndefinedMoveTag(byte** _It)
     {
         return default(std._Undefined_move_tag);
     }
 
-    internal static unsafe void FillBytesCounted(byte* _First, uint _Count, byte* _Val, std.StdObjectOperators* __unnamed003, std._Scalar_ptr_iterator_tag __unnamed004, std._Range_checked_iterator_tag __unnamed005)
+    internal static unsafe void FillBytesCounted(byte* _First, uint _Count, byte* _Val, std.StdObjectOperators* _Al, std._Scalar_ptr_iterator_tag pointerTag, std._Range_checked_iterator_tag checkedTag)
     {
         FillBytesUnchecked(_First, _Count, _Val);
     }
 
-    internal static unsafe byte* GetIteratorPointer(std.CheckedIterator* _It, std._Different_checked_iterator_base_type_tag __unnamed001)
+    internal static unsafe byte* GetIteratorPointer(std.CheckedIterator* _It, std._Different_checked_iterator_base_type_tag baseTag)
     {
         return GetPointer(_It);
     }
@@ -216,55 +216,55 @@ internal partial class Module1
         return GetCheckedIteratorPointer(_It, default(std._Different_checked_iterator_base_type_tag));
     }
 
-    internal static unsafe std._Scalar_ptr_iterator_tag SelectPtrTag(std.PointerIterator* __unnamed000, byte** __unnamed001)
+    internal static unsafe std._Scalar_ptr_iterator_tag SelectPtrTag(std.PointerIterator* _First, byte** _Dest)
     {
         return default(std._Scalar_ptr_iterator_tag);
     }
 
-    internal static unsafe byte* CopyBytes(byte* _First, byte* _Last, byte* _Dest, std.StdObjectOperators* __unnamed003, std._Scalar_ptr_iterator_tag __unnamed004, std._Range_checked_iterator_tag __unnamed005)
+    internal static unsafe byte* CopyBytes(byte* _First, byte* _Last, byte* _Dest, std.StdObjectOperators* _Al, std._Scalar_ptr_iterator_tag pointerTag, std._Range_checked_iterator_tag checkedTag)
     {
         // The byte difference is truncated to 32 bits before the unsigned check, so only a
         // positive span copies.
-        uint num = (uint)(int)(_Last - _First);
-        byte* result = _Dest + (int)num;
-        if (num > 0)
+        uint count = (uint)(int)(_Last - _First);
+        byte* result = _Dest + (int)count;
+        if (count > 0)
         {
-            memmove_s(_Dest, num, _First, num);
+            memmove_s(_Dest, count, _First, count);
         }
         return result;
     }
 
-    internal static unsafe byte* GetUncheckedPointer(byte** _It, std._Unchanged_checked_iterator_base_type_tag __unnamed001)
+    internal static unsafe byte* GetUncheckedPointer(byte** _It, std._Unchanged_checked_iterator_base_type_tag baseTag)
     {
         return *_It;
     }
 
-    internal static unsafe byte* CopyBytesChecked(byte* _First, byte* _Last, byte* _Dest, std.StdObjectOperators* __unnamed003, std._Scalar_ptr_iterator_tag __unnamed004, std._Range_checked_iterator_tag __unnamed005)
+    internal static unsafe byte* CopyBytesChecked(byte* _First, byte* _Last, byte* _Dest, std.StdObjectOperators* _Al, std._Scalar_ptr_iterator_tag pointerTag, std._Range_checked_iterator_tag checkedTag)
     {
-        uint num = (uint)(int)(_Last - _First);
-        byte* result = _Dest + (int)num;
-        if (num > 0)
+        uint count = (uint)(int)(_Last - _First);
+        byte* result = _Dest + (int)count;
+        if (count > 0)
         {
-            memmove_s(_Dest, num, _First, num);
+            memmove_s(_Dest, count, _First, count);
         }
         return result;
     }
 
-    internal static unsafe byte* MoveBytes(byte* _First, byte* _Last, byte* _Dest, std.StdObjectOperators* _Al, std._Undefined_move_tag __unnamed004, std._Range_checked_iterator_tag __unnamed005)
+    internal static unsafe byte* MoveBytes(byte* _First, byte* _Last, byte* _Dest, std.StdObjectOperators* _Al, std._Undefined_move_tag moveTag, std._Range_checked_iterator_tag checkedTag)
     {
         return UninitializedCopy(_First, _Last, _Dest, _Al);
     }
 
-    internal static unsafe byte* CopyBytesBackward(byte* _First, byte* _Last, byte* _Dest, std.random_access_iterator_tag __unnamed003, std._Scalar_ptr_iterator_tag __unnamed004, std._Range_checked_iterator_tag __unnamed005)
+    internal static unsafe byte* CopyBytesBackward(byte* _First, byte* _Last, byte* _Dest, std.random_access_iterator_tag iteratorTag, std._Scalar_ptr_iterator_tag pointerTag, std._Range_checked_iterator_tag checkedTag)
     {
         // _Dest is the end of the target, so the block is placed to finish there. For example,
         // copying 4 bytes to _Dest 2000 writes 1996 to 1999 and returns 1996.
         byte* ptr = _Dest - (int)(_Last - _First);
         byte* result = ptr;
-        int num = (int)(_Last - _First);
-        if (num > 0)
+        int count = (int)(_Last - _First);
+        if (count > 0)
         {
-            memmove_s(ptr, (uint)num, _First, (uint)num);
+            memmove_s(ptr, (uint)count, _First, (uint)count);
         }
         return result;
     }
@@ -274,17 +274,17 @@ internal partial class Module1
         return (byte*)*(int*)((byte*)_It + 4);
     }
 
-    internal static unsafe byte* GetCheckedIteratorPointer(std.PointerIterator* _It, std._Different_checked_iterator_base_type_tag __unnamed001)
+    internal static unsafe byte* GetCheckedIteratorPointer(std.PointerIterator* _It, std._Different_checked_iterator_base_type_tag baseTag)
     {
         return GetRawPointer(_It);
     }
 
-    internal static unsafe std.random_access_iterator_tag* SelectRandomTagPtr(std.random_access_iterator_tag* result, byte** __unnamed000)
+    internal static unsafe std.random_access_iterator_tag* SelectRandomTagPtr(std.random_access_iterator_tag* result, byte** _It)
     {
         return result;
     }
 
-    internal static unsafe void FillBytesRange(byte* _First, uint _Count, byte* _Val, std._Range_checked_iterator_tag __unnamed003)
+    internal static unsafe void FillBytesRange(byte* _First, uint _Count, byte* _Val, std._Range_checked_iterator_tag checkedTag)
     {
         // This writes exactly _Count bytes starting at _First. A count of zero writes nothing.
         while (0 < _Count)
@@ -661,19 +661,18 @@ internal partial class Module1
     /// </summary>
     internal static unsafe ZdString* RemoveChar(ZdString* _this, sbyte cRemove)
     {
-        int num = 0;
-        int num2 = 0;
-        while (*GetMutableCharAt((std.CharBuffer*)((byte*)_this + 4), (uint)num) != 0)
+        int readIndex = 0;
+        int writeIndex = 0;
+        while (*GetMutableCharAt((std.CharBuffer*)((byte*)_this + 4), (uint)readIndex) != 0)
         {
-            if (*GetMutableCharAt((std.CharBuffer*)((byte*)_this + 4), (uint)num) != cRemove)
+            if (*GetMutableCharAt((std.CharBuffer*)((byte*)_this + 4), (uint)readIndex) != cRemove)
             {
-                int num4 = num2;
-                *GetMutableCharAt((std.CharBuffer*)((byte*)_this + 4), (uint)num4) = *GetMutableCharAt((std.CharBuffer*)((byte*)_this + 4), (uint)num);
-                num2++;
+                *GetMutableCharAt((std.CharBuffer*)((byte*)_this + 4), (uint)writeIndex) = *GetMutableCharAt((std.CharBuffer*)((byte*)_this + 4), (uint)readIndex);
+                writeIndex++;
             }
-            num++;
+            readIndex++;
         }
-        *GetMutableCharAt((std.CharBuffer*)((byte*)_this + 4), (uint)num2) = 0;
+        *GetMutableCharAt((std.CharBuffer*)((byte*)_this + 4), (uint)writeIndex) = 0;
         return _this;
     }
 
@@ -696,7 +695,7 @@ internal partial class Module1
     [return: MarshalAs(UnmanagedType.U1)]
     internal static unsafe bool IsEmpty(ZdString* _this)
     {
-        return (GetLength(_this) == 0u) ? true : false;
+        return GetLength(_this) == 0u;
     }
 
     internal static unsafe uint GetLength(ZdString* _this)
@@ -727,26 +726,26 @@ internal partial class Module1
 
     internal static unsafe ZdString* ToLower(ZdString* _this)
     {
-        int num = 0;
+        int index = 0;
         // The characters are converted one at a time until the terminator. The conversion depends
         // on the current C locale through tolower and toupper.
-        while (*GetMutableCharAt((std.CharBuffer*)((byte*)_this + 4), (uint)num) != 0)
+        while (*GetMutableCharAt((std.CharBuffer*)((byte*)_this + 4), (uint)index) != 0)
         {
-            sbyte* obj = GetMutableCharAt((std.CharBuffer*)((byte*)_this + 4), (uint)num);
-            *obj = (sbyte)tolower(*obj);
-            num++;
+            sbyte* ch = GetMutableCharAt((std.CharBuffer*)((byte*)_this + 4), (uint)index);
+            *ch = (sbyte)tolower(*ch);
+            index++;
         }
         return _this;
     }
 
     internal static unsafe ZdString* ToUpper(ZdString* _this)
     {
-        int num = 0;
-        while (*GetMutableCharAt((std.CharBuffer*)((byte*)_this + 4), (uint)num) != 0)
+        int index = 0;
+        while (*GetMutableCharAt((std.CharBuffer*)((byte*)_this + 4), (uint)index) != 0)
         {
-            sbyte* obj = GetMutableCharAt((std.CharBuffer*)((byte*)_this + 4), (uint)num);
-            *obj = (sbyte)toupper(*obj);
-            num++;
+            sbyte* ch = GetMutableCharAt((std.CharBuffer*)((byte*)_this + 4), (uint)index);
+            *ch = (sbyte)toupper(*ch);
+            index++;
         }
         return _this;
     }
@@ -768,21 +767,21 @@ internal partial class Module1
         // The count includes the terminator so that it moves too. memmove is used because the
         // source and destination overlap. The caller must have room for strlen(sInsert) more
         // bytes.
-        uint num = strlen(sString) + 1;
-        uint num2 = strlen(sInsert);
-        memmove(sString + num2, sString, num);
+        uint moveCount = strlen(sString) + 1;
+        uint insertLength = strlen(sInsert);
+        memmove(sString + insertLength, sString, moveCount);
         // strncpy copies exactly the insert's length, so no terminator is written into the middle
         // of the string.
-        strncpy(sString, sInsert, num2);
+        strncpy(sString, sInsert, insertLength);
         return sString;
     }
 
     internal static unsafe sbyte* ZdInsertChar(sbyte* sString, sbyte cChar, short wNumToInsert)
     {
-        uint num = strlen(sString) + 1;
+        uint moveCount = strlen(sString) + 1;
         // A negative wNumToInsert would shift the string backwards. The caller must supply a
         // non-negative count and enough spare room.
-        memmove(sString + (int)wNumToInsert, sString, num);
+        memmove(sString + (int)wNumToInsert, sString, moveCount);
         memset(sString, cChar, (uint)wNumToInsert);
         return sString;
     }
@@ -997,7 +996,7 @@ internal partial class Module1
     }
 
     [SpecialName]
-    internal static unsafe std.StdFormatOperators* AssignAllocator(std.StdFormatOperators* _this, std.StdFormatOperators* __unnamed001)
+    internal static unsafe std.StdFormatOperators* AssignAllocator(std.StdFormatOperators* _this, std.StdFormatOperators* _Right)
     {
         return _this;
     }
