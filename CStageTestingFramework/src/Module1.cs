@@ -29,7 +29,7 @@ internal unsafe partial class Module1
         return d;
     }
 
-    internal static void FreeNode(std.NodeAllocator* c, std.TreeNode._Node* _Ptr, uint __unnamed001) { delete(_Ptr); }
+    internal static void FreeNode(std.NodeAllocator* c, std.TreeNode._Node* _Ptr, uint _Count) { delete(_Ptr); }
     internal static void ReleaseNodeHandle(std.NodeHandleAllocator* c, std.TreeNode._Node** _Ptr)
     {
         ReleaseNodeSlot(_Ptr);
@@ -229,8 +229,8 @@ internal unsafe partial class Module1
         }
     }
 
-    internal static std._Scalar_ptr_iterator_tag ScalarIteratorTagOf(int** c, int** d) { std._Scalar_ptr_iterator_tag s = default(std._Scalar_ptr_iterator_tag); return s; }
-    internal static void NoOpRangeInit(int* _First, int* _Last, std.StdHandleOperators* _Al, std._Scalar_ptr_iterator_tag __unnamed003){}
+    internal static std._Scalar_ptr_iterator_tag ScalarIteratorTagOf(int** c, int** d) { return default(std._Scalar_ptr_iterator_tag); }
+    internal static void NoOpRangeInit(int* _First, int* _Last, std.StdHandleOperators* _Al, std._Scalar_ptr_iterator_tag pointerTag){}
     internal static void ReleaseNodeSlot(std.TreeNode._Node** _Ptr) { }
     internal static void DeallocateNode(std.TreeNode._Node* _Ptr) { DeleteNodeIfFlagged(_Ptr, 0); }
     /// <summary>
@@ -387,7 +387,7 @@ internal unsafe partial class Module1
     /// <summary>
     /// Placement form: no memory is obtained, and the given location is returned unchanged.
     /// </summary>
-    internal static void* PlacementAllocate(uint __unnamed000, void* location) { return location; }
+    internal static void* PlacementAllocate(uint _Size, void* location) { return location; }
     internal static void delete(void* c, void* d) { }
     internal static std._Aux_cont* SetAuxContainer(std._Aux_cont* c, std._Container_base_aux* _Pcont) { *(std._Container_base_aux**)c = _Pcont; return c; }
     internal static std._Container_base_aux* GetAuxContainer(std._Aux_cont* c) { return *(std._Container_base_aux**)c; }
