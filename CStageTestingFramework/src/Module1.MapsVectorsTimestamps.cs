@@ -270,17 +270,17 @@ internal partial class Module1
    [return: System.Runtime.InteropServices.MarshalAs(System.Runtime.InteropServices.UnmanagedType.U1)]
    internal static unsafe bool IsIteratorNotEqual(std.ByteIterator* iter, std.ByteIterator* _Right)
    {
-      int flag;
+      int different;
       if (!IsIteratorEqual(iter, _Right))
       {
-         flag = 1;
+         different = 1;
       }
       else
       {
-         flag = 0;
+         different = 0;
       }
 
-      bool result = flag != 0;
+      bool result = different != 0;
       return result;
    }
 
@@ -353,17 +353,17 @@ internal partial class Module1
          _invalid_parameter_noinfo();
       }
 
-      int flag;
+      int equal;
       if (*(int*)((nint)iter + 4) == *(int*)((nint)_Right + 4))
       {
-         flag = 1;
+         equal = 1;
       }
       else
       {
-         flag = 0;
+         equal = 0;
       }
 
-      bool result = flag != 0;
+      bool result = equal != 0;
       return result;
    }
 
@@ -652,17 +652,17 @@ internal partial class Module1
    [return: System.Runtime.InteropServices.MarshalAs(System.Runtime.InteropServices.UnmanagedType.U1)]
    internal static unsafe bool IsVectorIteratorNotEqual(std.IntVectorConstIterator* iter, std.IntVectorConstIterator* _Right)
    {
-      int flag;
+      int different;
       if (!IsVectorIteratorEqual(iter, _Right))
       {
-         flag = 1;
+         different = 1;
       }
       else
       {
-         flag = 0;
+         different = 0;
       }
 
-      bool result = flag != 0;
+      bool result = different != 0;
       return result;
    }
 
@@ -723,17 +723,17 @@ internal partial class Module1
          _invalid_parameter_noinfo();
       }
 
-      int flag;
+      int equal;
       if (*(int*)((nint)iter + 4) == *(int*)((nint)_Right + 4))
       {
-         flag = 1;
+         equal = 1;
       }
       else
       {
-         flag = 0;
+         equal = 0;
       }
 
-      bool result = flag != 0;
+      bool result = equal != 0;
       return result;
    }
 
@@ -1177,19 +1177,19 @@ internal partial class Module1
    [return: System.Runtime.InteropServices.MarshalAs(System.Runtime.InteropServices.UnmanagedType.U1)]
    internal static unsafe bool IsSecureIteratorEqual(std._Iterator_base_secure* iter, std._Iterator_base_secure* _Other)
    {
-      int flag;
+      int sameContainer;
       // The first field is the owning container, so equality here means the iterators belong to
       // the same container.
       if (*(int*)iter == *(int*)_Other)
       {
-         flag = 1;
+         sameContainer = 1;
       }
       else
       {
-         flag = 0;
+         sameContainer = 0;
       }
 
-      bool result = flag != 0;
+      bool result = sameContainer != 0;
       return result;
    }
 
