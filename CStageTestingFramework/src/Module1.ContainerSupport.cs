@@ -301,15 +301,15 @@ internal unsafe partial class Module1
     internal static void DestroyStringRange(ZdString** _First, ZdString** _Last, std.StdFormatOperators* _Al) { }
     internal static void DestroyIntVectorImpl(std.IntVectorImpl* c)
     {
-        std.ContainerStorage* v = (std.ContainerStorage*)c;
-        if (*(int*)((byte*)v + 12) != 0)
+        std.ContainerStorage* storage = (std.ContainerStorage*)c;
+        if (*(int*)((byte*)storage + 12) != 0)
         {
-            DestroyIntRange(v, (int*)*(int*)((byte*)v + 12), (int*)*(int*)((byte*)v + 16));
-            delete((void*)*(int*)((byte*)v + 12));
+            DestroyIntRange(storage, (int*)*(int*)((byte*)storage + 12), (int*)*(int*)((byte*)storage + 16));
+            delete((void*)*(int*)((byte*)storage + 12));
         }
-        *(int*)((byte*)v + 12) = 0;
-        *(int*)((byte*)v + 16) = 0;
-        *(int*)((byte*)v + 20) = 0;
+        *(int*)((byte*)storage + 12) = 0;
+        *(int*)((byte*)storage + 16) = 0;
+        *(int*)((byte*)storage + 20) = 0;
     }
 
     internal static void DestroyStringVectorImpl(std.StringVectorImpl* c) { Reset((std.StringContainer*)c); }

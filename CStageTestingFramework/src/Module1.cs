@@ -436,12 +436,12 @@ internal unsafe partial class Module1
             }
             else if (GetBufferLength(_Right) <= GetBufferCapacity(c))
             {
-                // d splits the source at the target's current length. For example, a target of
+                // middle splits the source at the target's current length. For example, a target of
                 // length 3 and capacity 8 with a 5-character source overwrites 3 characters and
                 // constructs 2 new ones.
-                sbyte* d = *(sbyte**)((byte*)_Right + 12) + (int)GetBufferLength(c);
-                CopyChars(*(sbyte**)((byte*)_Right + 12), d, *(sbyte**)((byte*)c + 12));
-                *(sbyte**)((byte*)c + 16) = CopyBytesIntoVector(c, d, *(sbyte**)((byte*)_Right + 16), *(sbyte**)((byte*)c + 16));
+                sbyte* middle = *(sbyte**)((byte*)_Right + 12) + (int)GetBufferLength(c);
+                CopyChars(*(sbyte**)((byte*)_Right + 12), middle, *(sbyte**)((byte*)c + 12));
+                *(sbyte**)((byte*)c + 16) = CopyBytesIntoVector(c, middle, *(sbyte**)((byte*)_Right + 16), *(sbyte**)((byte*)c + 16));
             }
             else
             {
