@@ -30,8 +30,7 @@ internal partial class Module1
 
         // The byte distance is divided by the 96-byte element size, so 288 bytes apart gives 3.
         // The result is negative when it lies before right.
-        int result = (*(int*)((byte*)it + 4) - *(int*)((byte*)right + 4)) / 96;
-        return result;
+        return (*(int*)((byte*)it + 4) - *(int*)((byte*)right + 4)) / 96;
     }
 
     internal static unsafe sbyte* GetCurrentBytePointer(std.ByteIterator* it)
@@ -48,8 +47,7 @@ internal partial class Module1
             _invalid_parameter_noinfo();
         }
 
-        sbyte* result = *(sbyte**)((byte*)it + 4);
-        return result;
+        return *(sbyte**)((byte*)it + 4);
     }
 
     internal static unsafe std.IteratorHandle* ValidateIterator(std.IteratorHandle* it)
@@ -111,8 +109,7 @@ internal partial class Module1
             different = 0;
         }
 
-        bool result = different != 0;
-        return result;
+        return different != 0;
     }
 
     internal static unsafe std.BufferCursor* AdvanceIteratorHandle(std.BufferCursor* it, int offset)
@@ -141,8 +138,7 @@ internal partial class Module1
             equal = 0;
         }
 
-        bool result = equal != 0;
-        return result;
+        return equal != 0;
     }
 
     internal static unsafe std.ByteIterator* AdvanceByteIterator(std.ByteIterator* it, int offset)
@@ -317,38 +313,32 @@ internal partial class Module1
 
     internal static unsafe ZdFormatRange* CopyConstructRanges(std.RangeContainer* container, ZdFormatRange* first, ZdFormatRange* last, ZdFormatRange* ptr)
     {
-        ZdFormatRange* result = UninitializedCopyRanges(first, last, ptr, (std.StdNumericOperators*)((byte*)container + 8));
-        return result;
+        return UninitializedCopyRanges(first, last, ptr, (std.StdNumericOperators*)((byte*)container + 8));
     }
 
     internal static unsafe ZdFormatLine* CopyConstructLines(std.LineContainer* container, std.LineIterator first, std.LineIterator last, ZdFormatLine* ptr)
     {
-        ZdFormatLine* result = UninitializedCopyLineIterators(first, last, ptr, (std.StdFacetOperators*)((byte*)container + 8));
-        return result;
+        return UninitializedCopyLineIterators(first, last, ptr, (std.StdFacetOperators*)((byte*)container + 8));
     }
 
     internal static unsafe ZdFormatLine* CopyLinesWithAllocator(std.LineContainer* container, ZdFormatLine* first, ZdFormatLine* last, ZdFormatLine* ptr)
     {
-        ZdFormatLine* result = UninitializedCopyLines(first, last, ptr, (std.StdFacetOperators*)((byte*)container + 8));
-        return result;
+        return UninitializedCopyLines(first, last, ptr, (std.StdFacetOperators*)((byte*)container + 8));
     }
 
     internal static unsafe ZdFormatLine* CopyLinesUninitialized(std.LineContainer* container, ZdFormatLine* first, ZdFormatLine* last, ZdFormatLine* ptr)
     {
-        ZdFormatLine* result = UninitializedCopyLines(first, last, ptr, (std.StdFacetOperators*)((byte*)container + 8));
-        return result;
+        return UninitializedCopyLines(first, last, ptr, (std.StdFacetOperators*)((byte*)container + 8));
     }
 
     internal static unsafe sbyte* CopyBytesWithAllocator(std.CharBuffer* buffer, sbyte* first, sbyte* last, sbyte* ptr)
     {
-        sbyte* result = CopyBytesUnchecked(first, last, ptr, (std.BlockHandle*)((byte*)buffer + 8));
-        return result;
+        return CopyBytesUnchecked(first, last, ptr, (std.BlockHandle*)((byte*)buffer + 8));
     }
 
     internal static unsafe ZdFormatRange* CopyRangesWithAllocator(std.RangeContainer* container, ZdFormatRange* first, ZdFormatRange* last, ZdFormatRange* ptr)
     {
-        ZdFormatRange* result = UninitializedCopyRanges(first, last, ptr, (std.StdNumericOperators*)((byte*)container + 8));
-        return result;
+        return UninitializedCopyRanges(first, last, ptr, (std.StdNumericOperators*)((byte*)container + 8));
     }
 
     internal static unsafe std.AllocatorHolder* RangeIdentityIterator(std.AllocatorHolder* holder, std.StdNumericOperators* allocator)
@@ -363,20 +353,17 @@ internal partial class Module1
 
     internal static unsafe std.random_access_iterator_tag* IdentityIteratorTag(std.random_access_iterator_tag* tag, std.NativeLocale* iterator)
     {
-        std.random_access_iterator_tag* result = tag;
-        return result;
+        return tag;
     }
 
     internal static unsafe ZdFormatRange* UnwrapRangeIterator(ZdFormatRange** it)
     {
-        ZdFormatRange* result = UnwrapRangeIterator(it, default(std._Unchanged_checked_iterator_base_type_tag));
-        return result;
+        return UnwrapRangeIterator(it, default(std._Unchanged_checked_iterator_base_type_tag));
     }
 
     internal static unsafe std.random_access_iterator_tag* RangeRandomAccessTag(std.random_access_iterator_tag* tag, ZdFormatRange** first, ZdFormatRange** last)
     {
-        std.random_access_iterator_tag* result = tag;
-        return result;
+        return tag;
     }
 
     internal static unsafe std._Nonscalar_ptr_iterator_tag RangeNonscalarTag(ZdFormatRange** first, ZdFormatRange** last)
@@ -386,14 +373,12 @@ internal partial class Module1
 
     internal static unsafe ZdFormatLine* UnwrapLineIterator(ZdFormatLine** it)
     {
-        ZdFormatLine* result = UnwrapLineIterator(it, default(std._Unchanged_checked_iterator_base_type_tag));
-        return result;
+        return UnwrapLineIterator(it, default(std._Unchanged_checked_iterator_base_type_tag));
     }
 
     internal static unsafe std.random_access_iterator_tag* LineRandomAccessTag(std.random_access_iterator_tag* tag, ZdFormatLine** first, ZdFormatLine** last)
     {
-        std.random_access_iterator_tag* result = tag;
-        return result;
+        return tag;
     }
 
     internal static unsafe std._Nonscalar_ptr_iterator_tag LineNonscalarTag(ZdFormatLine** first, ZdFormatLine** last)
@@ -495,8 +480,7 @@ internal partial class Module1
 
     internal static unsafe sbyte* GetBytePointerFromNode(std.NativeLocale* node)
     {
-        sbyte* result = GetSecureCharPointer((std.SecureCharIterator*)node);
-        return result;
+        return GetSecureCharPointer((std.SecureCharIterator*)node);
     }
 
     internal static unsafe std.NativeLocale* AdvanceNodeIterator(std.NativeLocale* node)
@@ -518,8 +502,7 @@ internal partial class Module1
             different = 0;
         }
 
-        bool result = different != 0;
-        return result;
+        return different != 0;
     }
 
     [return: MarshalAs(UnmanagedType.U1)]
@@ -545,14 +528,12 @@ internal partial class Module1
             equal = 0;
         }
 
-        bool result = equal != 0;
-        return result;
+        return equal != 0;
     }
 
     internal static unsafe ZdFormatRange* UnwrapRangeIterator(ZdFormatRange** it, std._Unchanged_checked_iterator_base_type_tag baseTag)
     {
-        ZdFormatRange* result = *it;
-        return result;
+        return *it;
     }
 
     /// <summary>
@@ -568,14 +549,12 @@ internal partial class Module1
             first = (ZdFormatRange*)((byte*)first + 96);
         }
 
-        ZdFormatRange* result = dest;
-        return result;
+        return dest;
     }
 
     internal static unsafe ZdFormatLine* UnwrapLineIteratorDifferent(std.LineIterator* it)
     {
-        ZdFormatLine* result = UnwrapLinesDifferent(it, default(std._Different_checked_iterator_base_type_tag));
-        return result;
+        return UnwrapLinesDifferent(it, default(std._Different_checked_iterator_base_type_tag));
     }
 
     internal static unsafe std._Nonscalar_ptr_iterator_tag DifferentTagLines(std.LineIterator* first, ZdFormatLine** dest)
@@ -585,8 +564,7 @@ internal partial class Module1
 
     internal static unsafe ZdFormatLine* UnwrapLineIterator(ZdFormatLine** it, std._Unchanged_checked_iterator_base_type_tag baseTag)
     {
-        ZdFormatLine* result = *it;
-        return result;
+        return *it;
     }
 
     internal static unsafe ZdFormatLine* CopyLinesForward(ZdFormatLine* first, ZdFormatLine* last, ZdFormatLine* dest, std.forward_iterator_tag iteratorTag, std._Nonscalar_ptr_iterator_tag pointerTag, std._Range_checked_iterator_tag checkedTag)
@@ -598,20 +576,17 @@ internal partial class Module1
             first = (ZdFormatLine*)((byte*)first + 88);
         }
 
-        ZdFormatLine* result = dest;
-        return result;
+        return dest;
     }
 
     internal static unsafe ZdFormatLine* MoveLinesUninitialized(ZdFormatLine* first, ZdFormatLine* last, ZdFormatLine* dest, std.StdFacetOperators* allocator, std._Undefined_move_tag moveTag, std._Range_checked_iterator_tag checkedTag)
     {
-        ZdFormatLine* result = UninitializedCopyLines(first, last, dest, allocator);
-        return result;
+        return UninitializedCopyLines(first, last, dest, allocator);
     }
 
     internal static unsafe sbyte* MoveBytesUninitialized(sbyte* first, sbyte* last, sbyte* dest, std.BlockHandle* allocator, std._Undefined_move_tag moveTag, std._Range_checked_iterator_tag checkedTag)
     {
-        sbyte* result = CopyBytesUnchecked(first, last, dest, allocator);
-        return result;
+        return CopyBytesUnchecked(first, last, dest, allocator);
     }
 
     /// <summary>
@@ -628,20 +603,17 @@ internal partial class Module1
             memmove_s(start, (uint)count, first, (uint)count);
         }
 
-        sbyte* result = start;
-        return result;
+        return start;
     }
 
     internal static unsafe ZdFormatRange* MoveRangesUninitialized(ZdFormatRange* first, ZdFormatRange* last, ZdFormatRange* dest, std.StdNumericOperators* allocator, std._Undefined_move_tag moveTag, std._Range_checked_iterator_tag checkedTag)
     {
-        ZdFormatRange* result = UninitializedCopyRanges(first, last, dest, allocator);
-        return result;
+        return UninitializedCopyRanges(first, last, dest, allocator);
     }
 
     internal static unsafe ZdFormatLine* UnwrapLinesDifferent(std.LineIterator* it, std._Different_checked_iterator_base_type_tag baseTag)
     {
-        ZdFormatLine* result = GetLineIteratorPointer(it);
-        return result;
+        return GetLineIteratorPointer(it);
     }
 
     /// <summary>
@@ -658,14 +630,12 @@ internal partial class Module1
             AssignLine(dest, last);
         }
 
-        ZdFormatLine* result = dest;
-        return result;
+        return dest;
     }
 
     internal static unsafe std.random_access_iterator_tag* ByteIteratorTag(std.random_access_iterator_tag* tag, sbyte** it)
     {
-        std.random_access_iterator_tag* result = tag;
-        return result;
+        return tag;
     }
 
     /// <summary>
@@ -680,15 +650,13 @@ internal partial class Module1
             AssignRange(dest, last);
         }
 
-        ZdFormatRange* result = dest;
-        return result;
+        return dest;
     }
 
     internal static unsafe ZdFormatLine* GetLineIteratorPointer(std.LineIterator* it)
     {
         // Reads the raw position at offset 4 with no check.
-        ZdFormatLine* result = *(ZdFormatLine**)((byte*)it + 4);
-        return result;
+        return *(ZdFormatLine**)((byte*)it + 4);
     }
 
     internal static unsafe int CompareSecureIterators(std.SecureCharIterator* it, std.SecureCharIterator* right)
@@ -702,8 +670,7 @@ internal partial class Module1
         }
 
         // The sign gives the order: the result is positive when it lies after right.
-        int result = *(int*)((byte*)it + 4) - *(int*)((byte*)right + 4);
-        return result;
+        return *(int*)((byte*)it + 4) - *(int*)((byte*)right + 4);
     }
 
     internal static unsafe void FillBytesCountTagged(sbyte* first, uint count, sbyte* value, std._Range_checked_iterator_tag checkedTag)
@@ -745,8 +712,7 @@ internal partial class Module1
     [return: MarshalAs(UnmanagedType.U1)]
     internal static unsafe bool IsSetAllocated(ZdSet* set)
     {
-        bool result = *((byte*)set + 16) != 0;
-        return result;
+        return *((byte*)set + 16) != 0;
     }
 
     internal static int RecordsToBytes(int lRecords)
@@ -770,16 +736,14 @@ internal partial class Module1
     {
         // Record numbers are 1-based. Records 1 to 64 fall in block 0 and record 65 starts block
         // 1.
-        int result = (lRecord - 1) / 64;
-        return result;
+        return (lRecord - 1) / 64;
     }
 
     internal static int BlocksForRecords(int lRecords)
     {
         // Rounds up to whole 64-record blocks: 64 records give 1 block and 65 give 2. There is no
         // zero case here, and 0 records yields 1 because -1 / 64 truncates to 0.
-        int result = (lRecords - 1) / 64 + 1;
-        return result;
+        return (lRecords - 1) / 64 + 1;
     }
 
     internal static unsafe byte HighBitMaskForRecord(ZdSet* set, int lRecordNumber)
@@ -787,16 +751,14 @@ internal partial class Module1
         // Record n maps to bit (n - 1) % 8, counted from the high bit. The mask covers that bit
         // and every earlier bit in the same byte. Record 3 gives 255 << 5, truncated to 0xE0;
         // record 8 gives 0xFF; record 9 starts a new byte and gives 0x80.
-        byte result = (byte)(255u << 7 - (lRecordNumber - 1) % 8);
-        return result;
+        return (byte)(255u << 7 - (lRecordNumber - 1) % 8);
     }
 
     internal static unsafe byte LowBitMaskForRecord(ZdSet* set, int lRecordNumber)
     {
         // Covers the record's bit and every later bit in its byte. Record 3 gives 255 >> 2 = 0x3F,
         // and record 1 gives 0xFF.
-        byte result = (byte)(255 >> (lRecordNumber - 1) % 8);
-        return result;
+        return (byte)(255 >> (lRecordNumber - 1) % 8);
     }
 
     internal static unsafe ZdSet* AssignSet(ZdSet* set, ZdSet* rhs)
@@ -863,8 +825,7 @@ internal partial class Module1
             }
         }
 
-        uint result = selected;
-        return result;
+        return selected;
     }
 
     /// <summary>
@@ -948,14 +909,12 @@ internal partial class Module1
 
     internal static unsafe int GetSelectedCount(ZdSet* set)
     {
-        int result = *(int*)((byte*)set + 12);
-        return result;
+        return *(int*)((byte*)set + 12);
     }
 
     internal static unsafe int GetSetTotalCount(ZdSet* set)
     {
-        int result = *(int*)((byte*)set + 8);
-        return result;
+        return *(int*)((byte*)set + 8);
     }
 
     /// <summary>
@@ -994,8 +953,7 @@ internal partial class Module1
             }
         }
 
-        int result = absolute;
-        return result;
+        return absolute;
     }
 
     internal static unsafe void ResetSet(ZdSet* set)
@@ -1107,8 +1065,7 @@ internal partial class Module1
             capacity = *(int*)((byte*)buffer + 20) - *(int*)((byte*)buffer + 12);
         }
 
-        uint result = (uint)capacity;
-        return result;
+        return (uint)capacity;
     }
 
     internal static unsafe std.PointerIterator* GetBeginIterator(std.ByteContainer* buffer, std.PointerIterator* where)
@@ -1203,28 +1160,24 @@ internal partial class Module1
 
     internal static unsafe byte* GetNodePointer(std.CheckedIterator* it)
     {
-        byte* result = GetCurrentPointer((std.PointerIterator*)it);
-        return result;
+        return GetCurrentPointer((std.PointerIterator*)it);
     }
 
     internal static unsafe uint GetBufferCapacity(std.ByteContainer* buffer)
     {
-        uint result = GetMaxSize((std.StdObjectOperators*)((byte*)buffer + 8));
-        return result;
+        return GetMaxSize((std.StdObjectOperators*)((byte*)buffer + 8));
     }
 
     internal static unsafe byte* CopyBytesReturnEnd(std.ByteContainer* buffer, byte* ptr, uint count, byte* value)
     {
         UninitializedFillBytes(ptr, count, value, (std.StdObjectOperators*)((byte*)buffer + 8));
         // Returns one past the last byte written, ptr + count.
-        byte* result = ptr + (int)count;
-        return result;
+        return ptr + (int)count;
     }
 
     internal static unsafe byte* AllocateBytes(std.StdObjectOperators* allocator, uint count)
     {
-        byte* result = AllocateByteBlock(count, null);
-        return result;
+        return AllocateByteBlock(count, null);
     }
 
     internal static unsafe std.CheckedIterator* AdvanceNodeIteratorOffset(std.CheckedIterator* it, int offset)
