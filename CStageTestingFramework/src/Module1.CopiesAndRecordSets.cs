@@ -703,10 +703,10 @@ internal partial class Module1
         short bitOffset = (short)(*(int*)((byte*)set + 12) % 8);
         byte mask = (byte)(255 >> bitOffset);
         std.ByteContainer* buffer = (std.ByteContainer*)((byte*)set + 20);
-        byte* target = (byte*)GetByteBufferBegin(buffer) + byteIndex;
+        byte* target = GetByteBufferBegin(buffer) + byteIndex;
         *target = (byte)(*target & ~mask);
         // The length is an unsigned difference, so the buffer must hold more than byteIndex bytes.
-        memset((void*)GetByteAt(buffer, (uint)(byteIndex + 1)), 0, GetByteCount(buffer) - (uint)(byteIndex + 1));
+        memset(GetByteAt(buffer, (uint)(byteIndex + 1)), 0, GetByteCount(buffer) - (uint)(byteIndex + 1));
     }
 
     [return: MarshalAs(UnmanagedType.U1)]
@@ -970,7 +970,7 @@ internal partial class Module1
         // With a count of 0 or less nothing is zeroed, but the field at offset 4 is still reset.
         if (*(int*)((byte*)set + 8) > 0)
         {
-            memset((void*)GetByteBufferBegin((std.ByteContainer*)((byte*)set + 20)), 0, (uint)(*(int*)((byte*)set + 8) + 8));
+            memset(GetByteBufferBegin((std.ByteContainer*)((byte*)set + 20)), 0, (uint)(*(int*)((byte*)set + 8) + 8));
         }
 
         *(int*)((byte*)set + 4) = 0;
@@ -1041,7 +1041,7 @@ internal partial class Module1
 
     internal static unsafe void ReserveBuffer(std.ByteContainer* buffer, uint newSize)
     {
-        ResizeByteBuffer(buffer, newSize, (byte)0);
+        ResizeByteBuffer(buffer, newSize, 0);
     }
 
     internal static unsafe void ReleaseOwner(std.ByteAuxBlockOwner* owner)
