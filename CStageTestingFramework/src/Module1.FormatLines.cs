@@ -134,80 +134,35 @@ internal partial class Module1
 
             case 0:
                 {
-                    int num1;
-                    if (dValue == *(double*)((nint)self + 8))
-                    {
-                        num1 = 1;
-                    }
-                    else
-                    {
-                        num1 = 0;
-                    }
-                    inRange = num1 != 0;
+                    inRange = dValue == *(double*)((nint)self + 8);
                     break;
                 }
 
 
             case 1:
                 {
-                    int num5;
-                    if ((dValue >= *(double*)((nint)self + 8)) && (dValue <= *(double*)((nint)self + 48)))
-                    {
-                        num5 = 1;
-                    }
-                    else
-                    {
-                        num5 = 0;
-                    }
-                    inRange = num5 != 0;
+                    inRange = (dValue >= *(double*)((nint)self + 8)) && (dValue <= *(double*)((nint)self + 48));
                     break;
                 }
 
 
             case 2:
                 {
-                    int num4;
-                    if ((dValue >= *(double*)((nint)self + 8)) && (dValue < *(double*)((nint)self + 48)))
-                    {
-                        num4 = 1;
-                    }
-                    else
-                    {
-                        num4 = 0;
-                    }
-                    inRange = num4 != 0;
+                    inRange = (dValue >= *(double*)((nint)self + 8)) && (dValue < *(double*)((nint)self + 48));
                     break;
                 }
 
 
             case 3:
                 {
-                    int num3;
-                    if ((dValue > *(double*)((nint)self + 8)) && (dValue <= *(double*)((nint)self + 48)))
-                    {
-                        num3 = 1;
-                    }
-                    else
-                    {
-                        num3 = 0;
-                    }
-                    inRange = num3 != 0;
+                    inRange = (dValue > *(double*)((nint)self + 8)) && (dValue <= *(double*)((nint)self + 48));
                     break;
                 }
 
 
             case 4:
                 {
-                    int num2;
-                    if ((dValue > *(double*)((nint)self + 8)) && (dValue < *(double*)((nint)self + 48)))
-                    {
-                        num2 = 1;
-                    }
-                    else
-                    {
-                        num2 = 0;
-                    }
-                    inRange = num2 != 0;
+                    inRange = (dValue > *(double*)((nint)self + 8)) && (dValue < *(double*)((nint)self + 48));
                     break;
                 }
         }
@@ -225,80 +180,35 @@ internal partial class Module1
 
             case 0:
                 {
-                    int num1;
-                    if (lValue == *(int*)((nint)self + 8))
-                    {
-                        num1 = 1;
-                    }
-                    else
-                    {
-                        num1 = 0;
-                    }
-                    inRange = num1 != 0;
+                    inRange = lValue == *(int*)((nint)self + 8);
                     break;
                 }
 
 
             case 1:
                 {
-                    int num5;
-                    if ((lValue >= *(int*)((nint)self + 8)) && (lValue <= *(int*)((nint)self + 48)))
-                    {
-                        num5 = 1;
-                    }
-                    else
-                    {
-                        num5 = 0;
-                    }
-                    inRange = num5 != 0;
+                    inRange = (lValue >= *(int*)((nint)self + 8)) && (lValue <= *(int*)((nint)self + 48));
                     break;
                 }
 
 
             case 2:
                 {
-                    int num4;
-                    if ((lValue >= *(int*)((nint)self + 8)) && (lValue < *(int*)((nint)self + 48)))
-                    {
-                        num4 = 1;
-                    }
-                    else
-                    {
-                        num4 = 0;
-                    }
-                    inRange = num4 != 0;
+                    inRange = (lValue >= *(int*)((nint)self + 8)) && (lValue < *(int*)((nint)self + 48));
                     break;
                 }
 
 
             case 3:
                 {
-                    int num3;
-                    if ((lValue > *(int*)((nint)self + 8)) && (lValue <= *(int*)((nint)self + 48)))
-                    {
-                        num3 = 1;
-                    }
-                    else
-                    {
-                        num3 = 0;
-                    }
-                    inRange = num3 != 0;
+                    inRange = (lValue > *(int*)((nint)self + 8)) && (lValue <= *(int*)((nint)self + 48));
                     break;
                 }
 
 
             case 4:
                 {
-                    int num2;
-                    if ((lValue > *(int*)((nint)self + 8)) && (lValue < *(int*)((nint)self + 48)))
-                    {
-                        num2 = 1;
-                    }
-                    else
-                    {
-                        num2 = 0;
-                    }
-                    inRange = num2 != 0;
+                    inRange = (lValue > *(int*)((nint)self + 8)) && (lValue < *(int*)((nint)self + 48));
                     break;
                 }
         }
@@ -316,80 +226,35 @@ internal partial class Module1
 
             case 0:
                 {
-                    int num1;
-                    if (wValue == *(short*)((nint)self + 8))
-                    {
-                        num1 = 1;
-                    }
-                    else
-                    {
-                        num1 = 0;
-                    }
-                    inRange = num1 != 0;
+                    inRange = wValue == *(short*)((nint)self + 8);
                     break;
                 }
 
 
             case 1:
                 {
-                    int num5;
-                    if ((wValue >= *(short*)((nint)self + 8)) && (wValue <= *(short*)((nint)self + 48)))
-                    {
-                        num5 = 1;
-                    }
-                    else
-                    {
-                        num5 = 0;
-                    }
-                    inRange = num5 != 0;
+                    inRange = (wValue >= *(short*)((nint)self + 8)) && (wValue <= *(short*)((nint)self + 48));
                     break;
                 }
 
 
             case 2:
                 {
-                    int num4;
-                    if ((wValue >= *(short*)((nint)self + 8)) && (wValue < *(short*)((nint)self + 48)))
-                    {
-                        num4 = 1;
-                    }
-                    else
-                    {
-                        num4 = 0;
-                    }
-                    inRange = num4 != 0;
+                    inRange = (wValue >= *(short*)((nint)self + 8)) && (wValue < *(short*)((nint)self + 48));
                     break;
                 }
 
 
             case 3:
                 {
-                    int num3;
-                    if ((wValue > *(short*)((nint)self + 8)) && (wValue <= *(short*)((nint)self + 48)))
-                    {
-                        num3 = 1;
-                    }
-                    else
-                    {
-                        num3 = 0;
-                    }
-                    inRange = num3 != 0;
+                    inRange = (wValue > *(short*)((nint)self + 8)) && (wValue <= *(short*)((nint)self + 48));
                     break;
                 }
 
 
             case 4:
                 {
-                    int num2;
-                    if ((wValue > *(short*)((nint)self + 8)) && (wValue < *(short*)((nint)self + 48)))
-                    {
-                        num2 = 1;
-                    }
-                    else
-                    {
-                        num2 = 0;
-                    }
-                    inRange = num2 != 0;
+                    inRange = (wValue > *(short*)((nint)self + 8)) && (wValue < *(short*)((nint)self + 48));
                     break;
                 }
         }
@@ -404,84 +269,39 @@ internal partial class Module1
 
             case 0:
                 {
-                    int num1;
                     // Equality on the reinterpreted bits gives the same result as an unsigned
                     // comparison.
-                    if (((int)ulValue == *(int*)((nint)self + 8)))
-                    {
-                        num1 = 1;
-                    }
-                    else
-                    {
-                        num1 = 0;
-                    }
-                    inRange = num1 != 0;
+                    inRange = (int)ulValue == *(int*)((nint)self + 8);
                     break;
                 }
 
 
             case 1:
                 {
-                    int num5;
                     // The stored bounds are reinterpreted as unsigned, so a stored -1 acts as
                     // 4294967295 and a negative low bound excludes most values.
-                    if ((ulValue >= (uint)(*(int*)((nint)self + 8))) && (ulValue <= (uint)(*(int*)((nint)self + 48))))
-                    {
-                        num5 = 1;
-                    }
-                    else
-                    {
-                        num5 = 0;
-                    }
-                    inRange = num5 != 0;
+                    inRange = (ulValue >= (uint)(*(int*)((nint)self + 8))) && (ulValue <= (uint)(*(int*)((nint)self + 48)));
                     break;
                 }
 
 
             case 2:
                 {
-                    int num4;
-                    if ((ulValue >= (uint)(*(int*)((nint)self + 8))) && (ulValue < (uint)(*(int*)((nint)self + 48))))
-                    {
-                        num4 = 1;
-                    }
-                    else
-                    {
-                        num4 = 0;
-                    }
-                    inRange = num4 != 0;
+                    inRange = (ulValue >= (uint)(*(int*)((nint)self + 8))) && (ulValue < (uint)(*(int*)((nint)self + 48)));
                     break;
                 }
 
 
             case 3:
                 {
-                    int num3;
-                    if ((ulValue > (uint)(*(int*)((nint)self + 8))) && (ulValue <= (uint)(*(int*)((nint)self + 48))))
-                    {
-                        num3 = 1;
-                    }
-                    else
-                    {
-                        num3 = 0;
-                    }
-                    inRange = num3 != 0;
+                    inRange = (ulValue > (uint)(*(int*)((nint)self + 8))) && (ulValue <= (uint)(*(int*)((nint)self + 48)));
                     break;
                 }
 
 
             case 4:
                 {
-                    int num2;
-                    if ((ulValue > (uint)(*(int*)((nint)self + 8))) && (ulValue < (uint)(*(int*)((nint)self + 48))))
-                    {
-                        num2 = 1;
-                    }
-                    else
-                    {
-                        num2 = 0;
-                    }
-                    inRange = num2 != 0;
+                    inRange = (ulValue > (uint)(*(int*)((nint)self + 8))) && (ulValue < (uint)(*(int*)((nint)self + 48)));
                     break;
                 }
         }
@@ -499,80 +319,35 @@ internal partial class Module1
 
             case 0:
                 {
-                    int num1;
-                    if (uwValue == *(ushort*)((nint)self + 8))
-                    {
-                        num1 = 1;
-                    }
-                    else
-                    {
-                        num1 = 0;
-                    }
-                    inRange = num1 != 0;
+                    inRange = uwValue == *(ushort*)((nint)self + 8);
                     break;
                 }
 
 
             case 1:
                 {
-                    int num5;
-                    if ((uwValue >= *(ushort*)((nint)self + 8)) && (uwValue <= *(ushort*)((nint)self + 48)))
-                    {
-                        num5 = 1;
-                    }
-                    else
-                    {
-                        num5 = 0;
-                    }
-                    inRange = num5 != 0;
+                    inRange = (uwValue >= *(ushort*)((nint)self + 8)) && (uwValue <= *(ushort*)((nint)self + 48));
                     break;
                 }
 
 
             case 2:
                 {
-                    int num4;
-                    if ((uwValue >= *(ushort*)((nint)self + 8)) && (uwValue < *(ushort*)((nint)self + 48)))
-                    {
-                        num4 = 1;
-                    }
-                    else
-                    {
-                        num4 = 0;
-                    }
-                    inRange = num4 != 0;
+                    inRange = (uwValue >= *(ushort*)((nint)self + 8)) && (uwValue < *(ushort*)((nint)self + 48));
                     break;
                 }
 
 
             case 3:
                 {
-                    int num3;
-                    if ((uwValue > *(ushort*)((nint)self + 8)) && (uwValue <= *(ushort*)((nint)self + 48)))
-                    {
-                        num3 = 1;
-                    }
-                    else
-                    {
-                        num3 = 0;
-                    }
-                    inRange = num3 != 0;
+                    inRange = (uwValue > *(ushort*)((nint)self + 8)) && (uwValue <= *(ushort*)((nint)self + 48));
                     break;
                 }
 
 
             case 4:
                 {
-                    int num2;
-                    if ((uwValue > *(ushort*)((nint)self + 8)) && (uwValue < *(ushort*)((nint)self + 48)))
-                    {
-                        num2 = 1;
-                    }
-                    else
-                    {
-                        num2 = 0;
-                    }
-                    inRange = num2 != 0;
+                    inRange = (uwValue > *(ushort*)((nint)self + 8)) && (uwValue < *(ushort*)((nint)self + 48));
                     break;
                 }
         }
