@@ -159,7 +159,7 @@ internal unsafe partial class Module1
     /// </summary>
     internal static sbyte* CopyBytesUnchecked(sbyte* _First, sbyte* _Last, sbyte* _Dest, std.BlockHandle* _Al)
     {
-        return CopyBytesForwardAlt(_First, _Last, _Dest, _Al, default(std._Scalar_ptr_iterator_tag), default(std._Range_checked_iterator_tag));
+        return CopyBytesForwardWithAllocator(_First, _Last, _Dest, _Al, default(std._Scalar_ptr_iterator_tag), default(std._Range_checked_iterator_tag));
     }
 
     /// <summary>

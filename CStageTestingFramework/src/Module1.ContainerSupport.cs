@@ -212,13 +212,13 @@ internal unsafe partial class Module1
 
     internal static sbyte* CopyIteratorBytesUnchecked(std.ByteIterator _First, std.ByteIterator _Last, sbyte* _Ptr, std.BlockHandle* _Al)
     {
-        return CopyBytesForwardAlt(GetIteratorBytePointer(&_First), GetIteratorBytePointer(&_Last), _Ptr, _Al, default(std._Scalar_ptr_iterator_tag), default(std._Range_checked_iterator_tag));
+        return CopyBytesForwardWithAllocator(GetIteratorBytePointer(&_First), GetIteratorBytePointer(&_Last), _Ptr, _Al, default(std._Scalar_ptr_iterator_tag), default(std._Range_checked_iterator_tag));
     }
 
     /// <summary>
     /// Swapping two char buffers exchanges their auxiliary blocks and their three pointers.
     /// </summary>
-    internal static void SwapDjHandles(std.CharBuffer* c, std.CharBuffer* _Right)
+    internal static void SwapCharBuffers(std.CharBuffer* c, std.CharBuffer* _Right)
     {
         SwapContainers((std._Container_base_aux*)c, (std._Container_base_aux*)_Right);
         SwapUints((uint*)((byte*)c + 12), (uint*)((byte*)_Right + 12));

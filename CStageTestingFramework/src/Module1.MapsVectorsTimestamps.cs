@@ -132,11 +132,11 @@ internal partial class Module1
    }
 
    internal static unsafe uint GetSetMaxSize(std.StringMap* map) => 
-      GetMaxElementCountEk((std.StdStreamOperators*)((nint)map + 20));
+      GetMaxStreamElementCount((std.StdStreamOperators*)((nint)map + 20));
 
 
    internal static unsafe uint GetMapMaxSize(std.SortedTree* tree) => 
-      GetMaxElementCountLd((std.StdListOperators*)((nint)tree + 20));
+      GetMaxListElementCount((std.StdListOperators*)((nint)tree + 20));
 
 
    internal static unsafe std.TreeNode._Node* AllocateTreeNodes(std.NodeAllocator* allocator, uint _Count)
@@ -284,7 +284,7 @@ internal partial class Module1
       return result;
    }
 
-   internal static unsafe uint GetMaxElementCountEk(std.StdStreamOperators* traits)
+   internal static unsafe uint GetMaxStreamElementCount(std.StdStreamOperators* traits)
    {
       uint limit = 67108863u;
       uint chosen;
@@ -308,7 +308,7 @@ internal partial class Module1
       return nodes;
    }
 
-   internal static unsafe uint GetMaxElementCountLd(std.StdListOperators* traits)
+   internal static unsafe uint GetMaxListElementCount(std.StdListOperators* traits)
    {
       // Integer division left to right: 4294967294 / 12 = 357913941, then / 3 = 119304647.
       uint limit = 4294967294u / 12u / 3u;
@@ -427,7 +427,7 @@ internal partial class Module1
       return allocator;
    }
 
-   internal static unsafe std.AllocatorHolder* PassThroughBlockAllocatorLd(std.AllocatorHolder* allocator, std.StdListOperators* source)
+   internal static unsafe std.AllocatorHolder* PassThroughListAllocator(std.AllocatorHolder* allocator, std.StdListOperators* source)
    {
       return allocator;
    }
@@ -479,7 +479,7 @@ internal partial class Module1
       return pointer;
    }
 
-   internal static unsafe sbyte* CopyBytesForwardAlt(sbyte* _First, sbyte* _Last, sbyte* _Dest, std.BlockHandle* allocator, 
+   internal static unsafe sbyte* CopyBytesForwardWithAllocator(sbyte* _First, sbyte* _Last, sbyte* _Dest, std.BlockHandle* allocator, 
       std._Scalar_ptr_iterator_tag pointerTag, std._Range_checked_iterator_tag checkedTag)
    {
       uint count = (uint)(int)((nint)_Last - (nint)_First);

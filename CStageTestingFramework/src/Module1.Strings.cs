@@ -333,7 +333,7 @@ internal partial class Module1
         return _this;
     }
 
-    internal static unsafe ZdString* AssignRepeatedChar(ZdString* _this, int rhs)
+    internal static unsafe ZdString* AssignLong(ZdString* _this, int rhs)
     {
         Clear(_this);
         AppendString(_this, rhs);
@@ -548,7 +548,7 @@ internal partial class Module1
         return _this;
     }
 
-    internal static unsafe ZdString* AppendRepeatedChar(ZdString* _this, int rhs)
+    internal static unsafe ZdString* AppendLong(ZdString* _this, int rhs)
     {
         AppendString(_this, rhs);
         return _this;
@@ -601,7 +601,7 @@ internal partial class Module1
         return _this;
     }
 
-    internal static unsafe ZdString* AppendRepeatedChar2(ZdString* _this, int rhs)
+    internal static unsafe ZdString* ConcatenateLong(ZdString* _this, int rhs)
     {
         AppendString(_this, rhs);
         return _this;
@@ -619,7 +619,7 @@ internal partial class Module1
         return _this;
     }
 
-    internal static unsafe ZdString* AppendRepeatedChar(ZdString* _this, uint rhs)
+    internal static unsafe ZdString* AppendUnsignedLong(ZdString* _this, uint rhs)
     {
         AppendString(_this, rhs);
         return _this;
@@ -718,7 +718,7 @@ internal partial class Module1
 
     internal static unsafe void SwapWith(ZdString* _this, ZdString* rhs)
     {
-        SwapDjHandles((std.CharBuffer*)((byte*)_this + 4), (std.CharBuffer*)((byte*)rhs + 4));
+        SwapCharBuffers((std.CharBuffer*)((byte*)_this + 4), (std.CharBuffer*)((byte*)rhs + 4));
         // The buffer handles and the word at offset 28 are swapped together, so each object stays
         // consistent with its own buffer.
         SwapUints((uint*)((byte*)_this + 28), (uint*)((byte*)rhs + 28));
